@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum ActionType
+{
+    Down,
+    Up,
+    Click,
+    Hold,
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ChimpMailResult
+{
+	public string status;
+
+	public int code;
+
+	public string name;
+
+	public string error;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class IAPButton : MonoBehaviour
+{
+    public void BuyFloors() {
+    }
+
+    }

@@ -1,0 +1,30 @@
+/*
+ * When the cone is taken, a copy stays in its place as a fresh cone. The copy is not draggable, is
+ * named stay, has its layers and sprinkles hidden and its count set to zero. The original is
+ * registered with the limiter and gets ordering and gravity.
+ */
+using UnityEngine;
+
+public class IceCreamInstanceCreator : ObjectInstanceCreator
+{       
+    protected override void CreateInstance()
+    {
+        var o = Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation);
+        o.name = gameObject.name;
+        o.transform.SetParent(gameObject.transform.parent);
+        o.GetComponent<GravityObject>().m_IsDraggable = false;
+        if (m_ResetRotation)
+            transform.localRotation = Quaternion.identity;
+        if (m_Parent == null)
+            m_Parent = transform.parent.GetComponent<ObjectInstanceLimiter>();
+        m_Parent.AddInstance(gameObject);
+        m_Dublicated = true;
+        EnableOrder(true);
+        GetComponent<GravityObject>().EnableGravity(true);    
+        o.GetComponent<IceCream>().Init();
+        o.GetComponent<IceCream>().RemoveIceCream();
+        o.GetComponent<IceCream>().RemoveSift();
+        o.GetComponent<IceCream>().m_Count = 0;
+        o.name = "stay";
+    }
+}

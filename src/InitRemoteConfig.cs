@@ -1,0 +1,8 @@
+/*
+ * Concrete remote-config component that adds nothing to InitRemoteConfigBase.
+ */
+using UnityEngine;
+
+public class InitRemoteConfig : InitRemoteConfigBase
+{
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+public class ObjectColor : MonoBehaviour
+{
+    public Color m_Color = Color.white;
+}

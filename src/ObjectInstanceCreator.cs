@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class ObjectInstanceCreator : InteractableObject
+{
+    public bool m_ResetRotation;
+
+    [HideInInspector]
+    public bool m_Dublicated;
+    protected ObjectInstanceLimiter m_Parent;
+
+    public override void ActionDown(Vector3 mousePosition)
+    {
+        if (!m_Dublicated)
+            CreateInstance();
+        base.ActionDown(mousePosition);
+    }
+
+    protected virtual void CreateInstance()
+    {
+        GameObject _g = Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+        _g.name = gameObject.name;
+        _g.transform.SetParent(gameObject.transform.parent);
+        _g.GetComponent<GravityObject>().m_IsDraggable = false;
+
+        if (m_ResetRotation)
+            transform.localRotation = Quaternion.identity;
+
+        if (m_Parent == null) 
+            m_Parent = transform.parent.GetComponent<ObjectInstanceLimiter>();
+        m_Parent.AddInstance(gameObject);
+        
+        m_Dublicated = true;
+        
+        EnableOrder(true);
+        GetComponent<GravityObject>().EnableGravity(true);
+    }
+}

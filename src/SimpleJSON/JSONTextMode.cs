@@ -1,0 +1,8 @@
+namespace SimpleJSON
+{
+    public enum JSONTextMode
+    {
+        Compact,
+        Indent,
+    }
+}
