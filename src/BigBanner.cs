@@ -1,5 +1,5 @@
 /*
- * Hides its game object through Close, but only once the private timer has reached 2.
+ * Hides its game object through Close, but only once it has been enabled for 2 seconds.
  */
 using UnityEngine;
 
@@ -9,6 +9,12 @@ public class BigBanner : MonoBehaviour
 
     private void OnEnable()
     {
+        timer = 0;
+    }
+
+    private void Update()
+    {
+        timer += Time.deltaTime;
     }
 
     public void Close()

@@ -35,7 +35,7 @@ public class CameraAlign : MonoBehaviour
         {
             switch (m_AllignType)
             {
-                case AllignType.Both:
+                case AllignType.All:
                     m_Position.x = m_Camera.position.x + m_OffsetX;
                     m_Position.y = m_Camera.position.y + m_OffsetY;
                     ClampPosition(ref m_Position);

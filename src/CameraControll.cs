@@ -164,12 +164,12 @@ public class CameraControll : MainComponent
 
             if(touchID == -1)
             {
-                // touchID -1 means mouse input; any other value is an index into Input.GetTouch.
+                // touchID -1 means mouse input; any other value is a finger id (InputProcess).
                 m_CameraStartPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);        
             }
             else
             {
-                m_CameraStartPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(touchID).position);        
+                m_CameraStartPosition = Camera.main.ScreenToWorldPoint(App._Instance.m_Inputs.m_MousePos[touchID]);        
             }
         }
 
@@ -190,7 +190,7 @@ public class CameraControll : MainComponent
                 } 
                 else
                 {
-                    m_Diference = m_Camera.ScreenToWorldPoint(Input.GetTouch(touchID).position) - m_CameraStartPosition;
+                    m_Diference = m_Camera.ScreenToWorldPoint(App._Instance.m_Inputs.m_MousePos[touchID]) - m_CameraStartPosition;
                 }
 
                 // Sideways pointer speed is averaged over the last 30 samples and clamped to 0..1

@@ -74,7 +74,7 @@ public class CharacterTrigger : InteractableObject
                 target.AddEvent(ActionType.Up, gameObject, delegate {
                     RemoveCurrentMount(target);
                     MountObject(target);
-                    target.AddEvent(ActionType.Down, target.gameObject, delegate {
+                    target.AddEvent(ActionType.Down, gameObject, delegate {
                         Debug.Log("event");
                         ReleaseObject(target);
                     }, 3);
@@ -161,7 +161,7 @@ public class CharacterTrigger : InteractableObject
             mount.MountSound();
             mount.m_IsMounted = true;
 
-            if (mount.m_Emotion != EmotionType.NONE && playExpression)
+            if (mount.m_Emotion != ExpressionType.None && playExpression)
             {
                 m_Parent.PlayFacialExpression(mount.m_Emotion);
             }

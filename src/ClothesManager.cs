@@ -77,10 +77,10 @@ public class ClothesManager : MainComponent
 					left2.m_Position = new Vector3(-0.003f, -0.044f, -0.003f);
 				}
 			}
-			this.SetTransform(c.m_LegRightSprite1, right, p.m_Sprite1, false);
-			this.SetTransform(c.m_LegRightSprite2, right2, p.m_Sprite2, false);
-			this.SetTransform(c.m_LegLeftSprite1, left, p.m_Sprite1, p.m_MirrorSprites);
-			this.SetTransform(c.m_LegLeftSprite2, left2, p.m_Sprite2, p.m_MirrorSprites);
+			this.SetTransform(c.m_LegRightSprite1, right, sprite, false);
+			this.SetTransform(c.m_LegRightSprite2, right2, sprite2, false);
+			this.SetTransform(c.m_LegLeftSprite1, left, sprite, p.m_MirrorSprites);
+			this.SetTransform(c.m_LegLeftSprite2, left2, sprite2, p.m_MirrorSprites);
 			this.SetTransform(c.m_BodySprite2, p.m_Body, p.m_BodySprite2, false);
 			if (p.m_BodyTexture != null)
 			{

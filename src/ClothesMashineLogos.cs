@@ -22,7 +22,7 @@ public class ClothesMashineLogos : MonoBehaviour
 		}, UITweener.Method.Linear);
 		if (this.m_Index + step < 0)
 		{
-			step += this.m_Logos.Count;
+			this.m_Index += this.m_Logos.Count;
 		}
 		this.m_Index = (this.m_Index + step) % this.m_Logos.Count;
 		TweenUVOffset.Begin(this.m_Shirts.gameObject, 0.28f, (step <= 0) ? 1 : -1, 0f);

@@ -42,9 +42,9 @@ public class ClothesSnapperHolder : SnapperHolder {
     public override void ActionDown (Vector3 mousePosition) {
         base.ActionDown(mousePosition);
         
-        // Random.Range with ints excludes the upper bound, so adding 1 makes ClothesHang4
+        // Random.Range with ints excludes the upper bound, so adding 1 makes Rack4
         // possible.
-        SoundType sType = (SoundType)Random.Range ((int)SoundType.ClothesHang1, (int)SoundType.ClothesHang4 + 1);
+        SoundType sType = (SoundType)Random.Range ((int)SoundType.Rack1, (int)SoundType.Rack4 + 1);
         App._Instance.m_Sounds.PlayOneShot(sType);
         
         m_LastPosition  = mousePosition;

@@ -82,7 +82,7 @@ public class CoffeBoxButton : InteractableObject {
         yield return new WaitForSeconds(0.4f);
         var em = m_Particle.emission;
         em.enabled = true;
-        FillableWaterGlass glass = g.GetComponent<FillableWaterGlass>();
+        FillWaterToGlass glass = g.GetComponent<FillWaterToGlass>();
         m_Particle.startColor = m_Color;
         glass.SetColor(m_Particle.startColor);
         

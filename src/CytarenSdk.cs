@@ -50,6 +50,8 @@ public class CytarenSdk : MonoBehaviour {
 
 	[Header ("Editor模式下去除广告")]
 	[SerializeField] public bool simNoAd;
+	// Touch-triggered ad rules, one per ad network (CommonCheatAd).
+	public List<CommonCheatAd> commonCheatAds = new List<CommonCheatAd> ();
 	#endregion
 	#region AdState
 	private int ad_duration = 180;//秒
@@ -107,6 +109,17 @@ public class CytarenSdk : MonoBehaviour {
 	}
 
 	bool serviceControl { get { return serviceId != null && serviceId != string.Empty; } }
+
+	/// <summary>
+	/// True when ads run on Android and the current network has a rule in commonCheatAds; the paced
+	/// ads of menus and floors are then left out.
+	/// </summary>
+	public bool IsCheat {
+		get {
+			if (Application.platform != RuntimePlatform.Android || isNoAds) return false;
+			return CommonCheatAd.GetAdTypeBySdkType () != AdType.None;
+		}
+	}
 
 	public bool IsServiceTest { get { return serviceControl && serviceAdStatus == 1 && serviceGameVersion == getAppVersion () && serviceIsAdTest; } }
 
@@ -656,6 +669,36 @@ public class CytarenSdk : MonoBehaviour {
 		}
 		videoComplete = _delegateEvent;
 		PlayRewardVideoAbsolutely ();
+	}
+
+	private static float last_cheat_video_time = 0;
+
+	/// <summary>
+	/// Shows the ad that the current network's rule names, e.g. when a prop is grabbed: only on
+	/// Android with ads on, only in cheat mode when onlyCheat is set, not before minPlayTime unscaled
+	/// seconds and then at most once per the rule's interval unless absolutely is set. A reward
+	/// video hands onComplete to PlayVideo.
+	/// </summary>
+	public static void PlayCheatVideo (int minPlayTime, bool absolutely, Action onComplete, bool onlyCheat) {
+		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
+		if (onlyCheat && !Instance.IsCheat) return;
+		if (Time.unscaledTime < minPlayTime) return;
+		if (!absolutely && Time.unscaledTime - last_cheat_video_time < CommonCheatAd.GetTimeIntervalBySdkType ()) return;
+		last_cheat_video_time = Time.unscaledTime;
+		switch (CommonCheatAd.GetAdTypeBySdkType ()) {
+			case AdType.Interstitial:
+				Instance.ShowInterstitial ();
+				break;
+			case AdType.FullScreenVideo:
+				PlayFullVideoAbsolutely ();
+				break;
+			case AdType.RewardVideo:
+				PlayVideo (onComplete);
+				break;
+			case AdType.Native:
+				Instance.ShowBigNative ();
+				break;
+		}
 	}
 
 	bool CheckVideo () {

@@ -42,6 +42,6 @@ public class DiscoBallClick : InteractableObject {
 			return;
 		}
 
-		App._Instance.m_Sounds.PlayOneShot(!m_Enabled ? SoundType.IronPatKitchen : SoundType.DishOnCardBoardPlaceKitchen);
+		App._Instance.m_Sounds.PlayOneShot(!m_Enabled ? SoundType.DiscoOff : SoundType.DiscoOn);
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum ExpressionType { Neutral, Smile, Open, Eat, Laugh, Wow, Mad, Drink };
+public enum ExpressionType { Neutral, Smile, Open, Eat, Laugh, Wow, Mad, Drink, None };
 public enum MountType { Hat, Glasses, Beard, Shoes, Necklace, RightHand, LeftHand, BothHands, Instrument, Body };
 public enum BodyPart { Upper, Lower, Full };
 public enum ZLayer { Idle, Selected, ForeGround };

@@ -301,7 +301,7 @@ public class GrownUps : MonoBehaviour
 
 	private void HideSubscribeCallbackText()
 	{
-		for (SubscribeState subscribeState = SubscribeState.NoInternet; subscribeState <= SubscribeState.Exist; subscribeState = (SubscribeState)(subscribeState + 1))
+		for (SubscribeState subscribeState = SubscribeState.NoInternet; subscribeState <= SubscribeState.Done; subscribeState = (SubscribeState)(subscribeState + 1))
 		{
 			m_SubscribeButton.transform.Find("Text" + subscribeState.ToString()).gameObject.SetActive(false);
 		}

@@ -251,7 +251,7 @@ public class MoreAppsIOS : MoreAppsBase
 
 	private void HideSubscribeCallbackText()
 	{
-		for (SubscribeState subscribeState = SubscribeState.NoInternet; subscribeState <= SubscribeState.Subscribed; subscribeState++)
+		for (SubscribeState subscribeState = SubscribeState.NoInternet; subscribeState <= SubscribeState.Done; subscribeState++)
 		{
 			this.m_SubscribeButton.transform.Find("Text" + subscribeState.ToString()).gameObject.SetActive(false);
 		}

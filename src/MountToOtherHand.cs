@@ -9,7 +9,7 @@ public class MountToOtherHand : AnimatingMount
 		{
 			if (!t.name.Contains("Left"))
 			{
-				this.m_OtherHand = t.GetComponent<CharacterTrigger>().m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/LefttArm1 1/LeftArm2 1/LeftArm3 1").GetComponent<CharacterTrigger>();
+				this.m_OtherHand = t.GetComponent<CharacterTrigger>().m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/LeftArm1 1/LeftArm2 1/LeftArm3 1").GetComponent<CharacterTrigger>();
 				base.transform.SetParent(this.m_OtherHand.transform);
 			}
 			else

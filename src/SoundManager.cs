@@ -39,6 +39,17 @@ public class SoundManager : MainComponent
         m_Source.PlayOneShot(clip);
     }
 
+    /// <summary>
+    /// Plays at volumeScale on the shared source; the position is not used, as the shared source
+    /// plays every one-shot unpositioned.
+    /// </summary>
+    public void PlayOneShot(SoundType type, float volumeScale, Vector2 position)
+    {
+        if (type == SoundType.None) return;
+
+        m_Source.PlayOneShot(m_Sounds[(int)type], volumeScale);
+    }
+
     public void PlayOneShot(SoundType type, float delay)
     {
         // WaitForSeconds counts scaled time, and the sound is skipped if this component's

@@ -28,12 +28,12 @@ public class SubscribeNews : MonoBehaviour {
 
     public void SubscribeOnClick()
     {
-
+        mailchimpPlugin.AddEmail(input.text, callback2);
     }
 
-    void callback2(bool error)
+    void callback2(bool success)
     {
-        if (error)
+        if (!success)
         {
             info.text = "Error";
         }

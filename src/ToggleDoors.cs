@@ -33,6 +33,6 @@ public class ToggleDoors : InteractableObject
         m_OpenTween.Reset();
         m_OpenTween.enabled = true;
 
-        App._Instance.m_Sounds.PlayOneShot(!open ? SoundType.CloseDoor : SoundType.OpenDoor);
+        App._Instance.m_Sounds.PlayOneShot(!open ? SoundType.Doors1 : SoundType.Doors2);
     }
 }

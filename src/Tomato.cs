@@ -37,7 +37,7 @@ public class Tomato : GravityObject
         // rotation goes back to zero only when GetClosestEvent returns null for its
         // m_ExtraUpEvent; otherwise the tilt is kept.
         InteractableObject interactableObject = GetComponents<InteractableObject>()[0];
-        ActionEvent auxAction = interactableObject.GetClosestEvent(ref interactableObject.m_ExtraUpEvent, false, false);
+        ActionDelegate auxAction = interactableObject.GetClosestEvent(ref interactableObject.m_ExtraUpEvent, false, false);
         if (auxAction == null)
         {
             TweenRotation.Begin(gameObject, .2f, new Vector3(0, 0, 0));

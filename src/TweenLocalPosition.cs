@@ -78,6 +78,11 @@ public class TweenLocalPosition : UITweener
 		return comp;
 	}
 
+	static public TweenLocalPosition Begin (GameObject go, float duration, Vector3 pos, UITweener.OnFinished del)
+	{
+		return Begin(go, duration, pos, del, UITweener.Method.Linear);
+	}
+
 	static public TweenLocalPosition Begin(GameObject go, float duration, Vector3 pos, UITweener.OnFinished del,  UITweener.Method method)
     {
 		TweenLocalPosition comp = UITweener.Begin<TweenLocalPosition>(go, duration);

@@ -72,6 +72,11 @@ public class TweenPosition : UITweener
 		}
 		return comp;
 	}
+	static public TweenPosition Begin (GameObject go, float duration, Vector3 pos, Vector3 from, UITweener.OnFinished del)
+	{
+		return Begin(go, duration, pos, from, del, UITweener.Method.Linear);
+	}
+
 	/// <summary>
 	/// In this overload the delay comes before the duration, so swapping the two float arguments
 	/// changes the timing without any error.

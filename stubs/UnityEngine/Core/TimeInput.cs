@@ -1,0 +1,127 @@
+// Stand-in for the Unity engine: simulated Time, injected Input and touches, and the Screen.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		internal static float s_Time, s_UnscaledTime, s_DeltaTime, s_UnscaledDeltaTime, s_FixedTime;
+		internal static bool s_InFixedStep;
+		internal static int s_FrameCount;
+		static float s_TimeScale = 1f;
+
+		public static float time { get { return s_InFixedStep ? s_FixedTime : s_Time; } }
+		public static float deltaTime { get { return s_InFixedStep ? fixedDeltaTime : s_DeltaTime; } }
+		public static float unscaledTime { get { return s_UnscaledTime; } }
+		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
+		public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
+		public static float fixedTime { get { return s_FixedTime; } }
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Mathf.Max(0f, value); } }
+		public static int frameCount { get { return s_FrameCount; } }
+		public static float timeSinceLevelLoad { get { return s_Time - Player.s_LevelLoadTime; } }
+
+		internal static void Reset()
+		{
+			s_Time = s_UnscaledTime = s_DeltaTime = s_UnscaledDeltaTime = s_FixedTime = 0f;
+			s_FrameCount = 0;
+			s_TimeScale = 1f;
+			fixedDeltaTime = 0.02f;
+			s_InFixedStep = false;
+		}
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 rawPosition { get { return position; } }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		Mouse0 = 323, Mouse1, Mouse2
+	}
+
+	public static class Input
+	{
+		internal static Touch[] s_Touches = new Touch[0];
+		internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+		internal static Vector3 s_MousePosition;
+		internal static bool s_MouseHeld, s_MouseDown, s_MouseUp;
+		internal static Vector2 s_MouseDelta;
+
+		public static int touchCount { get { return s_Touches.Length; } }
+		public static bool touchSupported { get { return true; } }
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
+
+		public static Touch GetTouch(int index)
+		{
+			if (index < 0 || index >= s_Touches.Length) throw new ArgumentException("Index out of bounds.");
+			return s_Touches[index];
+		}
+
+		public static Vector3 mousePosition { get { return s_MousePosition; } }
+
+		public static bool GetMouseButton(int button) { return button == 0 && s_MouseHeld; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
+
+		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
+		public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return false; }
+
+		/// <summary>"Mouse X"/"Mouse Y" follow the touch's movement, scaled as Unity's default axis (0.1).</summary>
+		public static float GetAxis(string axisName)
+		{
+			if (axisName == "Mouse X") return s_MouseDelta.x * 0.1f;
+			if (axisName == "Mouse Y") return s_MouseDelta.y * 0.1f;
+			return 0f;
+		}
+
+		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
+		public static bool GetButton(string buttonName) { return false; }
+		public static bool GetButtonDown(string buttonName) { return false; }
+		public static bool GetButtonUp(string buttonName) { return false; }
+
+		internal static void Reset()
+		{
+			s_Touches = new Touch[0];
+			s_KeysDown.Clear();
+			s_MousePosition = Vector3.zero;
+			s_MouseHeld = s_MouseDown = s_MouseUp = false;
+			s_MouseDelta = Vector2.zero;
+		}
+	}
+
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+
+	public static class Screen
+	{
+		internal static int s_Width = 1920, s_Height = 1080;
+		public static int width { get { return s_Width; } }
+		public static int height { get { return s_Height; } }
+		public static float dpi { get { return 96f; } }
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+		public static bool fullScreen { get; set; } = true;
+		public static int sleepTimeout { get; set; }
+		public static bool autorotateToPortrait { get; set; }
+		public static bool autorotateToPortraitUpsideDown { get; set; }
+		public static bool autorotateToLandscapeLeft { get; set; }
+		public static bool autorotateToLandscapeRight { get; set; }
+
+		public static void SetResolution(int width, int height, bool fullscreen) { s_Width = width; s_Height = height; }
+	}
+}

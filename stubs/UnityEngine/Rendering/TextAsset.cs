@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: TextAsset (a text resource).
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public TextAsset(string text) { this.text = text ?? ""; }
+
+		public string text { get; private set; }
+	}
+}
