@@ -152,11 +152,16 @@ namespace UnityEngine
 			try
 			{
 				PointerEventData data = new PointerEventData(EventSystem.current);
-				foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) Guard(() => h.OnPointerDown(data));
-				foreach (IPointerUpHandler h in target.GetComponents<IPointerUpHandler>()) Guard(() => h.OnPointerUp(data));
-				foreach (IPointerClickHandler h in target.GetComponents<IPointerClickHandler>()) Guard(() => h.OnPointerClick(data));
+				foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(target)) Guard(() => h.OnPointerDown(data));
+				foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(target)) Guard(() => h.OnPointerUp(data));
+				foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(target)) Guard(() => h.OnPointerClick(data));
 			}
 			finally { PointerOverUI = false; }
+		}
+
+		static IEnumerable<T> Handlers<T>(GameObject target)
+		{
+			return target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled);
 		}
 
 		/// <summary>Sends OnApplicationPause to every active script, as the device does when the app goes to the background.</summary>

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: the UI event system (EventSystem, input modules, event data, handler interfaces).
-using System;
 
 namespace UnityEngine.EventSystems
 {
@@ -26,7 +25,6 @@ namespace UnityEngine.EventSystems
 
 		// Nothing is drawn, so the pointer is over UI only while the player delivers a UI click.
 		public bool IsPointerOverGameObject() { return Player.PointerOverUI; }
-		public bool IsPointerOverGameObject(int pointerId) { return Player.PointerOverUI; }
 	}
 
 	public abstract class BaseInputModule : UIBehaviour { }

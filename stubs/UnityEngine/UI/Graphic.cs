@@ -11,7 +11,6 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		public virtual Color color { get; set; } = Color.white;
-		public virtual Material material { get; set; }
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 
 		public virtual void SetAllDirty() { }
