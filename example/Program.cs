@@ -58,6 +58,7 @@ namespace Example
 		{
 			if (line.Length == 0 || line.StartsWith("#")) return true;
 			string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			string rest = line.Substring(w[0].Length).Trim();
 			Console.WriteLine("> " + line);
 			switch (w[0])
 			{
@@ -65,7 +66,7 @@ namespace Example
 				case "step": Player.Step(w.Length > 1 ? int.Parse(w[1]) : 1); break;
 				case "wait": Player.RunSeconds(F(w[1])); break;
 				case "click":
-					GameObject target = Host.Find(w[1]) ?? throw new Exception("no object " + w[1]);
+					GameObject target = Host.Find(rest) ?? throw new Exception("no object " + rest);
 					Player.Click(target);
 					Player.Step(2);
 					break;
@@ -76,9 +77,9 @@ namespace Example
 					Host.Drag(from, Where(w, next));
 					break;
 				case "escape": Player.PressKey(KeyCode.Escape); Player.Step(2); break;
-				case "show": Show(Host.Find(w[1]) ?? throw new Exception("no object " + w[1])); break;
+				case "show": Show(Host.Find(rest) ?? throw new Exception("no object " + rest)); break;
 				case "tree":
-					foreach (GameObject root in w.Length > 1 ? new[] { Host.Find(w[1]) } : Player.RootObjects()) Tree(root.transform, "");
+					foreach (GameObject root in w.Length > 1 ? new[] { Host.Find(rest) } : Player.RootObjects()) Tree(root.transform, "");
 					break;
 				case "prefs":
 					PlayerPrefs.Save();

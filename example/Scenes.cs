@@ -18,6 +18,7 @@ namespace Example
 		public const float FloorHeight = 10f, FloorStep = 10.5f, MinX = -20f, MaxX = 20f;
 
 		public static GameObject Game, Intro, IntroGui;
+		public static List<GameObject> Floors;
 		public static App App;
 		public static Character Character;
 
@@ -44,6 +45,11 @@ namespace Example
 			BuildGameRoot();
 			BuildIntro();
 			BuildGrownUps();
+			PeopleProps.Place();
+			ThingProps.Place();
+			AdsScene.Place();
+			PromoScene.Place();
+			GrownUpScene.Place();
 			foreach (GameObject root in Player.RootObjects()) StopTweens(root);
 		}
 
@@ -185,7 +191,7 @@ namespace Example
 			GameObject elevator = Go("Elevator", Game.transform, new Vector3(-18f, 0f, 0f), typeof(TweenLocalPosition));
 			Ground(elevator, 0f, 4f);
 
-			List<GameObject> floors = new List<GameObject>();
+			List<GameObject> floors = Floors = new List<GameObject>();
 			List<CameraControll.DoorTweens> doors = new List<CameraControll.DoorTweens>();
 			for (int f = 0; f < 4; f++)
 			{
