@@ -128,7 +128,7 @@ namespace UnityEngine
 			return best;
 		}
 
-		static float? SegmentHit(Vector2 o, Vector2 d, Vector2 a, Vector2 b)
+		internal static float? SegmentHit(Vector2 o, Vector2 d, Vector2 a, Vector2 b)
 		{
 			Vector2 e = b - a;
 			float denom = d.x * e.y - d.y * e.x;
@@ -196,20 +196,10 @@ namespace UnityEngine
 			Vector2[] pts = WorldPoints();
 			for (int i = 1; i < pts.Length; i++)
 			{
-				EdgeCollider2D seg = this;
-				float? d = SegmentOnly(origin, dir, pts[i - 1], pts[i]);
+				float? d = SegmentHit(origin, dir, pts[i - 1], pts[i]);
 				if (d != null && d <= maxDistance && (best == null || d < best)) best = d;
 			}
 			return best;
-		}
-		static float? SegmentOnly(Vector2 o, Vector2 d, Vector2 a, Vector2 b)
-		{
-			Vector2 e = b - a;
-			float denom = d.x * e.y - d.y * e.x;
-			if (Mathf.Abs(denom) < 1e-9f) return null;
-			Vector2 ao = a - o;
-			float t = (ao.x * e.y - ao.y * e.x) / denom, u = (ao.x * d.y - ao.y * d.x) / denom;
-			return t >= 0f && u >= 0f && u <= 1f ? t : (float?)null;
 		}
 	}
 
@@ -295,16 +285,18 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider2D> cols = Colliders();
+			Bounds[] bounds = cols.Select(c => c.bounds).ToArray();
+			Rigidbody2D[] bodies = cols.Select(c => c.attachedRigidbody).ToArray();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					Collider2D a = cols[i], b = cols[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody2D ra = bodies[i], rb = bodies[j];
 					if (ra == null && rb == null || ra != null && ra == rb) continue;
 					if (ra != null && !ra.simulated || rb != null && !rb.simulated) continue;
-					if (!a.bounds.Intersects2D(b.bounds)) continue;
+					if (!bounds[i].Intersects2D(bounds[j])) continue;
 					now.Add(Order(a, b));
 				}
 			foreach (var pair in s_Touching.ToList())
