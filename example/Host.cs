@@ -22,6 +22,7 @@ namespace Example
 			Player.AddressMap["https://crosspromote.example"] = host.Promo.BaseUrl;
 			Player.AddressMap["https://sidebanner.example"] = host.Promo.BaseUrl;
 			Player.AddressMap["https://us4.api.mailchimp.com"] = host.MailList.BaseUrl;
+			host.MailList.ApiKey = Scenes.MailApiKey;
 			Scenes.Register();
 			Player.LoadScene(0);
 			return host;

@@ -24,6 +24,9 @@ namespace Example
 
 		public static float GroundY(int floor) { return floor * FloorStep + 1f; }
 
+		/// <summary>The key the newsletter plug-in carries; the mail list stand-in accepts it.</summary>
+		public const string MailApiKey = "example-us4";
+
 		public static void Register()
 		{
 			Player.RegisterScene(0, "Loading", BuildLoading);
@@ -45,12 +48,13 @@ namespace Example
 			BuildGameRoot();
 			BuildIntro();
 			BuildGrownUps();
+			PlayProps.Place();
 			PeopleProps.Place();
-			ThingProps.Place();
 			AdsScene.Place();
 			PromoScene.Place();
 			GrownUpScene.Place();
 			foreach (GameObject root in Player.RootObjects()) StopTweens(root);
+			ThingProps.Place(); // after: its dispensers' hidden templates keep their tweens on, to play when cloned
 		}
 
 		static void BuildWarning()
@@ -124,7 +128,7 @@ namespace Example
 			mail.m_ListIDs = new[] { "example-list", "example-list", "example-list" };
 			mail.requiredParameters = new List<MailchimpPluginBase.RequiredParameter>
 			{
-				new MailchimpPluginBase.RequiredParameter("apikey", "example-us4"),
+				new MailchimpPluginBase.RequiredParameter("apikey", MailApiKey),
 				new MailchimpPluginBase.RequiredParameter("id", string.Empty),
 				new MailchimpPluginBase.RequiredParameter("email", string.Empty, "email"),
 			};
@@ -282,6 +286,8 @@ namespace Example
 			App.m_Sounds = sm;
 			App.m_Gravity = m.GetComponent<GravityManager>();
 			App.m_Reposition = m.GetComponent<CharRepositioning>();
+			App.m_Particles = Go("Particles", m.transform, typeof(Particles)).GetComponent<Particles>();
+			App.m_Particles.m_Particles = Enum.GetNames(typeof(ParticleType)).Select(n => Go(n, App.m_Particles.transform, typeof(ParticleSystem)).Inactive()).ToArray();
 			App.m_FloorObjects = floors.ToList();
 
 			Transform gui = Ui("GUI", App.transform, typeof(Canvas)).transform;

@@ -102,6 +102,8 @@ public class AdsInitialize : MonoBehaviour {
 
     private void Init(bool newRemoteConfigValues)
     {
+        m_AdPriority = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.ADS_PRIORITY).StringValue;
+        m_Data = JsonUtility.FromJson<AdsPriorityData>(m_AdPriority);
     }
 
     public void PreloadAd()

@@ -5,6 +5,7 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
+using Firebase.RemoteConfig;
 
 public class CrossPromoteVideoBase : UniversalServerAdverts<CrossPromoteDataFinal>
 {
@@ -46,12 +47,14 @@ public class CrossPromoteVideoBase : UniversalServerAdverts<CrossPromoteDataFina
 
 	protected override string GetPersistentPath()
 	{
-		return null;
+		return Application.persistentDataPath + "/CrossPromote/";
 	}
 
 	protected virtual void Init(bool newRemoteConfigValues)
 	{
-
+		string version = FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CROSS_PROMO_VERSION).StringValue;
+		if (version != GetCachedVersion()) DownloadMainJson(version);
+		else LoadFromPersistentIfPossible();
 	}
 
 	protected override void RequestPngs(CrossPromoteDataFinal objects)
@@ -101,6 +104,7 @@ public class CrossPromoteVideoBase : UniversalServerAdverts<CrossPromoteDataFina
 
 	protected override void DownloadedSuccessfull()
 	{
+		SaveChacheVersion(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CROSS_PROMO_VERSION).StringValue);
 		LoadFromPersistentIfPossible();
 	}
 

@@ -29,6 +29,13 @@ public class CustomPushNotificationOpen : PushNotificationsBase
 		m_Instance = this;
 	}
 
+	protected override void Init(bool newRemoteConfigValues)
+	{
+		base.Init(newRemoteConfigValues);
+		m_ReceivedNotification = true;
+		ShowBanner();
+	}
+
 	public void ShowBanner()
 	{
 		if (m_Closed)

@@ -54,6 +54,8 @@ public class FloorLocks : MonoBehaviour
 	}
 	public void CheckCountryForAds(bool newData)
 	{
+		if (Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CAN_WATCH_ADS).BooleanValue) EnableAds();
+		else DisableAds();
 	}
 	private void DisableAds()
 	{

@@ -1,9 +1,13 @@
 /*
  * Holds the remote-config key names and their default version, plus a static fetched flag that
- * FetchComplete sets. Once the flag is true, Update drops all m_OnDataFetched subscribers and
- * disables the component. Because the flag is static, one fetch stops every instance.
+ * FetchComplete sets. Init starts the fetch; FetchComplete, back on the main thread, hands the
+ * m_OnDataFetched subscribers whether new values arrived. Once the flag is true, Update drops all
+ * m_OnDataFetched subscribers and disables the component. Because the flag is static, one fetch
+ * stops every instance.
  */
 using System.Threading.Tasks;
+using Firebase.Extensions;
+using Firebase.RemoteConfig;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -46,10 +50,12 @@ public class InitRemoteConfigBase : MonoBehaviour
 
     private void Init()
     {
+        FirebaseRemoteConfig.FetchAsync().ContinueWithOnMainThread(FetchComplete);
     }
 
     private void FetchComplete(Task fetchTask)
     {
         m_DataFetched = true;
+        if (m_OnDataFetched != null) m_OnDataFetched(FirebaseRemoteConfig.ActivateFetched());
     }
 }

@@ -258,7 +258,9 @@ public class InputProcess : MainComponent
 
         if (m_Components[index].Length == 0) return false;
 
-        for (int i = 0; i < m_Components[index].Length; i++)
+        // An ActionUp may release this finger itself (a floor switch calls ForceUpAll), which
+        // clears the slot: the loop then stops.
+        for (int i = 0; m_Components[index] != null && i < m_Components[index].Length; i++)
         {
             if (m_Components[index][i].enabled)
                 m_Components[index][i].ActionUp(m_MousePos[index]);

@@ -8,6 +8,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.Networking;
+using Firebase.RemoteConfig;
 
 public class MoreAppsBase : UniversalServerAdverts<MoreAppsInfo>
 {
@@ -45,7 +46,7 @@ public class MoreAppsBase : UniversalServerAdverts<MoreAppsInfo>
 
     protected override string GetPersistentPath()
     {
-        return null;
+        return Application.persistentDataPath + "/MoreApps/";
     }
 
     protected virtual void Init(bool newRemoteConfigValues)
@@ -55,6 +56,9 @@ public class MoreAppsBase : UniversalServerAdverts<MoreAppsInfo>
 
     protected void StartLoading()
     {
+        string version = FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.MORE_APPS_VERSION).StringValue;
+        if (version != GetCachedVersion()) DownloadMainJson(version);
+        else LoadFromPersistentIfPossible();
     }
 
     protected override void RequestPngs(MoreAppsInfo objects)
@@ -108,6 +112,7 @@ public class MoreAppsBase : UniversalServerAdverts<MoreAppsInfo>
 
     protected override void DownloadedSuccessfull()
     {
+        SetCachedVersion(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.MORE_APPS_VERSION).StringValue);
         LoadFromPersistentIfPossible();
     }
 }

@@ -8,6 +8,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.Networking;
+using Firebase.RemoteConfig;
 
 public class MoreAppsIconBase : UniversalServerAdverts<MoreAppsInfo>
 {
@@ -47,12 +48,14 @@ public class MoreAppsIconBase : UniversalServerAdverts<MoreAppsInfo>
 
     protected override string GetPersistentPath()
     {
-        return null;
+        return Application.persistentDataPath + "/MoreAppsIcon/";
     }
 
     protected virtual void Init(bool newRemoteConfigValues)
     {
-
+        string version = FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.MORE_APPS_ICON_VERSION).StringValue;
+        if (version != GetCachedVersion()) DownloadMainJson(version);
+        else LoadFromPersistentIfPossible();
     }
 
     protected override void RequestPngs(MoreAppsInfo objects)
@@ -97,6 +100,7 @@ public class MoreAppsIconBase : UniversalServerAdverts<MoreAppsInfo>
 
     protected override void DownloadedSuccessfull()
     {
+        SetCachedVersion(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.MORE_APPS_ICON_VERSION).StringValue);
         LoadFromPersistentIfPossible();
     }
 

@@ -3,14 +3,16 @@
  * m_Info with a version, then requests its image under the name "PushBanner".
  * UniversalServerAdverts drives that sequence; this class supplies the JSON request and the image
  * list. After a successful download it reloads the info saved in PlayerPrefs under m_PrefsKey and
- * calls Setup. Init is subscribed in Awake to run whenever remote config data is fetched; Init and
- * Setup are empty hooks for subclasses.
+ * calls Setup. Init is subscribed in Awake to run whenever remote config data is fetched: it
+ * downloads when the remote version differs from the cached one and otherwise loads the cache.
+ * Setup is an empty hook for subclasses.
  */
 using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using UnityEngine.Events;
+using Firebase.RemoteConfig;
 
 public class PushNotificationsBase : UniversalServerAdverts<PushNotificationInfo>
 {
@@ -32,6 +34,9 @@ public class PushNotificationsBase : UniversalServerAdverts<PushNotificationInfo
 
     protected virtual void Init (bool newRemoteConfigValues)
     {
+        string version = FirebaseRemoteConfig.GetValue (InitRemoteConfigBase.PUSH_NOTIFICATION_VERSION).StringValue;
+        if (version != GetCachedVersion ()) DownloadMainJson (version);
+        else LoadFromPersistentIfPossible ();
     }
 
     protected override void DownloadMainJson (string version)
@@ -70,6 +75,7 @@ public class PushNotificationsBase : UniversalServerAdverts<PushNotificationInfo
 
     protected override void DownloadedSuccessfull ()
     {
+        SetCachedVersion (FirebaseRemoteConfig.GetValue (InitRemoteConfigBase.PUSH_NOTIFICATION_VERSION).StringValue);
         LoadFromPersistentIfPossible ();
     }
 
@@ -90,7 +96,7 @@ public class PushNotificationsBase : UniversalServerAdverts<PushNotificationInfo
 
     protected override string GetPersistentPath ()
     {
-        return null;
+        return Application.persistentDataPath + "/PushNotification/";
     }
 
     protected virtual void Setup ()

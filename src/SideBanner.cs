@@ -5,6 +5,7 @@ using System.IO;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using Firebase.RemoteConfig;
 
 public class SideBanner : MonoBehaviour
 {
@@ -47,6 +48,7 @@ public class SideBanner : MonoBehaviour
 
     private void Init(bool newRemoteConfigValues)
     {
+        StartCoroutine(StartLoadingBanners(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.SIDE_BANNER_VERSION).StringValue == GetCachedVersion()));
     }
 
     private Coroutine m_TweenCoroutine;
@@ -90,6 +92,7 @@ public class SideBanner : MonoBehaviour
             }
 
             SaveJSON(m_JSONData);
+            SetCachedVersion(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.SIDE_BANNER_VERSION).StringValue);
         }
     }
 
@@ -228,6 +231,8 @@ public class SideBanner : MonoBehaviour
 
         if (string.IsNullOrEmpty(www.error))
         {
+            SaveFile(Application.persistentDataPath + "/SideBanner/" + FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.SIDE_BANNER_VERSION).StringValue + "/",
+                www.bytes, (icon ? bc.m_AppName : bc.m_AppName + bc.m_ScreenShots.Count) + ".png");
             var texture = new Texture2D(www.texture.width, www.texture.height, www.texture.format, false);
             www.LoadImageIntoTexture(texture);
             texture.EncodeToPNG();

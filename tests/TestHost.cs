@@ -1,11 +1,17 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Example;
 using UnityEngine;
 
 namespace Tests
 {
-	/// <summary>Starts each test on a fresh player with its own persistent data path.</summary>
+	/// <summary>Starts each test on a fresh player with its own persistent data path, and with the game's static
+	/// state as a new process has it (each run of the game is a new process; the tests share one).</summary>
 	static class TestHost
 	{
 		public static string NewDataPath() { return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")); }
@@ -14,15 +20,64 @@ namespace Tests
 		{
 			Player.EchoConsole = false;
 			Player.Reset(NewDataPath());
+			FreshGameStatics();
+		}
+
+		/// <summary>The game as the example starts it, as a new process of the game, on a data path.</summary>
+		public static Host Start(string dataPath)
+		{
+			Player.EchoConsole = false;
+			FreshGameStatics();
+			return Host.Start(dataPath);
 		}
 
 		/// <summary>The game as the example starts it, run until the title menu is up.</summary>
 		public static Host StartGame()
 		{
-			Player.EchoConsole = false;
-			Host host = Host.Start(NewDataPath());
+			Host host = Start(NewDataPath());
 			Player.Step(120);
 			return host;
+		}
+
+		/// <summary>Each static field of the game's assembly with a maker of the value it had before any run.</summary>
+		static readonly List<KeyValuePair<FieldInfo, Func<object>>> s_Statics = Snapshot();
+
+		static List<KeyValuePair<FieldInfo, Func<object>>> Snapshot()
+		{
+			var list = new List<KeyValuePair<FieldInfo, Func<object>>>();
+			foreach (Type t in typeof(App).Assembly.GetTypes())
+			{
+				if (t.ContainsGenericParameters) continue;
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) list.Add(new KeyValuePair<FieldInfo, Func<object>>(f, Maker(f.GetValue(null))));
+			}
+			return list;
+		}
+
+		/// <summary>Lists, dictionaries and arrays are made anew with their first items; other values are kept.</summary>
+		static Func<object> Maker(object value)
+		{
+			if (value is Array array) { Array copy = (Array)array.Clone(); return () => copy.Clone(); }
+			if (value is IList items && !(value is Array))
+			{
+				object[] first = items.Cast<object>().ToArray();
+				Type type = value.GetType();
+				return () => { IList l = (IList)Activator.CreateInstance(type); foreach (object o in first) l.Add(o); return l; };
+			}
+			if (value is IDictionary map)
+			{
+				DictionaryEntry[] first = map.Cast<DictionaryEntry>().ToArray();
+				Type type = value.GetType();
+				return () => { IDictionary d = (IDictionary)Activator.CreateInstance(type); foreach (DictionaryEntry e in first) d.Add(e.Key, e.Value); return d; };
+			}
+			return () => value;
+		}
+
+		/// <summary>Gives the game's static fields back the values they had before any run.</summary>
+		public static void FreshGameStatics()
+		{
+			foreach (var pair in s_Statics) pair.Key.SetValue(null, pair.Value());
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace Servers
         public Dictionary<string, string> RemoteConfig { get; } = new Dictionary<string, string>
         {
             { "SideBanerVersion", "1" },
-            { "MoreAppsVersion", "1" },
+            { "MoreAppsVersion", "2" },
             { "MoreAppsIconVersion", "1" },
             { "CrossPromoteVersion", "1" },
             { "CrossPromoteUnlockTime", "20" },

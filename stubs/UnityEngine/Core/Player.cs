@@ -46,6 +46,8 @@ namespace UnityEngine
 		public static readonly List<string> ConsoleLines = new List<string>();
 		/// <summary>Exceptions thrown by the game's messages, callbacks and coroutines (logged, as Unity does, and kept here).</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
+		/// <summary>The clips audio sources started (Play and PlayOneShot), by name, in order.</summary>
+		public static readonly List<string> PlayedSounds = new List<string>();
 		internal static event Action Resetting;
 
 		static RuntimePlatform DesktopPlatform()
@@ -60,6 +62,8 @@ namespace UnityEngine
 		/// <summary>Clears every object and all engine state, and starts a fresh run with its own persistent data path.</summary>
 		public static void Reset(string persistentDataPath)
 		{
+			// The last run's objects are gone (fake null), as in a new process: the game's singletons re-take their slots.
+			foreach (GameObject go in s_GameObjects) { go.m_Destroyed = true; foreach (Component c in go.m_Components) c.m_Destroyed = true; }
 			s_GameObjects.Clear();
 			s_Coroutines.Clear();
 			s_Invokes.Clear();
@@ -83,6 +87,7 @@ namespace UnityEngine
 			QuitRequested = HasQuit = PointerOverUI = false;
 			ConsoleLines.Clear();
 			Exceptions.Clear();
+			PlayedSounds.Clear();
 			Time.Reset();
 			Input.Reset();
 			Screen.s_Width = 1920;

@@ -74,6 +74,7 @@ namespace UnityEngine
 			if (m_Playing) { Position(); if (m_Playing) m_Offset = 0f; }
 			m_Playing = true;
 			m_Start = Time.time;
+			Player.PlayedSounds.Add(clip.name);
 		}
 
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
@@ -83,6 +84,7 @@ namespace UnityEngine
 			if (!isActiveAndEnabled || clip == null) return;
 			float end = Rate > 0f ? Time.time + clip.length / Rate : float.PositiveInfinity;
 			m_OneShotEnd = Math.Max(m_OneShotEnd, end);
+			Player.PlayedSounds.Add(clip.name);
 		}
 
 		public void Stop()

@@ -1,0 +1,144 @@
+using System;
+using System.Linq;
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>J37 languages, J38 the Christmas event, J39 the tools the scenes carry.</summary>
+	public class ToolsTests
+	{
+		static Host StartGame(Action<Host> beforeLoad)
+		{
+			TestHost.ResetEngine(); // a fresh game process
+			Host host = TestHost.Start(TestHost.NewDataPath());
+			beforeLoad(host);
+			Player.Step(120);
+			return host;
+		}
+
+		static void EnterFloor3()
+		{
+			Player.Click(Host.Find("Intro/GUI/Play"));
+			Player.Step(60);
+			Player.Click(Host.Find("Intro/GUI/Levels/Floor3"));
+			Player.Step(200);
+		}
+
+		// ---- J37 languages ----------------------------------------------------------------------------------
+
+		[Fact]
+		public void J37_DeviceLanguagePicksTheTextsAndTheLogo()
+		{
+			using (StartGame(h => Player.SystemLanguage = SystemLanguage.French))
+			{
+				Player.RunSeconds(1f);
+				Assert.Equal("Tu aimes le jeu ?", Host.Find("RateAndReview/Canvas/Rate step 1/Question").GetComponent<Text>().text);
+				Assert.Equal("Logo_fr", Host.Find("Intro/GUI/Background/Logo").GetComponent<Image>().sprite.name);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void J37_UnlistedLanguagesFallBackToEnglish()
+		{
+			foreach (var (language, text, logo) in new[]
+			{
+				(SystemLanguage.German, "Gefällt dir das Spiel?", "Logo_de"), (SystemLanguage.Japanese, "Do you like the game?", "Logo_en"),
+			})
+				using (StartGame(h => Player.SystemLanguage = language))
+				{
+					Player.RunSeconds(1f);
+					Assert.Equal(text, Host.Find("RateAndReview/Canvas/Rate step 1/Question").GetComponent<Text>().text);
+					Assert.Equal(logo, Host.Find("Intro/GUI/Background/Logo").GetComponent<Image>().sprite.name);
+				}
+		}
+
+		// ---- J38 Christmas ----------------------------------------------------------------------------------
+
+		/// <summary>The event's rule: 24 Dec 2018 to 1 Jan 2019 give 1 to 9 gifts, and any January day 9.</summary>
+		static int GiftsFor(DateTime day)
+		{
+			if (day.Month == 1) return 9;
+			DateTime first = new DateTime(2018, 12, 24);
+			int n = (int)(day - first).TotalDays + 1;
+			return n >= 1 && n <= 9 ? n : 0;
+		}
+
+		static GameObject XmasButton() { return Host.Find("Game/App/GUI/Xmas"); }
+
+		[Fact]
+		public void J38_ChristmasButtonShowsTheDaysGiftCountWhenTheEventIsOn()
+		{
+			using (StartGame(h => h.Promo.RemoteConfig["ActivateXmasEvent"] = "true"))
+			{
+				EnterFloor3();
+				Assert.True(Host.Find("Game/App/XmasEvent").GetComponent<XmasEvent>().m_EventEnabled); // the config arrived
+				int gifts = GiftsFor(DateTime.Today);
+				Assert.Equal(gifts > 0, XmasButton().activeInHierarchy);
+				if (gifts > 0)
+				{
+					Assert.Equal(gifts.ToString(), XmasButton().transform.Find("Text").GetComponent<Text>().text);
+					Player.Click(XmasButton());
+					Player.RunSeconds(7f);
+					Assert.Equal(gifts, Scenes.Floors[2].GetComponentsInChildren<XmasGiftOpen>().Length);
+				}
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void J38_EventOffHidesTheButtonAndGiftsFallThenOpenOnATap()
+		{
+			using (StartGame(h => { }))
+			{
+				EnterFloor3();
+				XmasEvent xmas = Host.Find("Game/App/XmasEvent").GetComponent<XmasEvent>();
+				Assert.False(xmas.m_EventEnabled);
+				Assert.False(XmasButton().activeSelf);
+
+				// On an event day (count 3) the button summons that many gifts from above onto the floor in view.
+				xmas.m_GiftCount = 3;
+				xmas.ActivateButton();
+				Player.Click(XmasButton());
+				Assert.Equal("4", XmasButton().transform.Find("Text").GetComponent<Text>().text);
+				Assert.False(XmasButton().GetComponent<Button>().interactable);
+				Player.RunSeconds(5f);
+				XmasGiftOpen[] gifts = Scenes.Floors[2].GetComponentsInChildren<XmasGiftOpen>();
+				Assert.Equal(3, gifts.Length);
+				Assert.All(gifts, g => Assert.Equal(Scenes.GroundY(2), g.transform.position.y, 1));
+
+				Host.Tap(gifts[0].transform.position + new Vector3(0f, 0.5f, 0f));
+				Player.RunSeconds(1f);
+				Assert.True(gifts[0] == null);
+				Assert.Single(Scenes.Floors[2].transform.Cast<Transform>(), t => t.name == "Toy" && t.gameObject.activeSelf);
+				Assert.Equal(2, Scenes.Floors[2].GetComponentsInChildren<XmasGiftOpen>().Length);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		// ---- J39 tools ----------------------------------------------------------------------------------------
+
+		[Fact]
+		public void J39_ToolsTheScenesCarryDoTheirPart()
+		{
+			using (TestHost.StartGame())
+			{
+				Assert.InRange(Host.Find("Tools/FPS").GetComponent<ShowFPS>().m_DeltaTime, 0.016f, 0.017f);
+				Assert.Equal(new[] { "1", "2", "3", "4" }, Host.Find("Tools/Quad").transform.Cast<Transform>().Select(t => t.name));
+				Renderer board = Host.Find("Tools/Sign/Board").GetComponent<SpriteRenderer>();
+				Assert.Equal(2002, board.material.renderQueue);
+				Assert.Equal(new Color(1f, 0.8f, 0.2f, 1f), board.material.GetColor("_ColorUnder"));
+				Assert.False(Host.Find("Tools/Movie").GetComponent<AudioSource>().isPlaying);
+				Assert.NotNull(ReferrerManager.m_Instance);
+				Assert.Equal(string.Empty, ReferrerManager.m_Instance.GetLocalUTMValue("utm_source"));
+
+				Host.Find("Tools/Game").SetActive(false);
+				Assert.Contains("GameDIs", Player.ConsoleLines);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+	}
+}
