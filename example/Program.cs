@@ -8,7 +8,8 @@ using UnityEngine.UI;
 namespace Example
 {
 	/// <summary>The example host: starts the game and reads typed commands, one a line, from standard input or a file.
-	/// Usage: dotnet run --project example [-- COMMANDS_FILE] [--data DIR]</summary>
+	/// Usage: dotnet run --project example [-- COMMANDS_FILE] [--data DIR] [--android CHANNEL SERVICE_ID]
+	/// (--android: the player runs as the Android device, whose ad plug-in reports that channel and service id).</summary>
 	public static class Program
 	{
 		const string Help = @"commands:
@@ -25,13 +26,20 @@ namespace Example
 		public static int Main(string[] args)
 		{
 			string data = Path.Combine(Path.GetTempPath(), "example-game-data");
-			string file = null;
+			string file = null, channel = null, serviceId = null;
 			for (int i = 0; i < args.Length; i++)
 				if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+				else if (args[i] == "--android" && i + 2 < args.Length) { channel = args[++i]; serviceId = args[++i]; }
 				else file = args[i];
 			TextReader input = file == null ? Console.In : new StreamReader(file);
 			using (Host.Start(data))
 			{
+				if (channel != null)
+				{
+					Player.Platform = RuntimePlatform.Android;
+					AndroidJavaObject.AdChannel = channel;
+					AndroidJavaObject.ServiceId = serviceId;
+				}
 				Player.Step(120);
 				Console.WriteLine("The game is running. Type 'help' for the commands.");
 				string line;

@@ -55,6 +55,8 @@ namespace Example
 			GrownUpScene.Place();
 			foreach (GameObject root in Player.RootObjects()) StopTweens(root);
 			ThingProps.Place(); // after: its dispensers' hidden templates keep their tweens on, to play when cloned
+			KitchenProps.Place();
+			ToyProps.Place();
 		}
 
 		static void BuildWarning()
