@@ -57,6 +57,7 @@ namespace Example
 			ThingProps.Place(); // after: its dispensers' hidden templates keep their tweens on, to play when cloned
 			KitchenProps.Place();
 			ToyProps.Place();
+			ContainerProps.Place();
 		}
 
 		static void BuildWarning()

@@ -17,13 +17,6 @@ namespace Tests
 
 		static bool Logged(string text) { return Player.ConsoleLines.Any(l => l.Contains(text)); }
 
-		static void EnterFloor(string button)
-		{
-			Player.Click(Host.Find("Intro/GUI/Play"));
-			Player.Step(60);
-			Player.Click(Host.Find("Intro/GUI/Levels/" + button));
-			Player.Step(200);
-		}
 
 		[Fact]
 		public void BuyFloorButtonOpensItsFloorOnTheNoAdsDesktopAndTheKeyLastsARestart()
@@ -33,7 +26,7 @@ namespace Tests
 			using (TestHost.Start(data))
 			{
 				Player.Step(120);
-				EnterFloor("Floor1");
+				TestHost.EnterFloor("Floor1");
 				Assert.Equal(0, App._Instance.m_Camera.m_CurrentFloor);
 				Assert.True(Lock(0).activeInHierarchy);
 				GameObject buy = Lock(0).transform.Find("BuyFloor").gameObject;
@@ -85,7 +78,7 @@ namespace Tests
 				PlayerPrefs.SetInt("AdIndex", 27);
 				Assert.Equal("CROSSPROMO", ads.GetAdType());
 
-				EnterFloor("Floor1");
+				TestHost.EnterFloor("Floor1");
 				GameObject watch = Lock(0).transform.Find("WatchAd").gameObject;
 				// The cross-promo video has loaded, so the button offers an ad.
 				Assert.True(watch.GetComponent<InteractableObject>().m_CanInteract);

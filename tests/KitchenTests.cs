@@ -8,16 +8,6 @@ namespace Tests
 	/// <summary>J16-J17: the props of example/Props/KitchenProps.cs, used with touches on the running game.</summary>
 	public class KitchenTests
 	{
-		static Host Enter(string level)
-		{
-			Host host = TestHost.StartGame();
-			Player.Click(Host.Find("Intro/GUI/Play"));
-			Player.Step(60);
-			Player.Click(Host.Find("Intro/GUI/Levels/" + level));
-			Player.Step(200);
-			return host;
-		}
-
 		static Transform F0(string path) { return Host.Find("Game/Floor0/" + path).transform; }
 
 		/// <summary>A finger pressed at a point, moved to another, held there some frames, and lifted unless told.</summary>
@@ -33,7 +23,7 @@ namespace Tests
 		[Fact]
 		public void TheScoopTakesThePotsFlavourStacksItOnTheConeTheSprinklerDecoratesAndATakenConeLeavesAFreshOne()
 		{
-			using (Enter("Floor1"))
+			using (TestHost.Enter("Floor1"))
 			{
 				Transform scoop = F0("IceCreamStand/Scoop"), cone = F0("IceCreamStand/Cones/Cone");
 				Hold(scoop.position + new Vector3(0f, 0.2f, 0f), F0("IceCreamStand/IceCreamPot").position + new Vector3(0f, 0.3f, 0f), 100, false);
@@ -67,7 +57,7 @@ namespace Tests
 		[Fact]
 		public void TheDoughRolledWithThePinBecomesABaseToppingsStickAndTheOvenBakesItOverHighFlames()
 		{
-			using (Enter("Floor1a"))
+			using (TestHost.Enter("Floor1a"))
 			{
 				Transform dough = F0("DoughBox/Dough"), pin = F0("RollingPin");
 				Host.Drag(dough.position + new Vector3(0f, 0.15f, 0f), dough.position + new Vector3(1.2f, 0.15f, 0f));
@@ -116,7 +106,7 @@ namespace Tests
 		[Fact]
 		public void TheDrinksMachineDropsItsFrontCanAndTheSodaTapFillsTheCupUnderIt()
 		{
-			using (Enter("Floor1a"))
+			using (TestHost.Enter("Floor1a"))
 			{
 				DrinkBoxGroup row = F0("DrinksMashine/Drinks").GetComponent<DrinkBoxGroup>();
 				GameObject front = row.m_Drinks[0], back = row.m_Drinks[2];
@@ -151,7 +141,7 @@ namespace Tests
 		[Fact]
 		public void TheGrillSmokesWhileFoodLiesOnItAndTheFryerTurnsAPotatoIntoFries()
 		{
-			using (Enter("Floor1a"))
+			using (TestHost.Enter("Floor1a"))
 			{
 				Transform burger = F0("Stove/Burger"), grill = F0("Stove/Grill");
 				ParticleSystem smoke = grill.Find("Particle").GetComponent<ParticleSystem>();
@@ -177,7 +167,7 @@ namespace Tests
 		[Fact]
 		public void ShrimpDroppedOnRiceShowsItsToppingAndTheKetchupTiltsAndPoursWhileHeld()
 		{
-			using (Enter("Floor1"))
+			using (TestHost.Enter("Floor1"))
 			{
 				Transform rice = F0("Rice");
 				GameObject shrimp = F0("Shrimp").gameObject;

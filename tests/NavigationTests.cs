@@ -16,10 +16,7 @@ namespace Tests
 		internal static Host EnterFloor3(string side = "")
 		{
 			Host host = TestHost.StartGame();
-			Player.Click(Host.Find("Intro/GUI/Play"));
-			Player.Step(60);
-			Player.Click(Host.Find("Intro/GUI/Levels/Floor3" + side));
-			Player.Step(120);
+			TestHost.EnterFloor("Floor3" + side, 120);
 			return host;
 		}
 

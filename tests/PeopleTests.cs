@@ -8,15 +8,7 @@ namespace Tests
 	/// <summary>J10-J15 on the example's Game scene, floor 3: the props of PeopleProps around its character "Person".</summary>
 	public class PeopleTests
 	{
-		static Host Enter()
-		{
-			Host host = TestHost.StartGame();
-			Player.Click(Host.Find("Intro/GUI/Play"));
-			Player.Step(60);
-			Player.Click(Host.Find("Intro/GUI/Levels/Floor3"));
-			Player.Step(200);
-			return host;
-		}
+		static Host Enter() { return TestHost.Enter("Floor3"); }
 
 		static GameObject F(string path) { return Host.Find("Game/Floor2/" + path); }
 		static Character P { get { return PeopleProps.Person; } }

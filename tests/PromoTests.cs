@@ -27,23 +27,6 @@ namespace Tests
 
 		static int Logged(string text) { return Player.ConsoleLines.Count(l => l.Contains(text)); }
 
-		/// <summary>Answers the parental gate's question as a grown-up does, with its digit buttons.</summary>
-		static void AnswerGate()
-		{
-			KidLock gate = KidLock._Instance;
-			string question = Host.Find("KidLock/Panel/QuestionText").GetComponent<Text>().text;
-			foreach (char digit in gate.m_Answers[Array.IndexOf(gate.m_Questions, question)])
-				Player.Click(Host.Find("KidLock/Panel/" + digit));
-			Player.Step(60);
-		}
-
-		static void EnterFloor(string button)
-		{
-			Player.Click(Host.Find("Intro/GUI/Play"));
-			Player.Step(60);
-			Player.Click(Host.Find("Intro/GUI/Levels/" + button));
-			Player.Step(120);
-		}
 
 		[Fact]
 		public void TheFetchDownloadsTheContentAndSavesIt()
@@ -152,7 +135,7 @@ namespace Tests
 				Player.Step(60);
 				Assert.Null(Player.LastOpenedUrl);
 				Player.Click(apps.Find("AppThree/Open").gameObject);
-				AnswerGate();
+				TestHost.AnswerGate();
 				Assert.Equal("https://store.example/app3", Player.LastOpenedUrl);
 
 				Player.Click(Host.Find("MoreApps/UI/Panel/Content/MainBanner/Video"));
@@ -204,7 +187,7 @@ namespace Tests
 			{
 				Assert.True(CrossPromoteVideo.m_Instance.IsReady());
 				Assert.Equal(2, CrossPromoteVideo.m_Instance.m_Components.Count);
-				EnterFloor("Floor1");
+				TestHost.EnterFloor("Floor1", 120);
 				GameObject watch = Host.Find("Game/Floor0/LockContent/WatchAd");
 				Assert.True(watch.activeInHierarchy);
 
@@ -223,7 +206,7 @@ namespace Tests
 		{
 			using (Start())
 			{
-				EnterFloor("Floor2a");
+				TestHost.EnterFloor("Floor2a", 120);
 				Transform sign = Host.Find("Game/Floor1/SideBannerSign").transform;
 				Assert.Equal(new[] { "SideOne", "SideTwo" }, sign.Cast<Transform>().Where(t => t.name.EndsWith("(Clone)"))
 					.Select(t => t.Find("AppName").GetComponent<TextMesh>().text));
@@ -242,7 +225,7 @@ namespace Tests
 				Assert.Equal(new Vector3(2f, 0f, 0f), first.from);
 
 				Player.Click(layout.GetChild(1).Find("Outline/Button").gameObject);
-				AnswerGate();
+				TestHost.AnswerGate();
 				Assert.Equal("https://store.example/side2", Player.LastOpenedUrl);
 
 				Player.Click(Host.Find("Game/SideBanner/Close"));
@@ -258,20 +241,20 @@ namespace Tests
 			using (Start())
 			{
 				GameObject menuAd = Host.Find("Intro/GUI/MenuAd/Banner");
-				EnterFloor("Floor3");
+				TestHost.EnterFloor("Floor3", 120);
 				Player.Click(Host.Find("Game/App/GUI/Home"));
 				Player.Step(120);
 				Assert.Equal(1, Logged("MenuAd_Hide_PlayedLessThen3"));
 				Assert.False(menuAd.activeSelf);
 
 				Player.RunSeconds(180f);
-				EnterFloor("Floor3");
+				TestHost.EnterFloor("Floor3", 120);
 				Player.Click(Host.Find("Game/App/GUI/Home"));
 				Player.Step(120);
 				Assert.True(menuAd.activeInHierarchy);
 				Assert.Equal(1, PlayerPrefs.GetInt("MenuAd"));
 				Player.Click(Host.Find("Intro/GUI/MenuAd/Banner/Image"));
-				AnswerGate();
+				TestHost.AnswerGate();
 				Assert.StartsWith("https://play.google.com/store/apps/details?id=", Player.LastOpenedUrl);
 				Assert.False(menuAd.activeSelf);
 
@@ -280,10 +263,10 @@ namespace Tests
 				Player.RunSeconds(5f);
 				Assert.NotEqual(slide, promo.m_Tweens[0].from);
 				Player.Click(Host.Find("AdBanner/Image"));
-				AnswerGate();
+				TestHost.AnswerGate();
 				Assert.Equal("https://store.example/adbanner", Player.LastOpenedUrl);
 
-				EnterFloor("Floor2a");
+				TestHost.EnterFloor("Floor2a", 120);
 				Host.Tap(Host.Find("Game/Floor1/SideBannerSign").transform.position);
 				Assert.False(App._Instance.m_Camera.m_EnabledMovement);
 				Player.Click(Host.Find("AdBanner/Button"));

@@ -39,6 +39,34 @@ namespace Tests
 			return host;
 		}
 
+		/// <summary>Presses Play on the title menu, then a level button ("Floor1" is floor 0 entered from the left,
+		/// "Floor1a" from the right), and runs some frames.</summary>
+		public static void EnterFloor(string level, int frames = 200)
+		{
+			Player.Click(Host.Find("Intro/GUI/Play"));
+			Player.Step(60);
+			Player.Click(Host.Find("Intro/GUI/Levels/" + level));
+			Player.Step(frames);
+		}
+
+		/// <summary>The game started and a floor entered from the title menu.</summary>
+		public static Host Enter(string level)
+		{
+			Host host = StartGame();
+			EnterFloor(level);
+			return host;
+		}
+
+		/// <summary>Answers the parental gate's question as a grown-up does, with its digit buttons.</summary>
+		public static void AnswerGate()
+		{
+			KidLock gate = KidLock._Instance;
+			string question = Host.Find("KidLock/Panel/QuestionText").GetComponent<UnityEngine.UI.Text>().text;
+			foreach (char digit in gate.m_Answers[Array.IndexOf(gate.m_Questions, question)])
+				Player.Click(Host.Find("KidLock/Panel/" + digit));
+			Player.Step(60);
+		}
+
 		/// <summary>Each static field of the game's assembly with a maker of the value it had before any run.</summary>
 		static readonly List<KeyValuePair<FieldInfo, Func<object>>> s_Statics = Snapshot();
 

@@ -8,17 +8,6 @@ namespace Tests
 	/// <summary>J16-J22: the props of example/Props/ThingProps.cs, used with touches on the running game.</summary>
 	public class ThingsTests
 	{
-		/// <summary>The game entered from the title menu at a floor button ("Floor1" = floor 0, left half; "Floor1a" its right half).</summary>
-		static Host Enter(string level)
-		{
-			Host host = TestHost.StartGame();
-			Player.Click(Host.Find("Intro/GUI/Play"));
-			Player.Step(60);
-			Player.Click(Host.Find("Intro/GUI/Levels/" + level));
-			Player.Step(200);
-			return host;
-		}
-
 		static Vector3 At(string path, float dx = 0f, float dy = 0f) { return Host.Find(path).transform.position + new Vector3(dx, dy, 0f); }
 
 		// ---- J16 kitchen ----------------------------------------------------------------------------------
@@ -26,7 +15,7 @@ namespace Tests
 		[Fact]
 		public void CoffeeButtonSendsOutACupAndFillsIt()
 		{
-			using (Enter("Floor1"))
+			using (TestHost.Enter("Floor1"))
 			{
 				GameObject machine = Host.Find("Game/Floor0/CoffeMashine");
 				Host.Tap(At("Game/Floor0/CoffeMashine/Button", 0f, 0.2f));
@@ -45,7 +34,7 @@ namespace Tests
 		[Fact]
 		public void FruitReleasedOverTheJuiceMachineBecomesJuiceInTheGlassBelow()
 		{
-			using (Enter("Floor1"))
+			using (TestHost.Enter("Floor1"))
 			{
 				GameObject orange = Host.Find("Game/Floor0/Orange");
 				FillableWater glass = Host.Find("Game/Floor0/Glass").GetComponent<FillableWater>();
@@ -64,7 +53,7 @@ namespace Tests
 		[Fact]
 		public void AnAppleTakenFromTheBoxLeavesACopyAndTheBinSwallowsIt()
 		{
-			using (Enter("Floor1a"))
+			using (TestHost.Enter("Floor1a"))
 			{
 				Transform box = Host.Find("Game/Floor0/FruitBox").transform;
 				GameObject apple = box.Find("Apple").gameObject;
@@ -82,7 +71,7 @@ namespace Tests
 		[Fact]
 		public void TheBoxKeepsThreeTakenApplesAndTheGiftMachineWrapsOneThatATapUnwraps()
 		{
-			using (Enter("Floor1a"))
+			using (TestHost.Enter("Floor1a"))
 			{
 				Transform box = Host.Find("Game/Floor0/FruitBox").transform;
 				GameObject[] taken = new GameObject[4];
@@ -118,7 +107,7 @@ namespace Tests
 		[Fact]
 		public void TheAtmPrintsBanknotesThatStackOnTheWallet()
 		{
-			using (Enter("Floor2"))
+			using (TestHost.Enter("Floor2"))
 			{
 				ATM atm = Host.Find("Game/Floor1/ATM").GetComponent<ATM>();
 				GameObject wallet = Host.Find("Game/Floor1/Wallet");
@@ -144,7 +133,7 @@ namespace Tests
 		[Fact]
 		public void TheRegisterOpensOnATapPricesWhatPassesAndKeepsMoneyInItsDrawer()
 		{
-			using (Enter("Floor2"))
+			using (TestHost.Enter("Floor2"))
 			{
 				Cash cash = Host.Find("Game/Floor1/CashRegister").GetComponent<Cash>();
 				Transform drawer = cash.transform.Find("Drawer");
@@ -180,7 +169,7 @@ namespace Tests
 		[Fact]
 		public void ATapLightsTheLampAndOpensTheDrawer()
 		{
-			using (Enter("Floor4"))
+			using (TestHost.Enter("Floor4"))
 			{
 				GameObject lamp = Host.Find("Game/Floor3/Lamp");
 				Host.Tap(lamp.transform.position + new Vector3(0f, 1f, 0f));
@@ -200,7 +189,7 @@ namespace Tests
 		[Fact]
 		public void TogglesFlipBackAndForthWithTheirSounds()
 		{
-			using (Enter("Floor4"))
+			using (TestHost.Enter("Floor4"))
 			{
 				GameObject lamp = Host.Find("Game/Floor3/Lamp");
 				Host.Tap(lamp.transform.position + new Vector3(0f, 1f, 0f));
@@ -248,7 +237,7 @@ namespace Tests
 		[Fact]
 		public void TheCarDrivesAStepATapWithSpinningWheelsAndTurnsAtItsEnd()
 		{
-			using (Enter("Floor4a"))
+			using (TestHost.Enter("Floor4a"))
 			{
 				MoveCar car = Host.Find("Game/Floor3/Car").GetComponent<MoveCar>();
 				RotatingElement wheel = car.GetComponentInChildren<RotatingElement>();
@@ -275,7 +264,7 @@ namespace Tests
 		[Fact]
 		public void CharactersOnTheDrumsAndTheMicrophonePlayTheirLoopsInTime()
 		{
-			using (Enter("Floor3a"))
+			using (TestHost.Enter("Floor3a"))
 			{
 				Drums2 drums = Host.Find("Game/Floor2/Drums").GetComponent<Drums2>();
 				PushOutInstrument mic = Host.Find("Game/Floor2/Microphone").GetComponent<PushOutInstrument>();
@@ -299,7 +288,7 @@ namespace Tests
 		[Fact]
 		public void TheKeyboardPlaysHigherToTheRightAndAnIdleStandAnswersATapWithItsClick()
 		{
-			using (Enter("Floor3a"))
+			using (TestHost.Enter("Floor3a"))
 			{
 				Synthesizer keys = Host.Find("Game/Floor2/Synthesizer").GetComponent<Synthesizer>();
 				Host.Tap(keys.m_Lowest.position + new Vector3(0.1f, 0f, 0f));
@@ -319,7 +308,7 @@ namespace Tests
 		[Fact]
 		public void TheCameraTakesAPhotoWithAFlash()
 		{
-			using (Enter("Floor4a"))
+			using (TestHost.Enter("Floor4a"))
 			{
 				GameObject camera = Host.Find("Game/Floor3/PhotoCamera");
 				Host.Tap(camera.transform.position + new Vector3(0f, 1.5f, 0f));
@@ -339,7 +328,7 @@ namespace Tests
 		[Fact]
 		public void TheBackdropRollsToTheNextOfItsFivePicturesAndWrapsAround()
 		{
-			using (Enter("Floor4a"))
+			using (TestHost.Enter("Floor4a"))
 			{
 				Transform backdrop = Host.Find("Game/Floor3/PhotoBackground").transform;
 				for (int i = 1; i <= 5; i++)
@@ -360,7 +349,7 @@ namespace Tests
 		[Fact]
 		public void ATappedBellRingsAndAStackedBanknoteSparkles()
 		{
-			using (Enter("Floor4"))
+			using (TestHost.Enter("Floor4"))
 			{
 				GameObject bell = Host.Find("Game/Floor3/Bell");
 				Host.Tap(bell.transform.position + new Vector3(0f, 0.3f, 0f));

@@ -19,13 +19,6 @@ namespace Tests
 			return host;
 		}
 
-		static void EnterFloor3()
-		{
-			Player.Click(Host.Find("Intro/GUI/Play"));
-			Player.Step(60);
-			Player.Click(Host.Find("Intro/GUI/Levels/Floor3"));
-			Player.Step(200);
-		}
 
 		// ---- J37 languages ----------------------------------------------------------------------------------
 
@@ -74,7 +67,7 @@ namespace Tests
 		{
 			using (StartGame(h => h.Promo.RemoteConfig["ActivateXmasEvent"] = "true"))
 			{
-				EnterFloor3();
+				TestHost.EnterFloor("Floor3");
 				Assert.True(Host.Find("Game/App/XmasEvent").GetComponent<XmasEvent>().m_EventEnabled); // the config arrived
 				int gifts = GiftsFor(DateTime.Today);
 				Assert.Equal(gifts > 0, XmasButton().activeInHierarchy);
@@ -94,7 +87,7 @@ namespace Tests
 		{
 			using (StartGame(h => { }))
 			{
-				EnterFloor3();
+				TestHost.EnterFloor("Floor3");
 				XmasEvent xmas = Host.Find("Game/App/XmasEvent").GetComponent<XmasEvent>();
 				Assert.False(xmas.m_EventEnabled);
 				Assert.False(XmasButton().activeSelf);

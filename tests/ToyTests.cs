@@ -8,16 +8,6 @@ namespace Tests
 	/// <summary>J18-J19: the props of example/Props/ToyProps.cs, used with touches on the running game.</summary>
 	public class ToyTests
 	{
-		static Host Enter(string level)
-		{
-			Host host = TestHost.StartGame();
-			Player.Click(Host.Find("Intro/GUI/Play"));
-			Player.Step(60);
-			Player.Click(Host.Find("Intro/GUI/Levels/" + level));
-			Player.Step(200);
-			return host;
-		}
-
 		static GameObject F(int floor, string name) { return Host.Find("Game/Floor" + floor + "/" + name); }
 		static Vector3 Up(GameObject g, float dy = 0.2f) { return g.transform.position + new Vector3(0f, dy, 0f); }
 
@@ -26,7 +16,7 @@ namespace Tests
 		[Fact]
 		public void TheBagsHandleStaysUpInAShoppersHandsAndDropsWhenPutDown()
 		{
-			using (Enter("Floor2a"))
+			using (TestHost.Enter("Floor2a"))
 			{
 				GameObject bag = F(1, "ShopBag");
 				Transform handle = bag.transform.Find("ShopBagHolder");
@@ -46,7 +36,7 @@ namespace Tests
 		[Fact]
 		public void ThingsLeftOnTheBeltSlideLeftWithASoundButNotWhileHeld()
 		{
-			using (Enter("Floor2a"))
+			using (TestHost.Enter("Floor2a"))
 			{
 				GameObject cereal = F(1, "Cereal");
 				TriggerDrag belt = F(1, "Belt").GetComponent<TriggerDrag>();
@@ -74,7 +64,7 @@ namespace Tests
 		[Fact]
 		public void TheBroomSwishesWhileMovedAndFadesTheLitterItPassesUntilItIsGone()
 		{
-			using (Enter("Floor2a"))
+			using (TestHost.Enter("Floor2a"))
 			{
 				GameObject broom = F(1, "Broom"), litter = F(1, "Fallen");
 				AudioSource swish = broom.GetComponent<AudioSource>();
@@ -98,7 +88,7 @@ namespace Tests
 		[Fact]
 		public void ThePuckTurnsOverWhereItLandsButNotOnTheIceAndAPressStandsItUp()
 		{
-			using (Enter("Floor2"))
+			using (TestHost.Enter("Floor2"))
 			{
 				GameObject puck = F(1, "Puck");
 				Host.Drag(Up(puck, 0.1f), Up(puck, 1.5f) + new Vector3(-1.5f, 0f, 0f));
@@ -120,7 +110,7 @@ namespace Tests
 		[Fact]
 		public void DecorationsTurnGrowScrollAndBackgroundCarsDriveByNowAndThen()
 		{
-			using (Enter("Floor2a"))
+			using (TestHost.Enter("Floor2a"))
 			{
 				Transform d = F(1, "Decorations").transform;
 				float fan = d.Find("Fan").eulerAngles.z, wheel = d.Find("Wheel").eulerAngles.z;
@@ -148,7 +138,7 @@ namespace Tests
 		[Fact]
 		public void TheVansBackDoorsOpenOnATapAndShutOnAPressOnThem()
 		{
-			using (Enter("Floor4"))
+			using (TestHost.Enter("Floor4"))
 			{
 				GameObject van = F(3, "Van");
 				Transform doors = van.transform.Find("BackDoors");
@@ -172,7 +162,7 @@ namespace Tests
 		[Fact]
 		public void ClickToysLightShowBounceAndSoundAndComeBack()
 		{
-			using (Enter("Floor4"))
+			using (TestHost.Enter("Floor4"))
 			{
 				SpriteRenderer sign = F(3, "Sign").GetComponent<SpriteRenderer>();
 				Host.Tap(Up(sign.gameObject, 0.4f));
@@ -217,7 +207,7 @@ namespace Tests
 		[Fact]
 		public void TheExtinguisherSpraysWhileHeldAndGoesBackWhenLetGoInItsHolder()
 		{
-			using (Enter("Floor4a"))
+			using (TestHost.Enter("Floor4a"))
 			{
 				GameObject ext = F(3, "FireExtinguisher");
 				Vector3 home = ext.transform.position;
@@ -246,7 +236,7 @@ namespace Tests
 		[Fact]
 		public void ABallLetGoInTheHoopDropsThroughWithTheNetSwinging()
 		{
-			using (Enter("Floor4a"))
+			using (TestHost.Enter("Floor4a"))
 			{
 				GameObject ball = F(3, "Ball"), hoop = F(3, "Basketball");
 				Host.Drag(Up(ball), Up(hoop, 0.3f));
@@ -264,7 +254,7 @@ namespace Tests
 		[Fact]
 		public void TheRopeAnimatesAShopperAndLocksOutTheHoopWhichSquashesWhereItFalls()
 		{
-			using (Enter("Floor2a"))
+			using (TestHost.Enter("Floor2a"))
 			{
 				Character shopper = F(1, "Shopper").GetComponent<Character>();
 				RopeJump rope = F(1, "JumpRope").GetComponent<RopeJump>();
