@@ -24,7 +24,8 @@ namespace Example
 			Teddy(f1, new Vector3(0.4f, 5f, 0f));
 			Tray(f1, new Vector3(2f, 5f, 0f));
 			ThingProps.Item("Donut", f1, new Vector3(3.4f, 5f, 0f), 0.3f, 0.2f, typeof(GravityObject));
-			foreach (float x in new[] { 4.5f, 5.3f }) Cup(f1, x == 4.5f ? "Cup1" : "Cup2", new Vector3(x, 5f, 0f));
+			Cup(f1, "Cup1", new Vector3(4.5f, 5f, 0f));
+			Cup(f1, "Cup2", new Vector3(5.3f, 5f, 0f));
 			Napkins(f1, new Vector3(6.8f, 5f, 0f));
 			SweetsBox(f3, new Vector3(0.3f, 1f, 0f));
 		}
@@ -79,7 +80,7 @@ namespace Example
 		public static GameObject Teddy(Transform parent, Vector3 pos)
 		{
 			GameObject t = ThingProps.Item("Teddy", parent, pos, 0.4f, 0.4f, typeof(GravityObject), typeof(InBagPosition));
-			t.GetComponent<InBagPosition>().m_Position = new Vector3(0f, 0.3f, 0f);
+			t.GetComponent<InBagPosition>().m_Position = new Vector3(0f, 0.3f, -0.1f);
 			t.GetComponent<InBagPosition>().m_Rotation = new Vector3(0f, 0f, 15f);
 			return t;
 		}
