@@ -250,5 +250,58 @@ namespace Tests
 				Console.SetOut(console);
 			}
 		}
+
+		[Fact]
+		public void CompletionPanelAndAndroidVideoHintGrantNothing()
+		{
+			Player.EchoConsole = false;
+			int Count(string s) { return Player.ConsoleLines.Count(l => l.Contains(s)); }
+			using (TestHost.StartGame())
+			{
+				// The completion panel mutes the game and asks for the big native ad (none is loaded without ads),
+				// then closes itself after 2 s, unmutes and brings the bottom banner back.
+				GameObject done = Host.Find("ADS_Center/GUI/CompletePanel");
+				int banners = Count("ShowBannerBottom");
+				done.SetActive(true);
+				Assert.Equal(0f, AudioListener.volume);
+				Assert.True(Logged("ShowBigNative Failed"));
+				Player.RunSeconds(1.9f);
+				Assert.True(done.activeSelf);
+				Player.RunSeconds(0.2f);
+				Assert.False(done.activeSelf);
+				Assert.Equal(1f, AudioListener.volume);
+				Assert.True(Logged("CloseBigNative"));
+				Assert.Equal(banners + 1, Count("ShowBannerBottom"));
+				Assert.False(Logged("Android:"));
+				Assert.Empty(Player.Exceptions);
+			}
+			using (TestHost.Start(TestHost.NewDataPath()))
+			{
+				Player.Platform = RuntimePlatform.Android;
+				AndroidJavaObject.AdChannel = "HUAWEI";
+				Player.Step(120);
+				// The run ends at the package check in the Game scene's first frame; no frame runs after it.
+				Assert.True(Player.HasQuit);
+				Assert.Null(Host.Find("LoadingAdCanvas(Clone)"));
+
+				// What the device still delivers reaches the objects left: the message dialog's callback asks for
+				// storage access, which the device does not grant.
+				Host.Find("AndroidMessage").SendMessage("OnMessagePopUpCallBack");
+				Assert.True(Logged("message callback"));
+
+				// A tip's video on this channel: no video is ready, so the loading hint says it failed; no reward.
+				bool given = false;
+				ADS_Center.Instance.ADD_TipPanl("Unlock?", true, () => given = true);
+				Player.Click(Host.Find("TipCanvas(Clone)").transform.Find("TipPanl/Yes").gameObject);
+				Transform hint = Host.Find("LoadingAdCanvas(Clone)").transform;
+				Assert.True(hint.Find("LoadingAds").gameObject.activeSelf);
+				Assert.Equal("Video Loading Fail !!", hint.Find("LoadingAds/Result").GetComponent<Text>().text);
+				Assert.True(Logged("currentActivity.isVideoReady()"));
+				Assert.True(Logged("currentActivity.isCn()"));
+				Assert.False(Logged("playVideo"));
+				Assert.False(given);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
 	}
 }

@@ -199,6 +199,32 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void J34_NewsFieldSendsATypedAddressAndShowsDoneOrError()
+		{
+			using (Host host = TestHost.StartGame())
+			{
+				const string news = "GrownUps/UI/Panel/Scroll View/SlideContent/News/";
+				OpenGrownUps();
+				Host.Find(news + "Input").GetComponent<InputField>().text = "parent@example.com";
+				Player.Click(Host.Find(news + "Send"));
+				Assert.True(Player.StepUntil(() => Shown(news + "Info").text == "Done", 600));
+				Assert.Equal(new[] { "parent@example.com" }, host.MailList.MembersOf("example-list"));
+
+				// A malformed address is dropped by the plug-in unanswered; an unreachable list shows the error.
+				Host.Find(news + "Input").GetComponent<InputField>().text = "other.example.com";
+				Player.Click(Host.Find(news + "Send"));
+				Player.Step(60);
+				Assert.Equal("Done", Shown(news + "Info").text);
+				Player.AddressMap["https://us4.api.mailchimp.com"] = host.Promo.BaseUrl;
+				Host.Find(news + "Input").GetComponent<InputField>().text = "other@example.com";
+				Player.Click(Host.Find(news + "Send"));
+				Assert.True(Player.StepUntil(() => Shown(news + "Info").text == "Error", 60 * 30));
+				Assert.Equal(new[] { "parent@example.com" }, host.MailList.MembersOf("example-list"));
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
 		// ---- J35 rating prompt ------------------------------------------------------------------------------
 
 		static bool RatePrompt() { return Host.Find("RateAndReview/Canvas/Rate step 1").activeSelf; }

@@ -49,6 +49,25 @@ namespace Tests
 				}
 		}
 
+		[Fact]
+		public void J37_TitleShowsTheFloorCountInTheLanguageAndTheLoadingLabelTurnsToTapToContinue()
+		{
+			TestHost.ResetEngine();
+			using (TestHost.Start(TestHost.NewDataPath()))
+			{
+				Player.SystemLanguage = SystemLanguage.Italian;
+				Player.Step(30);
+				Assert.Equal("加载中", Host.Find("Intro/GUI/Loading").GetComponent<Text>().text);
+				Assert.Equal("4 piani da esplorare", Host.Find("Intro/GUI/FloorCount").GetComponent<Text>().text);
+				Player.RunSeconds(2.1f);
+				Assert.Equal("点击继续", Host.Find("Intro/GUI/Loading").GetComponent<Text>().text);
+
+				Host.Find("Intro/GUI/FloorCount").GetComponent<LocalizedTextReplaceNumber>().Translate("en");
+				Assert.Equal("4 piani da esplorare", Host.Find("Intro/GUI/FloorCount").GetComponent<Text>().text); // the device's language wins, the number replaced again
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
 		// ---- J38 Christmas ----------------------------------------------------------------------------------
 
 		/// <summary>The event's rule: 24 Dec 2018 to 1 Jan 2019 give 1 to 9 gifts, and any January day 9.</summary>
@@ -130,6 +149,32 @@ namespace Tests
 
 				Host.Find("Tools/Game").SetActive(false);
 				Assert.Contains("GameDIs", Player.ConsoleLines);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void J39_ContourClosesTheBuildingOutlineOnItsLineRenderer()
+		{
+			using (TestHost.StartGame())
+			{
+				PolygonBuilding building = Host.Find("Tools/Building").GetComponent<PolygonBuilding>();
+				GameObject go = Host.Find("Tools/Building/Contour");
+				LineRendererContours contour = go.GetComponent<LineRendererContours>();
+				contour.SetVertices(building.m_GroundVertexes);
+				contour.CreateContours();
+				LineRenderer line = Assert.Single(go.GetComponents<LineRenderer>());
+				Assert.False(line.useWorldSpace);
+				Assert.Equal(0.1f, line.startWidth);
+				Assert.Equal(new[] { new Vector3(0f, 0f, -0.1f), new Vector3(4f, 0f, -0.1f), new Vector3(4f, 2f, -0.1f), new Vector3(0f, 2f, -0.1f), new Vector3(0f, 0f, -0.1f) },
+					Enumerable.Range(0, line.positionCount).Select(line.GetPosition));
+				contour.ClearPoints();
+				Assert.Equal(0, line.positionCount);
+
+				// The building's own call puts a new contour with a line of its own on a child.
+				building.CreateContour(building.m_GroundVertexes);
+				LineRenderer added = building.transform.GetChild(building.transform.childCount - 1).GetComponent<LineRenderer>();
+				Assert.Equal(5, added.positionCount);
 				Assert.Empty(Player.Exceptions);
 			}
 		}

@@ -26,8 +26,9 @@ namespace Example
 			return ads;
 		}
 
-		/// <summary>ADS_Center with Escape-to-quit, its tip and loading panel templates (a tip shows the big native ad
-		/// while it is up), the start banner and the big banner with its close button.</summary>
+		/// <summary>ADS_Center with Escape-to-quit, its tip, loading and video-loading panel templates (a tip shows the
+		/// big native ad while it is up), the start banner, the big banner with its close button and the completion
+		/// panel (2 s).</summary>
 		public static ADS_Center BuildAdsCenter()
 		{
 			ADS_Center center = Go("ADS_Center", null, typeof(ADS_Center), typeof(EscpaceQuit)).GetComponent<ADS_Center>();
@@ -40,14 +41,28 @@ namespace Example
 			Label("Title", panel);
 			SetField(center, "_TipPanl", tip);
 			SetField(center, "_LoadingPanl", Go("LoadingCanvas", templates, typeof(Canvas), typeof(LoadingPanl)));
+			UnityEngine.Object.FindObjectOfType<CytarenSdk>().loadingAdPref = BuildLoadingVideoAds(templates);
 
 			Transform gui = Ui("GUI", center.transform, typeof(Canvas)).transform;
 			Ui("Banner", gui, typeof(Banner_Start));
 			GameObject big = Ui("BigBanner", gui, typeof(Image), typeof(BigBanner));
 			Btn("Close", big.transform, new Vector2(400f, 250f)).GetComponent<Button>().onClick.AddListener(big.GetComponent<BigBanner>().Close);
+			Ui("CompletePanel", gui, typeof(Image)).Inactive().AddComponent<Native_Complete>().LoadTime = 2f;
 
 			Go("Loadbanner", null, typeof(Loadbanner), typeof(UmengAndroidLifeCycleCallBack));
+			Go("AndroidMessage", null, typeof(AndroidMessage)); // the device's message dialog calls back to it
 			return center;
+		}
+
+		/// <summary>The SDK's video-loading hint template (shown when a reward video is not ready on the device):
+		/// its result text inside the panel it shows for a second.</summary>
+		public static LoadingVideoAdsProcess BuildLoadingVideoAds(Transform templates)
+		{
+			GameObject canvas = Go("LoadingAdCanvas", templates, typeof(Canvas), typeof(LoadingVideoAdsProcess));
+			LoadingVideoAdsProcess hint = canvas.GetComponent<LoadingVideoAdsProcess>();
+			hint.loading_ads = Ui("LoadingAds", canvas.transform, typeof(Image)).Inactive();
+			hint.loading_result = Label("Result", hint.loading_ads.transform).gameObject;
+			return hint;
 		}
 
 		/// <summary>The title menu's more-games, quit and privacy buttons, and the level list's banner.</summary>

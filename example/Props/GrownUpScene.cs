@@ -1,4 +1,5 @@
 using System;
+using MailChimp;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Vehicles.Ball;
@@ -18,6 +19,8 @@ namespace Example
 			BuildXmas();
 			BuildLocalizedLogo();
 			BuildTools();
+			BuildNews();
+			BuildIntroTexts();
 		}
 
 		/// <summary>RateAndReview on its own root: Canvas/Fader and Canvas/Rate step 1 (Yes, No, a feedback button and
@@ -123,10 +126,36 @@ namespace Example
 
 			GameObject sign = Go("Sign", tools.transform, typeof(SetRenderQueue));
 			Go("Board", sign.transform, typeof(SpriteRenderer), typeof(CreateMaterialInstance)).GetComponent<CreateMaterialInstance>().m_Color = new Color(1f, 0.8f, 0.2f, 1f);
-			Go("Building", tools.transform, typeof(PolygonBuilding), typeof(PolygonCollider2D), typeof(DrawPolyCollider));
+			PolygonBuilding building = Go("Building", tools.transform, typeof(PolygonBuilding), typeof(PolygonCollider2D), typeof(DrawPolyCollider)).GetComponent<PolygonBuilding>();
+			for (int i = 0; i < 4; i++) building.m_GroundVertexes.Add(Go("P" + i, building.transform, new Vector3(i % 3 == 0 ? 0f : 4f, i < 2 ? 0f : 2f, 0f)).transform);
+			Go("Contour", building.transform, new Vector3(0f, 0f, 0.1f), typeof(LineRenderer), typeof(LineRendererContours)); // as CreateContour leaves it
 			Go("Quad", tools.transform, typeof(CreateCube));
 			tools.SetActive(true);
 			return tools;
+		}
+
+		/// <summary>The newsletter field on the grown-ups page: an address box, a Send button and the info text, sent
+		/// through the page's mail-list plug-in.</summary>
+		public static SubscribeNews BuildNews()
+		{
+			SubscribeNews news = Ui("News", Host.Find("GrownUps/UI/Panel/Scroll View/SlideContent").transform, typeof(SubscribeNews)).GetComponent<SubscribeNews>();
+			news.mailchimpPlugin = Host.Find("GrownUps/MailChimp").GetComponent<MailchimpPlugin>();
+			news.input = Ui("Input", news.transform, typeof(InputField)).GetComponent<InputField>();
+			news.info = Label("Info", news.transform);
+			Btn("Send", news.transform, new Vector2(0f, -80f)).GetComponent<Button>().onClick.AddListener(news.SubscribeOnClick);
+			return news;
+		}
+
+		/// <summary>Two title-menu texts: the floor count (the translation's 20 replaced by the floors the game has) and
+		/// the loading label that turns into "tap to continue".</summary>
+		public static void BuildIntroTexts()
+		{
+			LocalizedTextReplaceNumber floors = Label("FloorCount", Scenes.IntroGui.transform).gameObject.AddComponent<LocalizedTextReplaceNumber>();
+			((RectTransform)floors.transform).anchoredPosition = new Vector2(0f, -250f);
+			floors.m_TextKey = "Intro.Floors";
+			floors.m_NumberToReplace = 20;
+			floors.m_NewNumber = Scenes.Floors.Count;
+			Label("Loading", Scenes.IntroGui.transform).gameObject.AddComponent<LocalizeTextCdd>().transform.SetAsFirstSibling();
 		}
 	}
 }
