@@ -282,5 +282,93 @@ namespace Tests
 				Assert.Empty(Player.Exceptions);
 			}
 		}
+
+		[Fact]
+		public void ConfettiHidesItselfAndBubblesAreGoneForGoodAfterTheirDelay()
+		{
+			using (TestHost.Enter("Floor4"))
+			{
+				GameObject popper = F(3, "Popper"), confetti = popper.transform.Find("Confetti").gameObject;
+				Host.Tap(Up(popper, 0.3f));
+				Assert.True(confetti.activeSelf);
+				Player.RunSeconds(0.4f);
+				Assert.True(confetti.activeSelf);
+				Player.RunSeconds(0.2f);
+				Assert.False(confetti.activeSelf);
+
+				GameObject blower = F(3, "BubbleBlower");
+				Host.Tap(Up(blower, 0.3f));
+				Assert.True(blower.transform.Find("Bubbles").gameObject.activeSelf);
+				Player.RunSeconds(1.1f);
+				Assert.Null(blower.transform.Find("Bubbles"));
+				Host.Tap(Up(blower, 0.3f));
+				Player.Step(2);
+				Assert.Equal(0, blower.transform.childCount);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		// ---- J20 music ------------------------------------------------------------------------------------
+
+		static void Drop(GameObject g, Vector3 to)
+		{
+			Vector3 from = Up(g);
+			Player.TouchDown(0, Host.ToScreen(from));
+			Player.Step(2);
+			for (int i = 1; i <= 20; i++) { Player.TouchMove(0, Host.ToScreen(Vector3.Lerp(from, to, i / 20f))); Player.Step(); }
+			Player.RunSeconds(0.1f);
+			Player.TouchUp(0);
+			Player.Step(2);
+		}
+
+		[Fact]
+		public void TheViolinAndTheClapperPlayInTimeWithTheDrumsWithTheirOtherHalfInTheLeftHand()
+		{
+			using (TestHost.Enter("Floor3a"))
+			{
+				Character[] band = Host.Find("Game/Floor2").GetComponentsInChildren<Character>().Where(c => c.transform.position.x > 11.5f).ToArray();
+				AudioSource drums = F(2, "Drums").GetComponent<AudioSource>();
+				Host.Drag(band[0].transform.position + Vector3.up, drums.transform.position + Vector3.up);
+				Player.RunSeconds(0.7f);
+				Transform spine = band[1].transform.Find("Body1/Spine1/Spine2/Spine3"), right = spine.Find("RightArm1 1/RightArm2 1/RightArm3 1"), left = spine.Find("LeftArm1 1/LeftArm2 1/LeftArm3 1");
+
+				GameObject violin = F(2, "Violin");
+				Transform bow = violin.transform.Find("Stick");
+				Drop(violin, left.position);
+				Player.RunSeconds(0.5f);
+				AudioSource sound = violin.GetComponent<AudioSource>();
+				Assert.Same(right, violin.transform.parent);
+				Assert.Same(left, bow.parent);
+				Assert.True(bow.gameObject.activeSelf);
+				Assert.True(sound.isPlaying && sound.loop);
+				Assert.Equal("ViolinLoop", sound.clip.name);
+				Assert.Equal(drums.time, sound.time, 2);
+				Assert.True(band[1].m_Animator.GetBool("Violin"));
+
+				Host.Drag(Up(violin), Up(violin) + new Vector3(-2f, 0f, 0f));
+				Player.RunSeconds(1f);
+				Assert.False(sound.isPlaying);
+				Assert.Same(violin.transform, bow.parent);
+				Assert.False(bow.gameObject.activeSelf);
+				Assert.Equal(1, App._Instance.m_Sounds.m_InstrumentCount);
+
+				GameObject clapper = F(2, "Clapper");
+				Transform clap = clapper.transform.Find("Clap");
+				Vector3 home = clap.localPosition;
+				Drop(clapper, right.position);
+				Player.RunSeconds(0.5f);
+				Assert.Same(right, clapper.transform.parent);
+				Assert.Same(left, clap.parent);
+				Assert.Equal(new Vector3(0f, -0.1f, 0f), clap.localPosition);
+				Assert.True(band[1].m_Animator.GetBool("Clapping"));
+				Assert.Equal(drums.time, clapper.GetComponent<AudioSource>().time, 2);
+				Host.Drag(Up(clapper), Up(clapper) + new Vector3(-2f, 0f, 0f));
+				Player.RunSeconds(1f);
+				Assert.Same(clapper.transform, clap.parent);
+				Assert.Equal(home, clap.localPosition);
+				Assert.False(band[1].m_Animator.GetBool("Clapping"));
+				Assert.Empty(Player.Exceptions);
+			}
+		}
 	}
 }

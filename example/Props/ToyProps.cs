@@ -4,7 +4,7 @@ using static Example.UiBuilder;
 namespace Example
 {
 	/// <summary>The Game scene's objects for the rest of J18-J19 (shop bag, broom, fire extinguisher, ball, puck, click toys, van,
-	/// moving decorations, rope and hoop). Built after the scene's tweens are stopped, so each shown prop's tweens are stopped here.</summary>
+	/// moving decorations, rope and hoop, party popper and bubbles) and the rest of J20 (violin, clapper). Built after the scene's tweens are stopped, so each shown prop's tweens are stopped here.</summary>
 	public static class ToyProps
 	{
 		/// <summary>Layer of the ice the puck slides on without turning over.</summary>
@@ -12,7 +12,7 @@ namespace Example
 
 		public static void Place()
 		{
-			Transform f1 = Scenes.Floors[1].transform, f3 = Scenes.Floors[3].transform;
+			Transform f1 = Scenes.Floors[1].transform, f2 = Scenes.Floors[2].transform, f3 = Scenes.Floors[3].transform;
 			// Floor 1, right of the belt: a shopper with a bag, a cereal box, the broom with litter; the rope and hoop on hooks.
 			ThingProps.Musician(f1, 1, new Vector3(10f, 1f, 0f)).name = "Shopper";
 			ShopBag(f1, new Vector3(8.5f, 1f, 0f));
@@ -31,9 +31,14 @@ namespace Example
 			StarButton(f3, new Vector3(-9f, 4.5f, 0f));
 			Spring(f3, new Vector3(-7.5f, 4.5f, 0f));
 			Horn(f3, new Vector3(-6f, 4.5f, 0f));
+			Popper(f3, new Vector3(-4.5f, 4.5f, 0f));
+			BubbleBlower(f3, new Vector3(-3f, 4.5f, 0f));
 			Extinguisher(f3, new Vector3(11f, 4f, 0f));
 			Basket(f3, new Vector3(13f, 5.5f, 0f));
 			ThingProps.Item("Ball", f3, new Vector3(12.5f, 1f, 0f), 0.4f, 0.4f, typeof(GravityObject));
+			// Floor 2, between the microphone and the band: the violin and the clapper.
+			Violin(f2, 2, new Vector3(10.3f, 1f, 0f));
+			Clapper(f2, 2, new Vector3(11f, 1f, 0f));
 		}
 
 		static GameObject Pic(string name, Transform parent, Vector3 pos, params System.Type[] comps)
@@ -235,6 +240,61 @@ namespace Example
 			s.m_LockAnimation = true;
 			r.SetActive(true);
 			return s;
+		}
+
+		/// <summary>A party popper (EnableObjectOnClick): a tap shows its confetti, which hides itself after half a second (DeactivateAfterDelay).</summary>
+		public static EnableObjectOnClick Popper(Transform parent, Vector3 pos)
+		{
+			EnableObjectOnClick p = Clickable("Popper", parent, pos, 0.6f, 0.6f, typeof(EnableObjectOnClick)).GetComponent<EnableObjectOnClick>();
+			p.m_Target = Go("Confetti", p.transform, new Vector3(0f, 1f, 0f), typeof(ParticleSystem), typeof(DeactivateAfterDelay)).Inactive();
+			p.m_Target.GetComponent<DeactivateAfterDelay>().m_Delay = 0.5f;
+			return p;
+		}
+
+		/// <summary>A bubble blower (EnableObjectOnClick): a tap lets out its bubbles, which are gone for good after a second (DestroyAfterDelay).</summary>
+		public static EnableObjectOnClick BubbleBlower(Transform parent, Vector3 pos)
+		{
+			EnableObjectOnClick b = Clickable("BubbleBlower", parent, pos, 0.6f, 0.6f, typeof(EnableObjectOnClick)).GetComponent<EnableObjectOnClick>();
+			b.m_Target = Go("Bubbles", b.transform, new Vector3(0f, 1f, 0f), typeof(ParticleSystem), typeof(DestroyAfterDelay)).Inactive();
+			return b;
+		}
+
+		// ---- J20 ------------------------------------------------------------------------------------------
+
+		/// <summary>An instrument a character holds in its right hand (in front of it), playing its loop in time with the band (state name, looping clip).</summary>
+		static T Instrument<T>(string name, Transform parent, int floor, Vector3 pos, string state) where T : InstrumentMount
+		{
+			GameObject go = ThingProps.Item(name, parent, pos, 0.6f, 0.4f, false, typeof(AudioSource), typeof(T));
+			T m = go.GetComponent<T>();
+			m.m_PFloor = floor;
+			m.m_Type = MountType.Instrument;
+			m.m_HandType = MountToOtherHand.HandType.Right;
+			m.m_Position = new Vector3(0f, 0f, -0.1f);
+			m.m_AnimationStateName = state;
+			m.m_MusicSound = Clip(name + "Loop", 2f);
+			m.m_ClickSound = Clip(name + "Click", 0.2f);
+			return m;
+		}
+
+		/// <summary>A violin (Violin): in a character's right hand it plays, with its bow (Stick) in the left.</summary>
+		public static Violin Violin(Transform parent, int floor, Vector3 pos)
+		{
+			Violin v = Instrument<Violin>("Violin", parent, floor, pos, "Violin");
+			Pic("Stick", v.transform, new Vector3(0.3f, 0.2f, 0f)).SetActive(false);
+			v.m_StickTransform = new TransformStruct { m_Position = new Vector3(0f, -0.1f, 0f), m_Rotation = new Vector3(0f, 0f, 45f), m_Scale = Vector3.one };
+			v.gameObject.SetActive(true);
+			return v;
+		}
+
+		/// <summary>A clapper (ClapperMount): in a character's right hand it claps, its other half (its first child) in the left.</summary>
+		public static ClapperMount Clapper(Transform parent, int floor, Vector3 pos)
+		{
+			ClapperMount c = Instrument<ClapperMount>("Clapper", parent, floor, pos, "Clapping");
+			Pic("Clap", c.transform, new Vector3(0.15f, 0.2f, 0f));
+			c.m_MountPosition = new Vector3(0f, -0.1f, 0f);
+			c.m_MountRotation = new Vector3(0f, 0f, 180f);
+			c.gameObject.SetActive(true);
+			return c;
 		}
 	}
 }
