@@ -222,7 +222,7 @@ namespace UnityEngine
 		public const int AllLayers = -1;
 		public static bool queriesHitTriggers = true;
 		public static bool queriesStartInColliders = true;
-		static readonly HashSet<(Collider2D, Collider2D)> s_Touching = new HashSet<(Collider2D, Collider2D)>();
+		static List<(Collider2D, Collider2D)> s_Touching = new List<(Collider2D, Collider2D)>();
 
 		static Physics2D() { Player.Resetting += () => s_Touching.Clear(); }
 
@@ -287,7 +287,7 @@ namespace UnityEngine
 			List<Collider2D> cols = Colliders();
 			Bounds[] bounds = cols.Select(c => c.bounds).ToArray();
 			Rigidbody2D[] bodies = cols.Select(c => c.attachedRigidbody).ToArray();
-			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+			List<(Collider2D, Collider2D)> now = new List<(Collider2D, Collider2D)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
@@ -299,15 +299,25 @@ namespace UnityEngine
 					if (!bounds[i].Intersects2D(bounds[j])) continue;
 					now.Add(Order(a, b));
 				}
-			foreach (var pair in s_Touching.ToList())
-				if (!now.Contains(pair)) Notify(pair, "OnTriggerExit2D");
+			// Messages go in the scene's order, the same in every run.
+			HashSet<(Collider2D, Collider2D)> before = new HashSet<(Collider2D, Collider2D)>(s_Touching, PairComparer.Instance);
+			HashSet<(Collider2D, Collider2D)> after = new HashSet<(Collider2D, Collider2D)>(now, PairComparer.Instance);
+			foreach (var pair in s_Touching)
+				if (!after.Contains(pair)) Notify(pair, "OnTriggerExit2D");
 			foreach (var pair in now)
-				Notify(pair, s_Touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
-			s_Touching.Clear();
-			s_Touching.UnionWith(now);
+				Notify(pair, before.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+			s_Touching = now;
 		}
 
 		static (Collider2D, Collider2D) Order(Collider2D a, Collider2D b) { return a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a); }
+
+		/// <summary>Pairs of the same two colliders, by reference (a destroyed collider equals null, as in Unity).</summary>
+		sealed class PairComparer : IEqualityComparer<(Collider2D, Collider2D)>
+		{
+			internal static readonly PairComparer Instance = new PairComparer();
+			public bool Equals((Collider2D, Collider2D) x, (Collider2D, Collider2D) y) { return ReferenceEquals(x.Item1, y.Item1) && ReferenceEquals(x.Item2, y.Item2); }
+			public int GetHashCode((Collider2D, Collider2D) p) { return p.Item1.GetInstanceID() * 31 + p.Item2.GetInstanceID(); }
+		}
 
 		static void Notify((Collider2D, Collider2D) pair, string message)
 		{
