@@ -48,7 +48,7 @@ public class AdsController : MonoBehaviour {
 
     public void UpdateMaxTimer(bool newData)
     {
-        m_UnlockedWithAdsTime = (int)Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CROSS_PROMO_UNLOCK_TIME).LongValue;
+        if (newData) m_UnlockedWithAdsTime = (int)Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CROSS_PROMO_UNLOCK_TIME).LongValue;
     }
     
     public string GetTimeleftString()

@@ -102,7 +102,7 @@ public class AdsInitialize : MonoBehaviour {
 
     private void Init(bool newRemoteConfigValues)
     {
-        m_AdPriority = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.ADS_PRIORITY).StringValue;
+        if (newRemoteConfigValues) m_AdPriority = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.ADS_PRIORITY).StringValue;
         m_Data = JsonUtility.FromJson<AdsPriorityData>(m_AdPriority);
     }
 

@@ -221,7 +221,7 @@ public class CameraControll : MainComponent
         if (Input.mousePosition.x < Screen.width / 15f)
         {
             float d = 1f - (Input.mousePosition.x/(Screen.width / 15f));
-            m_Camera.transform.position = Vector3.MoveTowards(m_Camera.transform.position, LimitPosition(new Vector3(0, m_Camera.transform.position.y, -10f), false), m_MoveSpeed * Time.deltaTime * d / 3f);
+            m_Camera.transform.position = Vector3.MoveTowards(m_Camera.transform.position, LimitPosition(new Vector3(-Screen.width, m_Camera.transform.position.y, -10f), false), m_MoveSpeed * Time.deltaTime * d / 3f);
         }
         else if (Input.mousePosition.x > Screen.width - (Screen.width / 15f))
         {

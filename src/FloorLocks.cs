@@ -54,6 +54,7 @@ public class FloorLocks : MonoBehaviour
 	}
 	public void CheckCountryForAds(bool newData)
 	{
+		if (!newData) return;
 		if (Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.CAN_WATCH_ADS).BooleanValue) EnableAds();
 		else DisableAds();
 	}

@@ -1,7 +1,7 @@
 /*
  * Holds the remote-config key names and their default version, plus a static fetched flag that
- * FetchComplete sets. Init starts the fetch; FetchComplete, back on the main thread, hands the
- * m_OnDataFetched subscribers whether new values arrived. Once the flag is true, Update drops all
+ * FetchComplete sets. Init starts the fetch; FetchComplete, back on the main thread, activates what
+ * was fetched and hands the m_OnDataFetched subscribers whether new values arrived. Once the flag is true, Update drops all
  * m_OnDataFetched subscribers and disables the component. Because the flag is static, one fetch
  * stops every instance.
  */
@@ -56,6 +56,7 @@ public class InitRemoteConfigBase : MonoBehaviour
     private void FetchComplete(Task fetchTask)
     {
         m_DataFetched = true;
-        if (m_OnDataFetched != null) m_OnDataFetched(FirebaseRemoteConfig.ActivateFetched());
+        bool newValues = FirebaseRemoteConfig.ActivateFetched();
+        if (m_OnDataFetched != null) m_OnDataFetched(newValues);
     }
 }

@@ -46,7 +46,7 @@ public class XmasEvent : MonoBehaviour {
 
     public void Init(bool newRemoteConfigValues)
     {
-        m_EventEnabled = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.XMAS).BooleanValue;
+        if (newRemoteConfigValues) m_EventEnabled = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.XMAS).BooleanValue;
         if (m_EventEnabled)
         {
             CalculateGiftCount();

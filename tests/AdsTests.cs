@@ -237,6 +237,8 @@ namespace Tests
 					Assert.Equal(lines.Length - 1, Line("Application.Quit: the run ends."));
 					Assert.False(CytarenSdk.IsNoAds);
 					Assert.Equal(AdSdkType.MOMOYU, CytarenSdk.Instance.CurrentSdkType);
+					// Nor could the signature half pass: the predefined signature decodes to nothing to compare with.
+					Assert.Null(typeof(CytarenSdk).GetField("sha1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(CytarenSdk.Instance));
 					// The ad status request went to the server stand-in; the run ended before its answer was read.
 					Assert.True(SpinWait.SpinUntil(() => server.ToString().Contains("GET /game/getAdEnable/7/1.0"), 5000));
 					Assert.DoesNotContain("getInfo", server.ToString());

@@ -148,6 +148,13 @@ namespace Tests
 				Assert.True(oldGame == null);
 				Assert.True(Shown("Intro/GUI/Play"));
 				Assert.False(Shown("Intro/GUI/Levels"));
+
+				// the reloaded game keeps the fetched values: its watch-ad button is offered and picks a channel
+				TestHost.EnterFloor("Floor4");
+				GameObject watch = Host.Find("Game/Floor3/LockContent/WatchAd");
+				Assert.True(watch.activeInHierarchy);
+				Host.Tap(watch.transform.position);
+				Assert.Equal("https://youtube.com/watch?v=video1", Handheld.LastMovie);
 				Assert.Empty(Player.Exceptions);
 			}
 		}
@@ -273,16 +280,15 @@ namespace Tests
 				Assert.True(radio.isPlaying);
 				Assert.Equal(1f, radio.volume);
 
-				// a thing held at the screen's edge draws the camera after it
-				float x = Cam.transform.position.x;
+				// a thing held at the screen's left edge draws the camera after it, past the middle of the floors
 				Vector2 held = Host.ToScreen(Scenes.Character.transform.position + Vector3.up);
 				Player.TouchDown(0, held);
 				Player.Step(2);
 				Player.TouchMove(0, new Vector2(20f, held.y));
-				Player.Step(30);
+				Player.Step(180);
 				Player.TouchUp(0);
 				Player.Step(2);
-				Assert.True(Cam.transform.position.x < x - 1f);
+				Assert.True(Cam.transform.position.x < -1f);
 
 				Vector3 start = Cam.transform.position;
 				Vector3 p = start + new Vector3(0f, 2f, 10f);

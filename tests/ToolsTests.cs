@@ -84,7 +84,7 @@ namespace Tests
 		[Fact]
 		public void J38_ChristmasButtonShowsTheDaysGiftCountWhenTheEventIsOn()
 		{
-			using (StartGame(h => h.Promo.RemoteConfig["ActivateXmasEvent"] = "true"))
+			using (StartGame(h => { }))
 			{
 				TestHost.EnterFloor("Floor3");
 				Assert.True(Host.Find("Game/App/XmasEvent").GetComponent<XmasEvent>().m_EventEnabled); // the config arrived
@@ -104,7 +104,7 @@ namespace Tests
 		[Fact]
 		public void J38_EventOffHidesTheButtonAndGiftsFallThenOpenOnATap()
 		{
-			using (StartGame(h => { }))
+			using (StartGame(h => h.Promo.RemoteConfig["ActivateXmasEvent"] = "false"))
 			{
 				TestHost.EnterFloor("Floor3");
 				XmasEvent xmas = Host.Find("Game/App/XmasEvent").GetComponent<XmasEvent>();

@@ -17,12 +17,12 @@ namespace Example
 			BuildIntroAdButtons();
 		}
 
-		/// <summary>The ad networks' starter; its priority data as Unity deserializes an unset list (empty) until
-		/// the remote config fills it.</summary>
+		/// <summary>The ad networks' starter; its priority data as the scene carries it, the same weights as the
+		/// game's default AdPriority string, until the remote config replaces them.</summary>
 		public static AdsInitialize BuildAdsInitialize()
 		{
 			AdsInitialize ads = Go("AdsInitialize", null, typeof(AdsInitialize)).GetComponent<AdsInitialize>();
-			ads.m_Data = new AdsPriorityData();
+			ads.m_Data = new AdsPriorityData { m_Data = { new AdsPriority("KIDOZ", 12), new AdsPriority("SUPERAWESOME", 1), new AdsPriority("CROSSPROMO", 1) } };
 			return ads;
 		}
 

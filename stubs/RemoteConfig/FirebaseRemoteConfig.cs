@@ -1,4 +1,4 @@
-// Stand-in for the remote-config service (Firebase Remote Config, with Firebase.Extensions' ContinueWithOnMainThread): the fetch is a Task reading the values from /RemoteConfig of the promotion server (https://functions.example, mapped by the player's address map); values live for the run.
+// Stand-in for the remote-config service (Firebase Remote Config, with Firebase.Extensions' ContinueWithOnMainThread): the fetch is a Task reading the values from /RemoteConfig of the promotion server (https://functions.example, mapped by the player's address map); the active values live for the run and stay until an activation replaces them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,7 +25,6 @@ namespace Firebase.RemoteConfig
 		public static Task FetchAsync()
 		{
 			s_Fetched = null;
-			s_Active = new Dictionary<string, string>();
 			string url = Player.MapAddress("https://functions.example/RemoteConfig");
 			Task task = Task.Run(async () => s_Fetched = JsonConvert.DeserializeObject<Dictionary<string, string>>(await s_Client.GetStringAsync(url)));
 			Player.TrackRequest(task);

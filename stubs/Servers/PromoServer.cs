@@ -9,7 +9,7 @@ namespace Servers
 {
     /// <summary>
     /// Answers /MoreApps, /MoreAppsV2, /CustomPushNotification, /CrossPromote and /SideAdds (GET or POST)
-    /// with the shipped PromoData files, /RemoteConfig with RemoteConfig as a JSON object, and any *.png
+    /// with the shipped PromoData files, /RemoteConfig with RemoteConfig (PromoData/RemoteConfig.json) as a JSON object, and any *.png
     /// path with a blank 2x2 PNG unless the path is in FailingPaths (then 404).
     /// </summary>
     public class PromoServer : StubServer
@@ -19,30 +19,23 @@ namespace Servers
         /// <summary>Route path (e.g. "/MoreAppsV2") -> JSON answered; filled from PromoData at start.</summary>
         public Dictionary<string, string> Data { get; } = new Dictionary<string, string>();
 
-        /// <summary>Remote-config values by the keys of InitRemoteConfigBase.</summary>
-        public Dictionary<string, string> RemoteConfig { get; } = new Dictionary<string, string>
-        {
-            { "SideBanerVersion", "1" },
-            { "MoreAppsVersion", "2" },
-            { "MoreAppsIconVersion", "1" },
-            { "CrossPromoteVersion", "1" },
-            { "CrossPromoteUnlockTime", "20" },
-            { "AdsPriority", "{\"m_Data\":[{\"m_Name\":\"KIDOZ\",\"m_Count\":12},{\"m_Name\":\"SUPERAWESOME\",\"m_Count\":1},{\"m_Name\":\"CROSSPROMO\",\"m_Count\":1}]}" },
-            { "CanWatchAds", "true" },
-            { "PushNotificationVesion", "1" },
-            { "ActivateXmasEvent", "false" },
-            { "RequestRetryTimes", "4" },
-        };
+        /// <summary>Remote-config values by the keys of InitRemoteConfigBase; read from PromoData at start.</summary>
+        public Dictionary<string, string> RemoteConfig { get; }
 
         /// <summary>Image paths (e.g. "/img/app1.png") answered with 404.</summary>
         public HashSet<string> FailingPaths { get; } = new HashSet<string>();
 
         public PromoServer()
         {
-            var assembly = typeof(PromoServer).Assembly;
             foreach (string route in Routes)
-                using (var reader = new StreamReader(assembly.GetManifestResourceStream("PromoData." + route + ".json")))
-                    Data["/" + route] = reader.ReadToEnd();
+                Data["/" + route] = ReadData(route);
+            RemoteConfig = JsonConvert.DeserializeObject<Dictionary<string, string>>(ReadData("RemoteConfig"));
+        }
+
+        static string ReadData(string name)
+        {
+            using (var reader = new StreamReader(typeof(PromoServer).Assembly.GetManifestResourceStream("PromoData." + name + ".json")))
+                return reader.ReadToEnd();
         }
 
         protected override Reply Handle(HttpListenerRequest request, string path, string body)
