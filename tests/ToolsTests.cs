@@ -154,6 +154,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void J39_TheBallRollsFromTheArrowKeysAndTheResetButtonReloadsTheScene()
+		{
+			using (TestHost.StartGame())
+			{
+				Transform ball = Host.Find("Tools/Ball").transform;
+				Player.KeyDown(KeyCode.RightArrow);
+				Player.RunSeconds(1f);
+				Player.KeyUp(KeyCode.RightArrow);
+				Player.Step(2);
+				Assert.InRange(ball.position.x, 4.5f, 5.5f);
+				Assert.Equal(0f, ball.position.z);
+
+				Player.PressKey(KeyCode.R);
+				Player.Step(2);
+				Assert.True(ball == null);
+				Assert.Equal(Vector3.zero, Host.Find("Tools/Ball").transform.position);
+				Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void J39_ContourClosesTheBuildingOutlineOnItsLineRenderer()
 		{
 			using (TestHost.StartGame())

@@ -26,7 +26,7 @@ namespace UnityEngine
 		static AsyncOperation s_SceneOp;
 		static readonly List<Task> s_Requests = new List<Task>();
 		static readonly SortedDictionary<int, Finger> s_Fingers = new SortedDictionary<int, Finger>();
-		static readonly HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>(), s_HeldKeys = new HashSet<KeyCode>();
 		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float due, repeat; }
@@ -73,6 +73,7 @@ namespace UnityEngine
 			s_Requests.Clear();
 			s_Fingers.Clear();
 			s_PendingKeys.Clear();
+			s_HeldKeys.Clear();
 			s_ActiveScene = -1;
 			s_RequestedScene = -1;
 			s_SceneOp = null;
@@ -147,7 +148,13 @@ namespace UnityEngine
 			if (s_Fingers.TryGetValue(fingerId, out Finger f)) f.next = TouchPhase.Ended;
 		}
 
+		/// <summary>A key pressed for one frame.</summary>
 		public static void PressKey(KeyCode key) { s_PendingKeys.Add(key); }
+
+		/// <summary>A key goes down (GetKeyDown on the next frame, then GetKey) and stays down until KeyUp (then GetKeyUp).</summary>
+		public static void KeyDown(KeyCode key) { s_HeldKeys.Add(key); }
+
+		public static void KeyUp(KeyCode key) { s_HeldKeys.Remove(key); }
 
 		/// <summary>A UI click on an object: its pointer handlers (EventTrigger entries, Button.onClick) get down, up and click.</summary>
 		public static void Click(GameObject target)
@@ -542,9 +549,12 @@ namespace UnityEngine
 			Input.s_MouseUp = up;
 			Input.s_MouseHeld = touches.Any(t => t.phase != TouchPhase.Ended);
 			Input.s_MouseDelta = delta;
-			Input.s_KeysDown.Clear();
-			Input.s_KeysDown.UnionWith(s_PendingKeys);
+			HashSet<KeyCode> keys = new HashSet<KeyCode>(s_HeldKeys);
+			keys.UnionWith(s_PendingKeys);
 			s_PendingKeys.Clear();
+			Input.s_KeysDown = new HashSet<KeyCode>(keys.Except(Input.s_KeysHeld));
+			Input.s_KeysUp = new HashSet<KeyCode>(Input.s_KeysHeld.Except(keys));
+			Input.s_KeysHeld = keys;
 		}
 
 		static float s_FixedAccumulator;

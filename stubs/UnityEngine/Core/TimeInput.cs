@@ -57,7 +57,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Touch[] s_Touches = new Touch[0];
-		internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>(), s_KeysHeld = new HashSet<KeyCode>(), s_KeysUp = new HashSet<KeyCode>();
 		internal static Vector3 s_MousePosition;
 		internal static bool s_MouseHeld, s_MouseDown, s_MouseUp;
 		internal static Vector2 s_MouseDelta;
@@ -80,26 +80,37 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
 
 		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool GetKey(KeyCode key) { return s_KeysHeld.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
 
-		/// <summary>"Mouse X"/"Mouse Y" follow the touch's movement, scaled as Unity's default axis (0.1).</summary>
+		/// <summary>"Mouse X"/"Mouse Y" follow the touch's movement, scaled as Unity's default axis (0.1). "Horizontal"
+		/// (left/right arrows, a/d) and "Vertical" (down/up arrows, s/w) are Unity's default keyboard axes, -1, 0 or 1
+		/// without their smoothing.</summary>
 		public static float GetAxis(string axisName)
 		{
 			if (axisName == "Mouse X") return s_MouseDelta.x * 0.1f;
 			if (axisName == "Mouse Y") return s_MouseDelta.y * 0.1f;
+			if (axisName == "Horizontal") return Keys(KeyCode.RightArrow, KeyCode.D) - Keys(KeyCode.LeftArrow, KeyCode.A);
+			if (axisName == "Vertical") return Keys(KeyCode.UpArrow, KeyCode.W) - Keys(KeyCode.DownArrow, KeyCode.S);
 			return 0f;
 		}
 
+		static float Keys(KeyCode key, KeyCode alt) { return GetKey(key) || GetKey(alt) ? 1f : 0f; }
+
+		/// <summary>Unity's default button "Jump" (space), and "ResetObject", the button the game's ForcedReset reads, on R.</summary>
+		static readonly Dictionary<string, KeyCode> s_Buttons = new Dictionary<string, KeyCode> { ["Jump"] = KeyCode.Space, ["ResetObject"] = KeyCode.R };
+
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-		public static bool GetButton(string buttonName) { return false; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-		public static bool GetButtonUp(string buttonName) { return false; }
+		public static bool GetButton(string buttonName) { return s_Buttons.TryGetValue(buttonName, out KeyCode k) && GetKey(k); }
+		public static bool GetButtonDown(string buttonName) { return s_Buttons.TryGetValue(buttonName, out KeyCode k) && GetKeyDown(k); }
+		public static bool GetButtonUp(string buttonName) { return s_Buttons.TryGetValue(buttonName, out KeyCode k) && GetKeyUp(k); }
 
 		internal static void Reset()
 		{
 			s_Touches = new Touch[0];
 			s_KeysDown.Clear();
+			s_KeysHeld.Clear();
+			s_KeysUp.Clear();
 			s_MousePosition = Vector3.zero;
 			s_MouseHeld = s_MouseDown = s_MouseUp = false;
 			s_MouseDelta = Vector2.zero;
