@@ -44,16 +44,29 @@ namespace Example
 		/// <summary>The screen point over a world position, through the main camera.</summary>
 		public static Vector2 ToScreen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
 
-		/// <summary>A finger pressed on a world position, moved to another over some frames and lifted.</summary>
-		public static void Drag(Vector3 from, Vector3 to, int frames = 20)
+		/// <summary>A finger pressed on a world position, moved over some frames to the screen point that was over another
+		/// at the press (a finger moves on the screen, whatever the camera does), kept still there some seconds and lifted.</summary>
+		public static void Drag(Vector3 from, Vector3 to, int frames = 20, float seconds = 0f)
 		{
-			Player.TouchDown(0, ToScreen(from));
+			Vector2 a = ToScreen(from), b = ToScreen(to);
+			Player.TouchDown(0, a);
 			Player.Step(2);
 			for (int i = 1; i <= frames; i++)
 			{
-				Player.TouchMove(0, ToScreen(Vector3.Lerp(from, to, (float)i / frames)));
+				Player.TouchMove(0, Vector2.Lerp(a, b, (float)i / frames));
 				Player.Step();
 			}
+			Player.RunSeconds(seconds);
+			Player.TouchUp(0);
+			Player.Step(2);
+		}
+
+		/// <summary>A finger pressed on a world position and kept still there some seconds before it is lifted.</summary>
+		public static void Hold(Vector3 world, float seconds)
+		{
+			Player.TouchDown(0, ToScreen(world));
+			Player.Step(2);
+			Player.RunSeconds(seconds);
 			Player.TouchUp(0);
 			Player.Step(2);
 		}

@@ -16,12 +16,18 @@ namespace Example
   step N | wait SECONDS          run frames
   click PATH                     UI click on an object (e.g. Intro/GUI/Play)
   tap X Y | tap PATH             a short touch on a world position or an object
-  drag X1 Y1 X2 Y2 | drag PATH X Y   touch, move and release
+  drag X1 Y1 X2 Y2 [SECONDS] | drag PATH X Y [SECONDS]
+                                 touch, move, stay still there SECONDS (default 0) and release
+  hold X Y SECONDS | hold PATH SECONDS   touch and stay still for SECONDS, then release
+  type TEXT PATH                 type TEXT (one word) into the InputField at PATH
+  key NAME [SECONDS]             press a key (KeyCode name: Escape, LeftArrow, Space, R, ...) and keep it down
+                                 SECONDS; arrows and a/d/w/s are the Horizontal/Vertical axes, Space is Jump,
+                                 R is ResetObject
   escape                         press Escape
   show PATH                      an object's state
   tree [PATH]                    the scene tree
   prefs                          the saved PlayerPrefs
-  quit";
+  quit                           close the game (OnApplicationQuit, PlayerPrefs saved), as the end of the input does";
 
 		public static int Main(string[] args)
 		{
@@ -48,18 +54,30 @@ namespace Example
 					try { if (!Run(line.Trim())) break; }
 					catch (Exception ex) { Console.WriteLine("? " + ex.Message); }
 				}
+				if (!Player.HasQuit)
+				{
+					Player.RequestQuit();
+					Player.Step();
+				}
 			}
 			return 0;
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-		static Vector3 Where(string[] w, int at)
+		/// <summary>A world position from the words at at: X Y, or a path (the longest run of words that names an object,
+		/// as paths hold spaces); next is the word after it.</summary>
+		static Vector3 Where(string[] w, int at, out int next)
 		{
+			next = at + 2;
 			if (w.Length > at + 1 && float.TryParse(w[at], NumberStyles.Float, CultureInfo.InvariantCulture, out float x))
 				return new Vector3(x, F(w[at + 1]), 0f);
-			GameObject go = Host.Find(w[at]) ?? throw new Exception("no object " + w[at]);
-			return go.transform.position;
+			for (next = w.Length; next > at; next--)
+			{
+				GameObject go = Host.Find(string.Join(" ", w, at, next - at));
+				if (go != null) return go.transform.position;
+			}
+			throw new Exception("no object " + (w.Length > at ? w[at] : ""));
 		}
 
 		static bool Run(string line)
@@ -78,11 +96,30 @@ namespace Example
 					Player.Click(target);
 					Player.Step(2);
 					break;
-				case "tap": Host.Tap(Where(w, 1)); break;
+				case "tap": Host.Tap(Where(w, 1, out _)); break;
 				case "drag":
-					Vector3 from = Where(w, 1);
-					int next = w.Length == 5 ? 3 : 2;
-					Host.Drag(from, Where(w, next));
+					Vector3 from = Where(w, 1, out int next);
+					Vector3 to = Where(w, next, out next);
+					Host.Drag(from, to, seconds: w.Length > next ? F(w[next]) : 0f);
+					break;
+				case "hold":
+					Vector3 at = Where(w, 1, out next);
+					Host.Hold(at, F(w[next]));
+					break;
+				case "type":
+					string fieldPath = rest.Substring(w[1].Length).Trim();
+					GameObject field = Host.Find(fieldPath) ?? throw new Exception("no object " + fieldPath);
+					InputField input = field.GetComponent<InputField>() ?? throw new Exception(fieldPath + " has no InputField");
+					if (!field.activeInHierarchy || !input.enabled || !input.interactable) throw new Exception(fieldPath + " is not shown or not interactable");
+					input.text = w[1];
+					Player.Step(2);
+					break;
+				case "key":
+					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
+					Player.KeyDown(key);
+					Player.RunSeconds(Mathf.Max(w.Length > 2 ? F(w[2]) : 0f, 1f / 60f));
+					Player.KeyUp(key);
+					Player.Step(2);
 					break;
 				case "escape": Player.PressKey(KeyCode.Escape); Player.Step(2); break;
 				case "show": Show(Host.Find(rest) ?? throw new Exception("no object " + rest)); break;
@@ -103,12 +140,16 @@ namespace Example
 		static void Show(GameObject go)
 		{
 			Transform t = go.transform;
-			Console.WriteLine(go.name + (go.activeInHierarchy ? " (shown)" : " (hidden)") + " position " + t.position + " scale " + t.localScale + " layer " + go.layer);
+			Console.WriteLine(go.name + (go.activeInHierarchy ? " (shown)" : " (hidden)") + " position " + t.position + " rotation " +
+				t.eulerAngles.z.ToString("0.0", CultureInfo.InvariantCulture) + " scale " + t.localScale + " layer " + go.layer);
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				string state = c is Behaviour b ? (b.enabled ? "" : " (disabled)") : "";
 				if (c is Text text) state += " \"" + text.text + "\"";
+				if (c is Image img) state += " sprite " + (img.sprite != null ? img.sprite.name : "none");
 				if (c is Graphic g) state += " color " + g.color;
+				if (c is TextMesh tm) state += " \"" + tm.text + "\"";
+				if (c is AudioSource a) state += " clip " + (a.clip != null ? a.clip.name : "none") + (a.isPlaying ? " playing" : " not playing");
 				if (c is SpriteRenderer sr) state += " sprite " + (sr.sprite != null ? sr.sprite.name : "none") + " color " + sr.color;
 				if (c is Button btn) state += btn.interactable ? " interactable" : " not interactable";
 				Console.WriteLine("  " + c.GetType().Name + state);

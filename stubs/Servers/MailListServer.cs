@@ -12,7 +12,7 @@ namespace Servers
 {
     /// <summary>
     /// Keeps each list's members in memory. A wrong key gets 401, a new address 200 with the member,
-    /// a known one 400 "Member Exists"; errors are JSON in the API's problem shape.
+    /// a known one 400 "Member Exists"; errors are JSON in the API's problem shape. Each answer is printed after its request line.
     /// </summary>
     public class MailListServer : StubServer
     {
@@ -59,6 +59,7 @@ namespace Servers
                     return Error(400, "Member Exists", email + " is already a list member. Use PUT to insert or update list members.");
                 members.Add(email);
             }
+            Console.WriteLine("[MailListServer] 200 member added: " + email + " to list " + listId);
             string id = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(email.ToLowerInvariant()))).ToLowerInvariant();
             return Reply.Json(200, JsonConvert.SerializeObject(new
             {
@@ -72,6 +73,7 @@ namespace Servers
 
         static Reply Error(int status, string title, string detail)
         {
+            Console.WriteLine("[MailListServer] " + status + " " + title + ": " + detail);
             return Reply.Json(status, JsonConvert.SerializeObject(new
             {
                 type = "https://mailchimp.com/developer/marketing/docs/errors/",
