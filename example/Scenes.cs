@@ -290,7 +290,9 @@ namespace Example
 			App.m_Gravity = m.GetComponent<GravityManager>();
 			App.m_Reposition = m.GetComponent<CharRepositioning>();
 			App.m_Particles = Go("Particles", m.transform, typeof(Particles)).GetComponent<Particles>();
-			App.m_Particles.m_Particles = Enum.GetNames(typeof(ParticleType)).Select(n => Go(n, App.m_Particles.transform, typeof(ParticleSystem)).Inactive()).ToArray();
+			// The templates are active under a hidden holder, as prefabs are: their copies show.
+			Transform templates = Go("Templates", App.m_Particles.transform).Inactive().transform;
+			App.m_Particles.m_Particles = Enum.GetNames(typeof(ParticleType)).Select(n => Go(n, templates, typeof(ParticleSystem))).ToArray();
 			App.m_FloorObjects = floors.ToList();
 
 			Transform gui = Ui("GUI", App.transform, typeof(Canvas)).transform;
@@ -362,6 +364,7 @@ namespace Example
 			c.m_PickOffset = Vector3.zero;
 			c.m_Animator = animator;
 			c.m_EmotionSound = Enum.GetNames(typeof(ExpressionType)).Select(n => new SoundList { m_Sounds = { Clip("Voice" + n) } }).ToList();
+			c.m_EmotionSound[(int)ExpressionType.Smile].m_Sounds.Add(Clip("VoiceSmile2")); // smiles take turns with two voices
 			c.m_SingingVoice = Clip("Singing", 2f);
 			root.SetActive(true);
 			return c;

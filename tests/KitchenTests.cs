@@ -98,6 +98,8 @@ namespace Tests
 				Player.RunSeconds(8f);
 				Assert.False(oven.Find("Particle").GetComponent<ParticleSystem>().emission.enabled);
 				Assert.False(oven.GetComponent<AudioSource>().enabled);
+				Host.Drag(oven.position + new Vector3(0f, 0.3f, 0f), oven.position + new Vector3(-2f, 0.3f, 0f));
+				Assert.Same(Host.Find("Game/Floor0").transform, dough.parent);
 				Assert.Empty(Player.Exceptions);
 			}
 		}
@@ -134,6 +136,8 @@ namespace Tests
 				Assert.True(flow.emission.enabled);
 				Player.RunSeconds(1.1f);
 				Assert.False(flow.emission.enabled);
+				Host.Drag(cup.position + new Vector3(0f, 0.2f, 0f), cup.position + new Vector3(-1.5f, 0.2f, 0f));
+				Assert.Same(Host.Find("Game/Floor0").transform, cup.parent);
 				Assert.Empty(Player.Exceptions);
 			}
 		}

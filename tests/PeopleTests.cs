@@ -352,6 +352,8 @@ namespace Tests
 				Transform shelf = beard.transform.parent;
 				Drop(beard.transform.position, Head.position - new Vector3(0f, 0.3f, 0f));
 				Assert.Same(Head.Find("BeardParent"), beard.transform.parent);
+				Hold(F("HairSpray").transform.position, Head.position + new Vector3(-0.8f, -0.9f, 0f), 1f);
+				Assert.NotEqual(Color.white, beard.GetComponent<SpriteRenderer>().color);
 
 				Hold(F("Shaver").transform.position, Head.position + new Vector3(0f, -0.2f, 0f), 2.6f);
 				Assert.Same(shelf, beard.transform.parent);

@@ -391,6 +391,7 @@ namespace Tests
 
 				App._Instance.m_Particles.CreateParticle(ParticleType.GiftOpen, new Vector3(1f, 2f, 0f));
 				GameObject puff = Player.RootObjects().Single(g => g.name.StartsWith("GiftOpen"));
+				Assert.True(puff.activeInHierarchy);
 				Assert.Equal(new Vector3(1f, 2f, 0f), puff.transform.position);
 				Player.RunSeconds(2.1f);
 				Assert.True(puff == null);

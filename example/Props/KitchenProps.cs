@@ -140,6 +140,7 @@ namespace Example
 			SnapperHolder holder = baker.GetComponent<SnapperHolder>();
 			holder.m_SnapTags.Add("Pizza");
 			holder.m_CanOrder = false;
+			holder.m_PFloor = Scenes.Floors.IndexOf(parent.gameObject); // where it lets the baked pizza go
 			PicaBake bake = baker.GetComponent<PicaBake>();
 			bake.m_Flames = flames.GetComponent<FlameResizer>();
 			bake.m_Snapper = holder;
@@ -186,6 +187,7 @@ namespace Example
 			holder.m_Particle = flow;
 			holder.m_FillSound = SoundType.WaterPour;
 			holder.m_CanOrder = false;
+			holder.m_PFloor = Scenes.Floors.IndexOf(parent.gameObject); // where it lets the filled cup go
 			GameObject b = Go("Button", tap.transform, new Vector3(0.5f, 1.5f, 0f), typeof(DrinksMashineButton));
 			Box(b, 0.3f, 0.3f);
 			b.GetComponent<DrinksMashineButton>().m_Particle = flow;

@@ -29,15 +29,15 @@ namespace Example
 			Clothes("Pants", BodyPart.Lower, At(-10.5f, 4f), true);
 			Clothes("Dress", BodyPart.Full, At(-9.5f, 4f), true);
 			LogoMachine(At(-7.5f, 4f));
-			// J12 accessories
+			// J12 accessories; those worn inside the body's box sit just in front of it (z -0.1; ArmsUpMount turns z round), so a touch takes them off
 			Mount<MountRefactor>("HatA", MountType.Hat, At(-13.5f, 2f), new Vector3(0f, 0.4f, 0f));
 			Mount<MountRefactor>("HatB", MountType.Hat, At(-12.5f, 2f), new Vector3(0f, 0.4f, 0f));
-			Mount<GlassesMount>("Glasses", MountType.Glasses, At(-11.5f, 2f), Vector3.zero);
+			Mount<GlassesMount>("Glasses", MountType.Glasses, At(-11.5f, 2f), new Vector3(0f, 0f, -0.1f));
 			Shoes(At(-10.5f, 2f));
-			Mount<MountRefactor>("Lollipop", MountType.RightHand, At(-9.5f, 2f), Vector3.zero);
-			Mount<ArmsUpMount>("Balloon", MountType.BothHands, At(-8.5f, 2f), new Vector3(0f, 0.3f, 0f));
-			Mount<MountRefactor>("Backpack", MountType.Body, At(-4f, 2f), Vector3.zero);
-			Mount<MountToOtherHand>("Maracas", MountType.Instrument, At(-2f, 2f), Vector3.zero).m_HandType = MountToOtherHand.HandType.Left;
+			Mount<MountRefactor>("Lollipop", MountType.RightHand, At(-9.5f, 2f), new Vector3(0f, 0f, -0.1f));
+			Mount<ArmsUpMount>("Balloon", MountType.BothHands, At(-8.5f, 2f), new Vector3(0f, 0.3f, 0.1f));
+			Mount<MountRefactor>("Backpack", MountType.Body, At(-4f, 2f), new Vector3(0f, 0f, -0.1f));
+			Mount<MountToOtherHand>("Maracas", MountType.Instrument, At(-2f, 2f), new Vector3(0f, 0f, -0.1f)).m_HandType = MountToOtherHand.HandType.Left;
 			// J13 holders and seats
 			Seat<AnimationSnapper>("Chair", At(-9f, 0.6f));
 			Trampoline(At(-12.5f, 0.5f));
@@ -276,6 +276,7 @@ namespace Example
 			Sprite("Right", go.transform, new Vector3(0.15f, 0f, 0f));
 			ShoeMount s = go.GetComponent<ShoeMount>();
 			s.m_Type = MountType.Shoes;
+			s.m_Position = new Vector3(0f, 0f, -0.1f);
 			s.m_Emotion = ExpressionType.Smile;
 			s.m_LeftScale = s.m_RightScale = Vector3.one;
 			return s;
@@ -388,7 +389,8 @@ namespace Example
 			for (int i = 1; i <= 7; i++)
 				Body("ShelfMustashes" + i, go.transform, pos + new Vector3(0.5f * (i - 1), 0f, 0f), new Vector2(0.4f, 0.4f), true, typeof(BeardShelf))
 					.GetComponent<BeardShelf>().m_ShelvesController = shelves;
-			BeardMount beard = Mount<BeardMount>("Beard", MountType.Beard, pos + new Vector3(-0.2f, 0.2f, 0f), Vector3.zero);
+			BeardMount beard = Mount<BeardMount>("Beard", MountType.Beard, pos + new Vector3(-0.2f, 0.2f, 0f), new Vector3(0f, 0f, -0.1f));
+			beard.gameObject.AddComponent<SpriteRenderer>().sprite = Blank; // the spray colours it
 			beard.m_Shelves = shelves;
 			beard.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
 			beard.transform.SetParent(go.transform.Find("ShelfMustashes1"), true);

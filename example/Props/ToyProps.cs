@@ -67,7 +67,7 @@ namespace Example
 		{
 			GameObject bag = ThingProps.Item("ShopBag", parent, pos, 0.5f, 0.5f, false, typeof(ShopCart), typeof(ArmsUpMount));
 			bag.GetComponent<ArmsUpMount>().m_Type = MountType.BothHands;
-			bag.GetComponent<ArmsUpMount>().m_Position = new Vector3(0f, 0.3f, 0f);
+			bag.GetComponent<ArmsUpMount>().m_Position = new Vector3(0f, 0.3f, 0.1f); // in front of the body (ArmsUpMount turns z round)
 			TweenRotation handle = Go("ShopBagHolder", bag.transform, new Vector3(0f, 0.5f, 0f), typeof(TweenRotation)).GetComponent<TweenRotation>();
 			handle.duration = 0.2f;
 			StopTweens(bag);
