@@ -12,23 +12,11 @@ namespace Tests
 	{
 		static Text Shown(string path) { return Host.Find(path).GetComponent<Text>(); }
 
-		/// <summary>Answers the gate's question ("a + b = ?") digit by digit, as a grown-up would; wrong adds one.</summary>
-		static void AnswerGate(bool right = true)
-		{
-			string[] q = Shown("KidLock/Panel/QuestionText").text.Split(' ');
-			int sum = int.Parse(q[0]) + int.Parse(q[2]) + (right ? 0 : 1);
-			foreach (char digit in sum.ToString())
-			{
-				Player.Click(Host.Find("KidLock/Panel/" + digit));
-				Player.Step();
-			}
-		}
-
 		static void OpenGrownUps()
 		{
 			Player.Click(Host.Find("Intro/GUI/GrownUps"));
 			Player.Step(70);
-			AnswerGate();
+			TestHost.AnswerGate();
 			Player.Step(70);
 		}
 
@@ -63,7 +51,7 @@ namespace Tests
 				Assert.Matches(@"^\d \+ \d = \?$", Shown("KidLock/Panel/QuestionText").text);
 				Assert.False(Host.Find("GrownUps/UI/Panel").activeSelf);
 
-				AnswerGate();
+				TestHost.AnswerGate();
 				Player.Step(70);
 				Assert.True(Host.Find("GrownUps/UI/Panel").activeInHierarchy);
 				Assert.False(Host.Find("KidLock/Panel").activeSelf);
@@ -257,7 +245,7 @@ namespace Tests
 				Player.Step(70);
 				Assert.False(RatePrompt());
 				Assert.Null(Player.LastOpenedUrl);
-				AnswerGate();
+				TestHost.AnswerGate();
 				Assert.Equal("market://details?id=com.example.shoppinggame", Player.LastOpenedUrl);
 				Assert.True(PlayerPrefs.HasKey("Rated"));
 				Assert.Empty(Player.Exceptions);
@@ -289,16 +277,18 @@ namespace Tests
 				Play(605);
 				Player.Click(Host.Find("RateAndReview/Canvas/Rate step 1/FeedbackButton"));
 				Player.Step(70);
-				AnswerGate(false);
+				Player.Click(Host.Find("KidLock/Panel/1"));
+				Player.Click(Host.Find("KidLock/Panel/9")); // 19: a wrong answer
 				Assert.Null(Player.LastOpenedUrl);
 				Player.Click(Host.Find("RateAndReview/Canvas/Rate step 1/FeedbackButton"));
 				Player.Step(70);
-				AnswerGate();
+				TestHost.AnswerGate();
 				Assert.Equal("http://www.studio.example/feedback/#contact", Player.LastOpenedUrl);
 
 				Player.Click(Host.Find("RateAndReview/Canvas/Rate step 1/YesButton"));
 				Player.Step(70);
-				AnswerGate(false);
+				Player.Click(Host.Find("KidLock/Panel/1"));
+				Player.Click(Host.Find("KidLock/Panel/9")); // 19: a wrong answer
 				Assert.False(PlayerPrefs.HasKey("Rated"));
 				Assert.Empty(Player.Exceptions);
 			}

@@ -167,32 +167,14 @@ namespace Tests
 		// ---- J19 toggles and moving props -----------------------------------------------------------------
 
 		[Fact]
-		public void ATapLightsTheLampAndOpensTheDrawer()
-		{
-			using (TestHost.Enter("Floor4"))
-			{
-				GameObject lamp = Host.Find("Game/Floor3/Lamp");
-				Host.Tap(lamp.transform.position + new Vector3(0f, 1f, 0f));
-				Assert.True(lamp.transform.Find("Light").gameObject.activeSelf);
-				Assert.Contains("LightOn", Player.PlayedSounds);
-
-				Drawer drawer = Host.Find("Game/Floor3/Cupboard/Drawer").GetComponent<Drawer>();
-				Host.Tap(drawer.transform.position + new Vector3(0f, 0.25f, 0f));
-				Player.RunSeconds(0.5f);
-				Assert.Equal(drawer.m_OpenPosition, drawer.transform.localPosition);
-				Assert.True(drawer.transform.Find("HoldParent").gameObject.activeSelf);
-				Assert.Contains("DrawerOpen", Player.PlayedSounds);
-				Assert.Empty(Player.Exceptions);
-			}
-		}
-
-		[Fact]
 		public void TogglesFlipBackAndForthWithTheirSounds()
 		{
 			using (TestHost.Enter("Floor4"))
 			{
 				GameObject lamp = Host.Find("Game/Floor3/Lamp");
 				Host.Tap(lamp.transform.position + new Vector3(0f, 1f, 0f));
+				Assert.True(lamp.transform.Find("Light").gameObject.activeSelf);
+				Assert.Equal("LightOn", Player.PlayedSounds.Last());
 				Host.Tap(lamp.transform.position + new Vector3(0f, 1f, 0f));
 				Assert.False(lamp.transform.Find("Light").gameObject.activeSelf);
 				Assert.Equal("LightOff", Player.PlayedSounds.Last());
@@ -200,6 +182,8 @@ namespace Tests
 				Drawer drawer = Host.Find("Game/Floor3/Cupboard/Drawer").GetComponent<Drawer>();
 				Host.Tap(drawer.transform.position + new Vector3(0f, 0.25f, 0f));
 				Player.RunSeconds(0.5f);
+				Assert.Equal(drawer.m_OpenPosition, drawer.transform.localPosition);
+				Assert.Equal("DrawerOpen", Player.PlayedSounds.Last());
 				Host.Tap(drawer.transform.position + new Vector3(0f, 0.25f, 0f));
 				Assert.True(drawer.transform.Find("HoldParent").gameObject.activeSelf);
 				Player.RunSeconds(0.5f);

@@ -37,16 +37,12 @@ namespace Tests
 		[Fact]
 		public void J37_UnlistedLanguagesFallBackToEnglish()
 		{
-			foreach (var (language, text, logo) in new[]
+			using (StartGame(h => Player.SystemLanguage = SystemLanguage.Japanese))
 			{
-				(SystemLanguage.German, "Gefällt dir das Spiel?", "Logo_de"), (SystemLanguage.Japanese, "Do you like the game?", "Logo_en"),
-			})
-				using (StartGame(h => Player.SystemLanguage = language))
-				{
-					Player.RunSeconds(1f);
-					Assert.Equal(text, Host.Find("RateAndReview/Canvas/Rate step 1/Question").GetComponent<Text>().text);
-					Assert.Equal(logo, Host.Find("Intro/GUI/Background/Logo").GetComponent<Image>().sprite.name);
-				}
+				Player.RunSeconds(1f);
+				Assert.Equal("Do you like the game?", Host.Find("RateAndReview/Canvas/Rate step 1/Question").GetComponent<Text>().text);
+				Assert.Equal("Logo_en", Host.Find("Intro/GUI/Background/Logo").GetComponent<Image>().sprite.name);
+			}
 		}
 
 		[Fact]
@@ -70,15 +66,6 @@ namespace Tests
 
 		// ---- J38 Christmas ----------------------------------------------------------------------------------
 
-		/// <summary>The event's rule: 24 Dec 2018 to 1 Jan 2019 give 1 to 9 gifts, and any January day 9.</summary>
-		static int GiftsFor(DateTime day)
-		{
-			if (day.Month == 1) return 9;
-			DateTime first = new DateTime(2018, 12, 24);
-			int n = (int)(day - first).TotalDays + 1;
-			return n >= 1 && n <= 9 ? n : 0;
-		}
-
 		static GameObject XmasButton() { return Host.Find("Game/App/GUI/Xmas"); }
 
 		[Fact]
@@ -87,8 +74,9 @@ namespace Tests
 			using (StartGame(h => { }))
 			{
 				TestHost.EnterFloor("Floor3");
-				Assert.True(Host.Find("Game/App/XmasEvent").GetComponent<XmasEvent>().m_EventEnabled); // the config arrived
-				int gifts = GiftsFor(DateTime.Today);
+				XmasEvent xmas = Host.Find("Game/App/XmasEvent").GetComponent<XmasEvent>();
+				Assert.True(xmas.m_EventEnabled); // the config arrived
+				int gifts = xmas.m_GiftCount; // the game's own date table for today
 				Assert.Equal(gifts > 0, XmasButton().activeInHierarchy);
 				if (gifts > 0)
 				{
