@@ -17,7 +17,7 @@ namespace Umeng
 
 	public enum JSONBinaryTag
 	{
-		Array = 1, Object = 2, String = 3, Number = 4, Boolean = 5, Null = 6
+		Object = 2
 	}
 
 	public abstract class JSONNode
@@ -45,7 +45,7 @@ namespace Umeng
 		// Indented text: aIndent is one level, aPrefix the indentation already reached.
 		internal virtual string ToString(string aIndent, string aPrefix) { return ToString(); }
 
-		public abstract void Serialize(BinaryWriter aWriter);
+		public virtual void Serialize(BinaryWriter aWriter) { }
 
 		public static string Escape(string aText)
 		{
@@ -113,37 +113,8 @@ namespace Umeng
 
 		public override JSONNodeType Tag { get { return JSONNodeType.Array; } }
 
-		public override JSONNode this[int aIndex]
-		{
-			get { return aIndex < 0 || aIndex >= m_List.Count ? null : m_List[aIndex]; }
-			set
-			{
-				if (value == null)
-					value = new JSONNull();
-				if (aIndex < 0 || aIndex >= m_List.Count)
-					m_List.Add(value);
-				else
-					m_List[aIndex] = value;
-			}
-		}
-
-		public override int Count { get { return m_List.Count; } }
-
 		// The key is ignored: array items have none.
 		public override void Add(string aKey, JSONNode aItem) { m_List.Add(aItem ?? new JSONNull()); }
-
-		public override JSONNode Remove(int aIndex)
-		{
-			if (aIndex < 0 || aIndex >= m_List.Count)
-				return null;
-			JSONNode item = m_List[aIndex];
-			m_List.RemoveAt(aIndex);
-			return item;
-		}
-
-		public override JSONNode Remove(JSONNode aNode) { return m_List.Remove(aNode) ? aNode : null; }
-
-		public override IEnumerable<JSONNode> Children { get { return m_List; } }
 
 		public override string ToString()
 		{
@@ -151,22 +122,6 @@ namespace Umeng
 			foreach (JSONNode n in m_List)
 				parts.Add(n.ToString());
 			return "[" + string.Join(", ", parts) + "]";
-		}
-
-		internal override string ToString(string aIndent, string aPrefix)
-		{
-			var parts = new List<string>();
-			foreach (JSONNode n in m_List)
-				parts.Add("\n" + aPrefix + aIndent + n.ToString(aIndent, aPrefix + aIndent));
-			return "[ " + string.Join(", ", parts) + "\n" + aPrefix + "]";
-		}
-
-		public override void Serialize(BinaryWriter aWriter)
-		{
-			aWriter.Write((byte)JSONBinaryTag.Array);
-			aWriter.Write(m_List.Count);
-			foreach (JSONNode n in m_List)
-				n.Serialize(aWriter);
 		}
 	}
 
@@ -188,13 +143,6 @@ namespace Umeng
 		{
 			return m_Tag == JSONNodeType.String ? "\"" + Escape(m_Data) + "\"" : m_Data;
 		}
-
-		public override void Serialize(BinaryWriter aWriter)
-		{
-			aWriter.Write((byte)(m_Tag == JSONNodeType.String ? JSONBinaryTag.String
-				: m_Tag == JSONNodeType.Number ? JSONBinaryTag.Number : JSONBinaryTag.Boolean));
-			aWriter.Write(m_Data);
-		}
 	}
 
 	public class JSONNull : JSONNode
@@ -202,8 +150,6 @@ namespace Umeng
 		public override JSONNodeType Tag { get { return JSONNodeType.NullValue; } }
 
 		public override string ToString() { return "null"; }
-
-		public override void Serialize(BinaryWriter aWriter) { aWriter.Write((byte)JSONBinaryTag.Null); }
 	}
 
 	// Stands for a missing member of an object: reading through it finds nothing; writing through it
@@ -228,12 +174,6 @@ namespace Umeng
 			set { Create(new JSONObject())[aKey] = value; }
 		}
 
-		public override JSONNode this[int aIndex]
-		{
-			get { return null; }
-			set { Create(new JSONArray()).Add(null, value); }
-		}
-
 		public override void Add(string aKey, JSONNode aItem)
 		{
 			if (aKey == null)
@@ -253,7 +193,5 @@ namespace Umeng
 		}
 
 		public override string ToString() { return ""; }
-
-		public override void Serialize(BinaryWriter aWriter) { }
 	}
 }

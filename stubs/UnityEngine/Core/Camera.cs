@@ -3,23 +3,15 @@ using System;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public sealed class Camera : Behaviour
 	{
 		float m_Aspect = -1f;
 
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.SolidColor;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public RenderTexture targetTexture;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -42,13 +34,9 @@ namespace UnityEngine
 			set { m_Aspect = value; }
 		}
 
-		public void ResetAspect() { m_Aspect = -1f; }
-
 		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
 
 		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
-
-		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
 
 		public Vector3 ScreenToViewportPoint(Vector3 p)
 		{
@@ -82,7 +70,5 @@ namespace UnityEngine
 			Vector3 origin = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
 			return new Ray(origin, transform.forward);
 		}
-
-		public void Render() { }
 	}
 }

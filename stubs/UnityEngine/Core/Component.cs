@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (enabled state, Invoke, coroutines).
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -21,29 +19,15 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-
-		public void GetComponents<T>(List<T> results) { m_GameObject.GetComponents(results); }
-
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
-
-		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -68,35 +52,9 @@ namespace UnityEngine
 	{
 		internal bool m_Awoken, m_EnableCalled, m_Started;
 
-		public static void print(object message) { Debug.Log(message); }
-
 		public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time, -1f); }
 
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Player.AddInvoke(this, methodName, time, repeatRate); }
-
-		public void CancelInvoke() { Player.CancelInvoke(this, null); }
-
-		public void CancelInvoke(string methodName) { Player.CancelInvoke(this, methodName); }
-
-		public bool IsInvoking() { return Player.IsInvoking(this, null); }
-
-		public bool IsInvoking(string methodName) { return Player.IsInvoking(this, methodName); }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
-
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			object result = Player.Send(this, methodName, value == null ? new object[0] : new[] { value });
-			return result is IEnumerator e ? StartCoroutine(e) : null;
-		}
-
-		public void StopCoroutine(IEnumerator routine) { Player.StopCoroutines(this, c => c.m_Root == routine); }
-
-		public void StopCoroutine(Coroutine routine) { Player.StopCoroutines(this, c => c == routine); }
-
-		public void StopCoroutine(string methodName) { Player.StopCoroutines(this, c => c.m_MethodName == methodName); }
 
 		public void StopAllCoroutines() { Player.StopCoroutines(this, c => true); }
 	}

@@ -31,8 +31,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 
-		public GameObject gameObject { get { return this; } }
-
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
 
 		public int layer { get { return m_Layer; } set { m_Layer = value; } }
@@ -76,8 +74,7 @@ namespace UnityEngine
 				return rt;
 			}
 			foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
-				foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (r != null && GetComponent(r) == null) AddComponent(r);
+				if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
@@ -94,18 +91,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-				if (c.GetType().Name == type) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() { return m_Components.OfType<T>().ToArray(); }
-
-		public Component[] GetComponents(Type type) { return m_Components.Where(type.IsInstanceOfType).ToArray(); }
-
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(m_Components.OfType<T>()); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
@@ -140,43 +126,6 @@ namespace UnityEngine
 				if (c != null) return c;
 			}
 			return default(T);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				if (includeInactive || t.m_GameObject.activeInHierarchy) list.AddRange(t.m_GameObject.m_Components.OfType<T>());
-			return list.ToArray();
-		}
-
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Player.AllGameObjects())
-			{
-				if (!go.activeInHierarchy) continue;
-				if (name.Contains("/"))
-				{
-					string path = name.TrimStart('/');
-					string first = path.Split('/')[0];
-					if (go.transform.m_Parent == null && go.name == first)
-					{
-						Transform t = path.Length == first.Length ? go.transform : go.transform.Find(path.Substring(first.Length + 1));
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				}
-				else if (go.name == name) return go;
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Player.AllGameObjects())
-				if (go.activeInHierarchy && go.m_Tag == tag) return go;
-			return null;
 		}
 
 		public void SendMessage(string methodName, object value = null)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: 2D colliders, rigidbodies as data, raycasts, trigger messages, layer masks,
 // and 3D Physics (the game has no 3D colliders, so its raycasts find nothing).
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,65 +7,24 @@ namespace UnityEngine
 {
 	public struct LayerMask
 	{
-		static readonly string[] s_Builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		/// <summary>Names of the project's own layers (index 8 and up), as the project settings would give them.</summary>
-		public static readonly Dictionary<int, string> ProjectLayers = new Dictionary<int, string>();
-
 		int m_Mask;
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
-
-		public static string LayerToName(int layer)
-		{
-			if (layer >= 0 && layer < s_Builtin.Length) return s_Builtin[layer];
-			return ProjectLayers.TryGetValue(layer, out string n) ? n : "";
-		}
-
-		public static int NameToLayer(string layerName)
-		{
-			for (int i = 0; i < 32; i++) if (!string.IsNullOrEmpty(layerName) && LayerToName(i) == layerName) return i;
-			return -1;
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-			return mask;
-		}
 	}
 
-	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
+	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1 }
 
 	public sealed class Rigidbody2D : Component
 	{
 		public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
 		public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
 		public bool simulated = true;
-		public Vector2 velocity;
-		public float angularVelocity;
-		public float gravityScale = 1f;
-		public float mass = 1f;
-		public bool freezeRotation;
-		public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-		public void MovePosition(Vector2 p) { position = p; }
-		public void AddForce(Vector2 force) { velocity += force / mass; }
-		public void AddForce(Vector2 force, ForceMode2D mode) { AddForce(force); }
-	}
-
-	public class PhysicsMaterial2D : Object
-	{
-		public float friction = 0.4f;
-		public float bounciness;
 	}
 
 	public abstract class Collider2D : Behaviour
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		public PhysicsMaterial2D sharedMaterial;
 
 		public Rigidbody2D attachedRigidbody
 		{
@@ -150,57 +108,12 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-		float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); } }
-		Vector2 Center { get { return transform.TransformPoint(offset); } }
-		internal override Vector2[] WorldPoints()
-		{
-			float r = WorldRadius; Vector2 c = Center;
-			return new[] { c + new Vector2(-r, -r), c + new Vector2(r, -r), c + new Vector2(r, r), c + new Vector2(-r, r) };
-		}
-		public override bool OverlapPoint(Vector2 point) { return (point - Center).sqrMagnitude <= WorldRadius * WorldRadius; }
-		internal override float? Intersect(Vector2 origin, Vector2 dir, float maxDistance)
-		{
-			Vector2 oc = origin - Center;
-			float r = WorldRadius;
-			if (oc.sqrMagnitude <= r * r) return 0f;
-			float b = Vector2.Dot(oc, dir), c = oc.sqrMagnitude - r * r, disc = b * b - c;
-			if (disc < 0f) return null;
-			float t = -b - Mathf.Sqrt(disc);
-			return t >= 0f && t <= maxDistance ? t : (float?)null;
-		}
-	}
-
 	public sealed class PolygonCollider2D : Collider2D
 	{
 		Vector2[][] m_Paths = { new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) } };
 		public Vector2[] points { get { return m_Paths[0]; } set { m_Paths[0] = value; } }
-		public int pathCount { get { return m_Paths.Length; } set { Array.Resize(ref m_Paths, value); for (int i = 0; i < value; i++) m_Paths[i] = m_Paths[i] ?? new Vector2[0]; } }
-		public Vector2[] GetPath(int index) { return m_Paths[index]; }
-		public void SetPath(int index, Vector2[] points) { if (index >= m_Paths.Length) pathCount = index + 1; m_Paths[index] = points; }
 		internal override Vector2[] WorldPoints() { return Transformed(m_Paths.SelectMany(p => p)); }
 		public override bool OverlapPoint(Vector2 point) { return m_Paths.Any(p => p.Length >= 3 && PointInPolygon(Transformed(p), point)); }
-	}
-
-	public sealed class EdgeCollider2D : Collider2D
-	{
-		public Vector2[] points = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
-		public float edgeRadius;
-		internal override Vector2[] WorldPoints() { return Transformed(points); }
-		public override bool OverlapPoint(Vector2 point) { return false; }
-		internal override float? Intersect(Vector2 origin, Vector2 dir, float maxDistance)
-		{
-			float? best = null;
-			Vector2[] pts = WorldPoints();
-			for (int i = 1; i < pts.Length; i++)
-			{
-				float? d = SegmentHit(origin, dir, pts[i - 1], pts[i]);
-				if (d != null && d <= maxDistance && (best == null || d < best)) best = d;
-			}
-			return best;
-		}
 	}
 
 	public struct RaycastHit2D
@@ -210,18 +123,13 @@ namespace UnityEngine
 		public Vector2 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public float fraction { get; internal set; }
-		public Vector2 centroid { get { return point; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
 		public static bool queriesHitTriggers = true;
-		public static bool queriesStartInColliders = true;
 		static List<(Collider2D, Collider2D)> s_Touching = new List<(Collider2D, Collider2D)>();
 
 		static Physics2D() { Player.Resetting += () => s_Touching.Clear(); }
@@ -235,10 +143,6 @@ namespace UnityEngine
 						if (c is Collider2D col && col.enabled && !col.m_Destroyed) list.Add(col);
 			return list;
 		}
-
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 
 		/// <summary>The nearest collider along the ray on the mask's layers; one that contains the origin is hit at distance 0.</summary>
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -260,8 +164,6 @@ namespace UnityEngine
 
 		public static RaycastHit2D GetRayIntersection(Ray ray) { return GetRayIntersection(ray, float.PositiveInfinity, DefaultRaycastLayers); }
 
-		public static RaycastHit2D GetRayIntersection(Ray ray, float distance) { return GetRayIntersection(ray, distance, DefaultRaycastLayers); }
-
 		/// <summary>The collider under the ray's point that is nearest the camera (smallest z).</summary>
 		public static RaycastHit2D GetRayIntersection(Ray ray, float distance, int layerMask)
 		{
@@ -272,13 +174,6 @@ namespace UnityEngine
 					best = c;
 			if (best == null) return new RaycastHit2D();
 			return new RaycastHit2D { collider = best, point = p, distance = best.transform.position.z - ray.origin.z, normal = -ray.direction };
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point) { return Colliders().FirstOrDefault(c => c.OverlapPoint(point)); }
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
-		{
-			return Colliders().FirstOrDefault(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(point));
 		}
 
 		/// <summary>One fixed step of trigger contacts: enter, stay and exit messages to both objects.</summary>
@@ -342,26 +237,16 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Component
-	{
-		public bool isTrigger;
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-	}
+	public class Collider : Component { }
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
 	}
 }

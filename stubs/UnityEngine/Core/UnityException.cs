@@ -3,11 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class UnityException : Exception
-	{
-		public UnityException() { }
-		public UnityException(string message) : base(message) { }
-	}
+	public class UnityException : Exception { }
 
 	public static class RectTransformUtility
 	{

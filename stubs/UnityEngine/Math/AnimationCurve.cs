@@ -12,10 +12,6 @@ namespace UnityEngine
         public float outTangent;
 
         public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-        }
     }
 
     [Serializable]
@@ -23,7 +19,6 @@ namespace UnityEngine
     {
         private Keyframe[] m_Keys;
 
-        public AnimationCurve() { m_Keys = new Keyframe[0]; }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public Keyframe[] keys
@@ -37,8 +32,6 @@ namespace UnityEngine
         }
 
         public int length => m_Keys.Length;
-
-        public Keyframe this[int index] => m_Keys[index];
 
         // Outside the keys the curve holds the first or last value.
         public float Evaluate(float time)

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum FullScreenMovieControlMode
     {
-        Full = 0,
         Hidden = 3,
     }
 

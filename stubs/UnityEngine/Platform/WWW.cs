@@ -84,7 +84,6 @@ namespace UnityEngine
         public string url { get; }
         public bool isDone => m_Done;
         public override bool keepWaiting => !m_Done;
-        public float progress => m_Done ? 1f : 0f;
         public string error => m_Done ? m_Error : null;
         public byte[] bytes => m_Done ? m_Bytes : new byte[0];
 

@@ -6,14 +6,8 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal int m_NameHash;
-		internal float m_Start;
-		internal float m_StartNormalized;
-		internal float m_Speed;
 
 		public bool IsName(string name) { return m_NameHash != 0 && Animator.StringToHash(name) == m_NameHash; }
-		// No clips are known, so each state lasts one second.
-		public float length { get { return 1f; } }
-		public float normalizedTime { get { return m_StartNormalized + (Time.time - m_Start) * m_Speed / length; } }
 	}
 
 	public class Animator : Behaviour
@@ -39,9 +33,7 @@ namespace UnityEngine
 		public void SetBool(int id, bool value) { m_Parameters[id] = value; }
 		public bool GetBool(string name) { return m_Parameters.TryGetValue(StringToHash(name), out var v) && v is bool b && b; }
 		public void SetInteger(string name, int value) { m_Parameters[StringToHash(name)] = value; }
-		public int GetInteger(string name) { return m_Parameters.TryGetValue(StringToHash(name), out var v) && v is int i ? i : 0; }
 		public void SetFloat(string name, float value) { m_Parameters[StringToHash(name)] = value; }
-		public float GetFloat(string name) { return m_Parameters.TryGetValue(StringToHash(name), out var v) && v is float f ? f : 0f; }
 		// With no state machine nothing consumes a trigger, so it stays set.
 		public void SetTrigger(string name) { m_Parameters[StringToHash(name)] = true; }
 
@@ -55,48 +47,25 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			if (layer < 0) layer = 0;
-			if (float.IsInfinity(normalizedTime) || float.IsNaN(normalizedTime)) normalizedTime = 0f;
-			m_States[layer] = new AnimatorStateInfo { m_NameHash = StringToHash(stateName), m_Start = Time.time, m_StartNormalized = normalizedTime, m_Speed = speed };
+			m_States[layer] = new AnimatorStateInfo { m_NameHash = StringToHash(stateName) };
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			return m_States.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo { m_Start = Time.time, m_Speed = speed };
+			return m_States.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo();
 		}
 
 		public bool IsInTransition(int layerIndex) { return false; }
 	}
 
-	public class AnimationClip : Object
-	{
-		public float length { get; set; }
-	}
+	public class AnimationClip : Object { }
 
 	public class Animation : Behaviour
 	{
-		bool m_Playing;
-		float m_Start;
-
 		public AnimationClip clip { get; set; }
 
-		// Playing lasts the default clip's length in simulated time.
-		public bool isPlaying
-		{
-			get
-			{
-				if (m_Playing && (clip == null || Time.time - m_Start >= clip.length)) m_Playing = false;
-				return m_Playing;
-			}
-		}
+		public bool Play() { return clip != null; }
 
-		public bool Play()
-		{
-			if (clip == null) return false;
-			m_Playing = true;
-			m_Start = Time.time;
-			return true;
-		}
-
-		public void Stop() { m_Playing = false; }
+		public void Stop() { }
 	}
 }

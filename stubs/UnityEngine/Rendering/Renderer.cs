@@ -89,7 +89,6 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public int fontSize { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class MeshFilter : Component
