@@ -158,7 +158,7 @@ namespace Tests
 				Player.Step(2);
 				Assert.True(ball == null);
 				Assert.Equal(Vector3.zero, Host.Find("Tools/Ball").transform.position);
-				Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+				Assert.Equal("Game", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 				Assert.Empty(Player.Exceptions);
 			}
 		}
