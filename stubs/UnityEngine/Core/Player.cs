@@ -20,7 +20,6 @@ namespace UnityEngine
 		static readonly List<Object> s_PendingDestroys = new List<Object>();
 		internal static readonly List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
 		internal static int s_ActiveScene = -1;
-		internal static float s_LevelLoadTime;
 		static int s_BuildDepth;
 		static int s_RequestedScene = -1;
 		static AsyncOperation s_SceneOp;
@@ -78,7 +77,6 @@ namespace UnityEngine
 			s_RequestedScene = -1;
 			s_SceneOp = null;
 			s_BuildDepth = 0;
-			s_LevelLoadTime = 0f;
 			Platform = DesktopPlatform();
 			PersistentDataPath = persistentDataPath;
 			System.IO.Directory.CreateDirectory(persistentDataPath);
@@ -91,16 +89,12 @@ namespace UnityEngine
 			PlayedSounds.Clear();
 			Time.Reset();
 			Input.Reset();
-			Screen.s_Width = 1920;
-			Screen.s_Height = 1080;
 			Random.InitState(0);
 			Resetting?.Invoke();
 		}
 
 		/// <summary>The objects at the top of the hierarchy, in the order they were made.</summary>
 		public static GameObject[] RootObjects() { return AllGameObjects().Where(g => g.transform.m_Parent == null).ToArray(); }
-
-		public static void SetScreenSize(int width, int height) { Screen.s_Width = width; Screen.s_Height = height; }
 
 		/// <summary>Registers a scene of the build: its index, name and the code that builds its objects.</summary>
 		public static void RegisterScene(int index, string name, Action build)
@@ -151,7 +145,7 @@ namespace UnityEngine
 		/// <summary>A key pressed for one frame.</summary>
 		public static void PressKey(KeyCode key) { s_PendingKeys.Add(key); }
 
-		/// <summary>A key goes down (GetKeyDown on the next frame, then GetKey) and stays down until KeyUp (then GetKeyUp).</summary>
+		/// <summary>A key goes down (GetKeyDown on the next frame, then GetKey) and stays down until KeyUp.</summary>
 		public static void KeyDown(KeyCode key) { s_HeldKeys.Add(key); }
 
 		public static void KeyUp(KeyCode key) { s_HeldKeys.Remove(key); }
@@ -175,9 +169,6 @@ namespace UnityEngine
 		{
 			return target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled);
 		}
-
-		/// <summary>Sends OnApplicationPause to every active script, as the device does when the app goes to the background.</summary>
-		public static void ApplicationPause(bool paused) { Broadcast("OnApplicationPause", false, paused); }
 
 		public static void Log(string line)
 		{
@@ -450,16 +441,6 @@ namespace UnityEngine
 			s_Invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + Mathf.Max(0f, time), repeat = repeat });
 		}
 
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			s_Invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Any(i => i.owner == owner && (method == null || i.method == method));
-		}
-
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry i in s_Invokes.ToList())
@@ -496,7 +477,6 @@ namespace UnityEngine
 				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroyOnLoad) DestroyNow(go);
 			s_GameObjects.RemoveAll(g => g.m_Destroyed);
 			s_ActiveScene = index;
-			s_LevelLoadTime = Time.s_Time;
 			BeginBuild();
 			try { s_Scenes[index].Value(); }
 			finally { EndBuild(); }
@@ -530,30 +510,24 @@ namespace UnityEngine
 		static void FeedInput()
 		{
 			List<Touch> touches = new List<Touch>();
-			bool down = false, up = false;
 			Vector2 delta = Vector2.zero;
 			foreach (var pair in s_Fingers.ToList())
 			{
 				Finger f = pair.Value;
-				Touch t = new Touch { fingerId = pair.Key, position = f.pos, deltaPosition = f.pos - f.last, phase = f.next, tapCount = 1, deltaTime = Time.s_UnscaledDeltaTime };
+				Touch t = new Touch { fingerId = pair.Key, position = f.pos, deltaPosition = f.pos - f.last, phase = f.next, deltaTime = Time.s_UnscaledDeltaTime };
 				touches.Add(t);
-				if (f.next == TouchPhase.Began) down = true;
-				if (f.next == TouchPhase.Ended) { up = true; s_Fingers.Remove(pair.Key); }
+				if (f.next == TouchPhase.Ended) s_Fingers.Remove(pair.Key);
 				f.last = f.pos;
 				f.next = TouchPhase.Stationary;
 				Input.s_MousePosition = f.pos;
 				delta = t.deltaPosition;
 			}
 			Input.s_Touches = touches.ToArray();
-			Input.s_MouseDown = down;
-			Input.s_MouseUp = up;
-			Input.s_MouseHeld = touches.Any(t => t.phase != TouchPhase.Ended);
 			Input.s_MouseDelta = delta;
 			HashSet<KeyCode> keys = new HashSet<KeyCode>(s_HeldKeys);
 			keys.UnionWith(s_PendingKeys);
 			s_PendingKeys.Clear();
 			Input.s_KeysDown = new HashSet<KeyCode>(keys.Except(Input.s_KeysHeld));
-			Input.s_KeysUp = new HashSet<KeyCode>(Input.s_KeysHeld.Except(keys));
 			Input.s_KeysHeld = keys;
 		}
 
@@ -562,7 +536,6 @@ namespace UnityEngine
 		static void Frame()
 		{
 			WaitForRequests();
-			Time.s_FrameCount++;
 			Time.s_UnscaledDeltaTime = 1f / 60f;
 			Time.s_DeltaTime = Time.s_UnscaledDeltaTime * Time.timeScale;
 			Time.s_Time += Time.s_DeltaTime;

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		internal static float s_Time, s_UnscaledTime, s_DeltaTime, s_UnscaledDeltaTime, s_FixedTime;
 		internal static bool s_InFixedStep;
-		internal static int s_FrameCount;
 		static float s_TimeScale = 1f;
 
 		public static float time { get { return s_InFixedStep ? s_FixedTime : s_Time; } }
@@ -16,16 +15,12 @@ namespace UnityEngine
 		public static float unscaledTime { get { return s_UnscaledTime; } }
 		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
 		public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
-		public static float fixedTime { get { return s_FixedTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Mathf.Max(0f, value); } }
-		public static int frameCount { get { return s_FrameCount; } }
-		public static float timeSinceLevelLoad { get { return s_Time - Player.s_LevelLoadTime; } }
 
 		internal static void Reset()
 		{
 			s_Time = s_UnscaledTime = s_DeltaTime = s_UnscaledDeltaTime = s_FixedTime = 0f;
-			s_FrameCount = 0;
 			s_TimeScale = 1f;
 			fixedDeltaTime = 0.02f;
 			s_InFixedStep = false;
@@ -38,10 +33,8 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 rawPosition { get { return position; } }
 		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -57,14 +50,11 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Touch[] s_Touches = new Touch[0];
-		internal static HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>(), s_KeysHeld = new HashSet<KeyCode>(), s_KeysUp = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>(), s_KeysHeld = new HashSet<KeyCode>();
 		internal static Vector3 s_MousePosition;
-		internal static bool s_MouseHeld, s_MouseDown, s_MouseUp;
 		internal static Vector2 s_MouseDelta;
 
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static bool touchSupported { get { return true; } }
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 
 		public static Touch GetTouch(int index)
@@ -75,13 +65,8 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 
-		public static bool GetMouseButton(int button) { return button == 0 && s_MouseHeld; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
-
 		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
 		public static bool GetKey(KeyCode key) { return s_KeysHeld.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
 
 		/// <summary>"Mouse X"/"Mouse Y" follow the touch's movement, scaled as Unity's default axis (0.1). "Horizontal"
 		/// (left/right arrows, a/d) and "Vertical" (down/up arrows, s/w) are Unity's default keyboard axes, -1, 0 or 1
@@ -100,19 +85,15 @@ namespace UnityEngine
 		/// <summary>Unity's default button "Jump" (space), and "ResetObject", the button the game's ForcedReset reads, on R.</summary>
 		static readonly Dictionary<string, KeyCode> s_Buttons = new Dictionary<string, KeyCode> { ["Jump"] = KeyCode.Space, ["ResetObject"] = KeyCode.R };
 
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 		public static bool GetButton(string buttonName) { return s_Buttons.TryGetValue(buttonName, out KeyCode k) && GetKey(k); }
 		public static bool GetButtonDown(string buttonName) { return s_Buttons.TryGetValue(buttonName, out KeyCode k) && GetKeyDown(k); }
-		public static bool GetButtonUp(string buttonName) { return s_Buttons.TryGetValue(buttonName, out KeyCode k) && GetKeyUp(k); }
 
 		internal static void Reset()
 		{
 			s_Touches = new Touch[0];
 			s_KeysDown.Clear();
 			s_KeysHeld.Clear();
-			s_KeysUp.Clear();
 			s_MousePosition = Vector3.zero;
-			s_MouseHeld = s_MouseDown = s_MouseUp = false;
 			s_MouseDelta = Vector2.zero;
 		}
 	}
@@ -121,18 +102,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		internal static int s_Width = 1920, s_Height = 1080;
-		public static int width { get { return s_Width; } }
-		public static int height { get { return s_Height; } }
-		public static float dpi { get { return 96f; } }
+		public static int width { get { return 1920; } }
+		public static int height { get { return 1080; } }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static bool fullScreen { get; set; } = true;
-		public static int sleepTimeout { get; set; }
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
-
-		public static void SetResolution(int width, int height, bool fullscreen) { s_Width = width; s_Height = height; }
 	}
 }
