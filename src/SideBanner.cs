@@ -118,6 +118,12 @@ public class SideBanner : MonoBehaviour
 
     void CreateBanner(BannerComponents bc)
     {
+        if (bc.m_Icon == null || bc.m_ScreenShots.Count == 0)
+        {
+            m_Components.Remove(bc);
+            return;
+        }
+
         var sizein = new Vector2(bc.m_ScreenShots[0].width, bc.m_ScreenShots[0].height);
         bc.m_Object = Instantiate(m_BannerReference, m_Layout);
         bc.m_Object.transform.Find("Outline").GetComponent<RectTransform>().sizeDelta = sizein + new Vector2(34, 182);

@@ -236,6 +236,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASideBannerAppWhoseImageOrIconFailsIsLeftOffTheBoard()
+		{
+			foreach (string[] failed in new[] { new[] { "/img/side2a.png", "SideOne" }, new[] { "/img/side1icon.png", "SideTwo" } })
+				using (Start(null, h => h.Promo.FailingPaths.Add(failed[0])))
+				{
+					TestHost.EnterFloor("Floor2a", 120);
+					Transform sign = Host.Find("Game/Floor1/SideBannerSign").transform;
+					Assert.Equal(new[] { failed[1] }, sign.Cast<Transform>().Where(t => t.name.EndsWith("(Clone)"))
+						.Select(t => t.Find("AppName").GetComponent<TextMesh>().text));
+					Host.Tap(sign.position);
+					Player.Step(60);
+					Assert.Equal(1, Host.Find("Game/SideBanner/Layout").transform.childCount);
+					Assert.Empty(Player.Exceptions);
+				}
+		}
+
+		[Fact]
 		public void MenuAdShowsAfterThreeMinutesOfPlayAndPromoBannerLinksBehindTheGate()
 		{
 			using (Start())
