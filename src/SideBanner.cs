@@ -32,6 +32,9 @@ public class SideBanner : MonoBehaviour
 
     public virtual void HideBanners()
     {        
+        if (m_TweenCoroutine != null)
+            StopCoroutine(m_TweenCoroutine);
+
         App._Instance.m_Camera.m_EnabledMovement = true;
 
         var lockBar = !IAP.m_Instance.IsFloorLocked(App._Instance.m_Camera.m_CurrentFloor) 
