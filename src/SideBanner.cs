@@ -49,6 +49,11 @@ public class SideBanner : MonoBehaviour
         InitRemoteConfigBase.m_OnDataFetched += Init;
     }
 
+    void OnDestroy()
+    {
+        InitRemoteConfigBase.m_OnDataFetched -= Init;
+    }
+
     private void Init(bool newRemoteConfigValues)
     {
         StartCoroutine(StartLoadingBanners(FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.SIDE_BANNER_VERSION).StringValue == GetCachedVersion()));
