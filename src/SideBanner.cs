@@ -235,6 +235,7 @@ public class SideBanner : MonoBehaviour
             m_BannerInfo = JsonHelper.getJsonArray<BannerInfo>(request.text);
         }
 
+        request.Dispose();
         yield break;
     }
 
@@ -264,6 +265,7 @@ public class SideBanner : MonoBehaviour
             }
         }
 
+        www.Dispose();
         yield break;
     }
 
