@@ -29,6 +29,11 @@ public class MenuAd : MonoBehaviour
 
     private static UnlockDelegate lg;
 
+    /// <summary>
+    /// realtimeSinceStartup at the last save, so each save adds only the time played since then.
+    /// </summary>
+    private static float m_SavedTime = 0;
+
     void Awake()
     {
         _Instance = this;
@@ -135,10 +140,11 @@ public class MenuAd : MonoBehaviour
                 playedTime = PlayerPrefs.GetFloat("PlayedBefore");
             }
             
-            Debug.Log(playedTime+Time.realtimeSinceStartup);
-            // Adds realtimeSinceStartup, the seconds since launch, to the stored total; for
-            // example, 100 stored plus 90 since launch stores 190.
-            PlayerPrefs.SetFloat("PlayedBefore",playedTime+Time.realtimeSinceStartup);
+            Debug.Log(playedTime+Time.realtimeSinceStartup-m_SavedTime);
+            // Adds the seconds since the last save (or launch) to the stored total; for example,
+            // 100 stored plus 90 since launch stores 190, and a later save 30 seconds on stores 220.
+            PlayerPrefs.SetFloat("PlayedBefore",playedTime+Time.realtimeSinceStartup-m_SavedTime);
+            m_SavedTime = Time.realtimeSinceStartup;
         }
     }
 
@@ -150,6 +156,7 @@ public class MenuAd : MonoBehaviour
             playedTime = PlayerPrefs.GetFloat("PlayedBefore");
         }
             
-        PlayerPrefs.SetFloat("PlayedBefore",playedTime+Time.realtimeSinceStartup);
+        PlayerPrefs.SetFloat("PlayedBefore",playedTime+Time.realtimeSinceStartup-m_SavedTime);
+        m_SavedTime = Time.realtimeSinceStartup;
     }
 }
