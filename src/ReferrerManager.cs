@@ -50,9 +50,11 @@ public class ReferrerManager : MonoBehaviour {
         {
             string[] res = all[i].Split(new string[] { "=" }, System.StringSplitOptions.None);
             // Each pair is split at every '=' and only the first two parts are used, so "a=b=c"
-            // stores a as b.
+            // stores a as b; a part without '=' (such as the empty one after a trailing '&') is
+            // skipped, and a repeated key keeps its last value.
+            if (res.Length < 2) continue;
             PlayerPrefs.SetString(res[0], res[1]);
-            m_UTMTag.Add(res[0],res[1]);
+            m_UTMTag[res[0]] = res[1];
         }
     }
 
