@@ -39,6 +39,7 @@ public class App : MonoBehaviour
 
     void OnEnable()
     {
+        transform.Find("GUI/Home").GetComponent<Button>().onClick.RemoveAllListeners();
         transform.Find("GUI/Home").GetComponent<Button>().onClick.AddListener(delegate ()
         {
             transform.Find("GUI/Home").GetComponent<Button>().onClick.RemoveAllListeners();
