@@ -128,6 +128,7 @@ public class GrownUps : MonoBehaviour
 
 	public void ActivateGrownUpButton()
 	{
+		m_Button.GetComponent<Button>().onClick.RemoveAllListeners();
 		m_Button.GetComponent<Button>().onClick.AddListener(delegate
 		{
 			KidLock._Instance.SetAccessGrantedDelegate(delegate
