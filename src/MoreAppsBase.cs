@@ -28,6 +28,11 @@ public class MoreAppsBase : UniversalServerAdverts<MoreAppsInfo>
         InitRemoteConfigBase.m_OnDataFetched += Init;
     }
 
+    protected virtual void OnDestroy()
+    {
+        InitRemoteConfigBase.m_OnDataFetched -= Init;
+    }
+
     /// <summary>
     /// Shares its version key with MoreApps, so both read the same cached version.
     /// </summary>

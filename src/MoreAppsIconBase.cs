@@ -35,6 +35,11 @@ public class MoreAppsIconBase : UniversalServerAdverts<MoreAppsInfo>
         }
     }
 
+    void OnDestroy()
+    {
+        InitRemoteConfigBase.m_OnDataFetched -= Init;
+    }
+
     protected string GetCachedVersion()
     {
         return PlayerPrefs.GetString("MoreAppsIconInfoVersion", "0");

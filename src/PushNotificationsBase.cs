@@ -32,6 +32,11 @@ public class PushNotificationsBase : UniversalServerAdverts<PushNotificationInfo
         InitRemoteConfigBase.m_OnDataFetched += Init;
     }
 
+    protected virtual void OnDestroy ()
+    {
+        InitRemoteConfigBase.m_OnDataFetched -= Init;
+    }
+
     protected virtual void Init (bool newRemoteConfigValues)
     {
         string version = FirebaseRemoteConfig.GetValue (InitRemoteConfigBase.PUSH_NOTIFICATION_VERSION).StringValue;

@@ -44,6 +44,11 @@ public class XmasEvent : MonoBehaviour {
         m_ButtonObject.onClick.AddListener(OnButtonPressed);
     }
 
+    private void OnDestroy()
+    {
+        InitRemoteConfigBase.m_OnDataFetched -= Init;
+    }
+
     public void Init(bool newRemoteConfigValues)
     {
         if (newRemoteConfigValues) m_EventEnabled = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(InitRemoteConfigBase.XMAS).BooleanValue;
