@@ -58,9 +58,9 @@ public class UniversalServerAdverts<T> : UniversalServerNegotiator
     protected Texture2D LoadPersistentImage(string path)
     {
         Texture2D tReturn = null;
+        Texture2D pTexture = new Texture2D(2, 2, TextureFormat.RGB24, false);
         try
         {
-            Texture2D pTexture = new Texture2D(2, 2, TextureFormat.RGB24, false);
             if (File.Exists(path))
             {
                 byte[] bytes = File.ReadAllBytes(path);
@@ -78,6 +78,7 @@ public class UniversalServerAdverts<T> : UniversalServerNegotiator
         catch (Exception)
         {
         }
+        if (tReturn == null) Destroy(pTexture);
         return tReturn;
     }
 
