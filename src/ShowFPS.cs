@@ -8,7 +8,7 @@ public class ShowFPS : MonoBehaviour
 
     void Update()
     {
-        m_DeltaTime += (Time.deltaTime / Time.timeScale - m_DeltaTime) * 0.1f;
+        m_DeltaTime += (Time.unscaledDeltaTime - m_DeltaTime) * 0.1f;
         m_MiliSec = m_DeltaTime * 1000.0f;
         m_FPS = 1.0f / m_DeltaTime;
     }
