@@ -126,6 +126,8 @@ public class CrossPromoteVideo : CrossPromoteVideoBase
 				component.m_Background = background[i];
 				m_Components.Add(component);
 			}
+			// A saved index past the end of a shorter list starts the rotation again.
+			if (m_CrossPromoAdIndex >= m_Components.Count) m_CrossPromoAdIndex = 0;
 
 			m_AdsReady = true;
 

@@ -183,7 +183,8 @@ namespace Tests
 		public void CrossPromoteVideoPlaysFromTheWatchAdButtonWithoutReward()
 		{
 			string onlyCrossPromote = "{\"m_Data\":[{\"m_Name\":\"CROSSPROMO\",\"m_Count\":1}]}";
-			using (Start(null, h => h.Promo.RemoteConfig["AdsPriority"] = onlyCrossPromote))
+			// The rotation index was saved when the list had three apps; the server now lists two.
+			using (Start(null, h => { h.Promo.RemoteConfig["AdsPriority"] = onlyCrossPromote; PlayerPrefs.SetInt("CrossPromoAdIndex", 2); }))
 			{
 				Assert.True(CrossPromoteVideo.m_Instance.IsReady());
 				Assert.Equal(2, CrossPromoteVideo.m_Instance.m_Components.Count);
