@@ -128,6 +128,14 @@ namespace Tests
 				Assert.False(SubscribeText("Sending"));
 				Assert.Equal(new[] { "parent@example.com" }, host.MailList.MembersOf("example-list"));
 				Assert.DoesNotContain("parent@example.com", PlayerPrefs.GetString("MailChimpService"));
+
+				// A quoted name and a letter outside ASCII reach the list as typed.
+				foreach (string email in new[] { "\"parent\"@example.com", "jürgen@example.com" })
+				{
+					Subscribe(email);
+					Assert.True(Player.StepUntil(() => SubscribeText("Done"), 600));
+				}
+				Assert.Equal(new[] { "parent@example.com", "\"parent\"@example.com", "jürgen@example.com" }, host.MailList.MembersOf("example-list"));
 				Assert.Empty(Player.Exceptions);
 			}
 		}

@@ -52,7 +52,7 @@ namespace MailChimp
             "https://us4.api.mailchimp.com/3.0/lists/{0}/members";
 
         private string m_DATAFORMAT =
-            "{{\"email_address\":\"{0}\", \"status\":\"pending\"}}";
+            "{{\"email_address\":{0}, \"status\":\"pending\"}}";
 
         /// <summary>
         /// Read by position: index 0 is the API key for the Authorization header and index 1 is the
@@ -152,8 +152,8 @@ namespace MailChimp
             var header = new Dictionary<string, string>();
             header.Add("Authorization", "apikey " + requiredParameters[0].parameterValue);
             var url = string.Format(m_URL, requiredParameters[1].parameterValue);
-            var newEmail = string.Format(m_DATAFORMAT, emailAddress);
-            var postBytes = System.Text.Encoding.ASCII.GetBytes(newEmail);
+            var newEmail = string.Format(m_DATAFORMAT, JsonConvert.ToString(emailAddress));
+            var postBytes = System.Text.Encoding.UTF8.GetBytes(newEmail);
 
             ChimpMailRequest request = new ChimpMailRequest(url, postBytes, emailAddress, header);
             Request(request);
