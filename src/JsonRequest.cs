@@ -44,7 +44,7 @@ public class JsonRequest<T> : ServerRequest
         if(cache != string.Empty)
         {
             Debug.Log("USE CACHE " + cache);
-            Data = System.Text.Encoding.ASCII.GetBytes(cache);
+            Data = System.Text.Encoding.UTF8.GetBytes(cache);
             State = ServerRequestState.Completed;
             Completed();
             // Returns false because the request is already finished; true below means a WWW
@@ -62,7 +62,7 @@ public class JsonRequest<T> : ServerRequest
 
     public override void Completed()
     {
-        var json = System.Text.Encoding.ASCII.GetString(Data);
+        var json = System.Text.Encoding.UTF8.GetString(Data);
         m_T = JsonUtility.FromJson<T>(json);
         m_Json = json;
         SaveCache(json);

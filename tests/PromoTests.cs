@@ -31,8 +31,9 @@ namespace Tests
 		[Fact]
 		public void TheFetchDownloadsTheContentAndSavesIt()
 		{
-			using (Host host = Start())
+			using (Host host = Start(null, h => h.Promo.Data["/MoreApps"] = h.Promo.Data["/MoreApps"].Replace("App One", "Äpp Öne")))
 			{
+				Assert.Contains("Äpp Öne", PlayerPrefs.GetString("MoreAppsIconInfo"));
 				Assert.True(InitRemoteConfigBase.m_DataFetched);
 				foreach (string file in new[] { "MoreAppsIcon/Icon.png", "PushNotification/PushBanner.png", "CrossPromote/PromoOneIcon.png",
 					"CrossPromote/PromoTwoBackground.png", "SideBanner/1/SideOne.png", "SideBanner/1/SideOne1.png", "SideBanner/1/SideTwo0.png" })
