@@ -149,6 +149,8 @@ public class AdsInitialize : MonoBehaviour {
             case "KIDOZ":
                 {
                     Kidoz.showRewarded();
+                    // The shown ad is used up; rewardedReady sets the flag again for the next one.
+                    m_KidozReady = false;
                 } break;
         }
     }

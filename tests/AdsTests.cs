@@ -95,6 +95,15 @@ namespace Tests
 				Host.Tap(watch.transform.position);
 				Assert.Equal("https://youtube.com/watch?v=video1", Handheld.LastMovie);
 				Assert.Equal(14, PlayerPrefs.GetInt("AdIndex"));
+				// A Kidoz ad reported loaded (the stand-in SDK fires no event) plays at its turn and is used up:
+				// the next KIDOZ turn falls back to the cross-promo video.
+				ads.m_KidozReady = true;
+				Handheld.LastMovie = null;
+				Host.Tap(watch.transform.position);
+				Assert.Null(Handheld.LastMovie);
+				Host.Tap(watch.transform.position);
+				Assert.Equal("https://youtube.com/watch?v=video1", Handheld.LastMovie);
+				Assert.Equal(15, PlayerPrefs.GetInt("AdIndex"));
 
 				// The video never ends here: no unlock, no 20-minute window, no countdown.
 				Player.RunSeconds(3f);
