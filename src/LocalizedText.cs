@@ -40,8 +40,10 @@ public class LocalizedText : MonoBehaviour
         {
             LanguageManager.Instance.ChangeLanguage(language);
         }
-
-        LanguageManager.Instance.ChangeLanguage(Language.GetLang());
+        else
+        {
+            LanguageManager.Instance.ChangeLanguage(Language.GetLang());
+        }
 
 		// Text takes precedence, and the TextMesh is filled only when there is no Text.
 		if (m_Text != null)

@@ -59,7 +59,7 @@ namespace Tests
 				Assert.Equal("点击继续", Host.Find("Intro/GUI/Loading").GetComponent<Text>().text);
 
 				Host.Find("Intro/GUI/FloorCount").GetComponent<LocalizedTextReplaceNumber>().Translate("en");
-				Assert.Equal("4 piani da esplorare", Host.Find("Intro/GUI/FloorCount").GetComponent<Text>().text); // the device's language wins, the number replaced again
+				Assert.Equal("4 floors to explore", Host.Find("Intro/GUI/FloorCount").GetComponent<Text>().text); // the language asked for, the number replaced again
 				Assert.Empty(Player.Exceptions);
 			}
 		}
