@@ -37,7 +37,7 @@ public class CrossPromoteVideo : CrossPromoteVideoBase
 
 	public void Play()
 	{
-		// Each call adds a new player and resolver component to this object.
+		// Each call adds a new player and resolver component to this object; both go when its video ends.
 		PlayYoutubeFromDeviceMediaPlayer _videoPlayer = base.gameObject.AddComponent<PlayYoutubeFromDeviceMediaPlayer>();
 		_videoPlayer.m_ControlMode = FullScreenMovieControlMode.Hidden; //  DO NOT CHANGE THIS, NO CANCELING :)
 		_videoPlayer.resolver = base.gameObject.AddComponent<RequestResolver>();
@@ -180,6 +180,8 @@ public class CrossPromoteVideo : CrossPromoteVideoBase
 			Debug.Log("increment from LoadAndPlayYoutube");
 			m_CrossPromoAdIndex++;
 			m_CrossPromoAdIndex %= m_CrossPromoteInfo.Array.Length;
+			Destroy(player.resolver);
+			Destroy(player);
 		}));
 
 		yield return null;
