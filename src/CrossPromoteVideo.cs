@@ -37,7 +37,7 @@ public class CrossPromoteVideo : CrossPromoteVideoBase
 
 	public void Play()
 	{
-		// Each call adds a new player and resolver component to this object.
+		// Each call adds a new player and resolver component to this object; both go when its video ends.
 		PlayYoutubeFromDeviceMediaPlayer _videoPlayer = base.gameObject.AddComponent<PlayYoutubeFromDeviceMediaPlayer>();
 		_videoPlayer.m_ControlMode = FullScreenMovieControlMode.Hidden; //  DO NOT CHANGE THIS, NO CANCELING :)
 		_videoPlayer.resolver = base.gameObject.AddComponent<RequestResolver>();
@@ -126,6 +126,8 @@ public class CrossPromoteVideo : CrossPromoteVideoBase
 				component.m_Background = background[i];
 				m_Components.Add(component);
 			}
+			// A saved index past the end of a shorter list starts the rotation again.
+			if (m_CrossPromoAdIndex >= m_Components.Count) m_CrossPromoAdIndex = 0;
 
 			m_AdsReady = true;
 
@@ -178,6 +180,8 @@ public class CrossPromoteVideo : CrossPromoteVideoBase
 			Debug.Log("increment from LoadAndPlayYoutube");
 			m_CrossPromoAdIndex++;
 			m_CrossPromoAdIndex %= m_CrossPromoteInfo.Array.Length;
+			Destroy(player.resolver);
+			Destroy(player);
 		}));
 
 		yield return null;

@@ -31,8 +31,9 @@ namespace Tests
 		[Fact]
 		public void TheFetchDownloadsTheContentAndSavesIt()
 		{
-			using (Host host = Start())
+			using (Host host = Start(null, h => h.Promo.Data["/MoreApps"] = h.Promo.Data["/MoreApps"].Replace("App One", "Äpp Öne")))
 			{
+				Assert.Contains("Äpp Öne", PlayerPrefs.GetString("MoreAppsIconInfo"));
 				Assert.True(InitRemoteConfigBase.m_DataFetched);
 				foreach (string file in new[] { "MoreAppsIcon/Icon.png", "PushNotification/PushBanner.png", "CrossPromote/PromoOneIcon.png",
 					"CrossPromote/PromoTwoBackground.png", "SideBanner/1/SideOne.png", "SideBanner/1/SideOne1.png", "SideBanner/1/SideTwo0.png" })
@@ -183,7 +184,8 @@ namespace Tests
 		public void CrossPromoteVideoPlaysFromTheWatchAdButtonWithoutReward()
 		{
 			string onlyCrossPromote = "{\"m_Data\":[{\"m_Name\":\"CROSSPROMO\",\"m_Count\":1}]}";
-			using (Start(null, h => h.Promo.RemoteConfig["AdsPriority"] = onlyCrossPromote))
+			// The rotation index was saved when the list had three apps; the server now lists two.
+			using (Start(null, h => { h.Promo.RemoteConfig["AdsPriority"] = onlyCrossPromote; PlayerPrefs.SetInt("CrossPromoAdIndex", 2); }))
 			{
 				Assert.True(CrossPromoteVideo.m_Instance.IsReady());
 				Assert.Equal(2, CrossPromoteVideo.m_Instance.m_Components.Count);
