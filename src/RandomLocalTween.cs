@@ -33,9 +33,10 @@ public class RandomLocalTween : MonoBehaviour
     private Vector3 GetPosition()
     {
         int i = Random.Range(0, m_Positions.Count);
-        // Rerolls until the index differs from the previous one, so two legs in a row never target
-        // the same point. m_LastIndex starts at 0, so the first pick is never index 0.
-        while (i == m_LastIndex)
+        // With two or more points, rerolls until the index differs from the previous one, so two
+        // legs in a row never target the same point. m_LastIndex starts at 0, so the first pick is
+        // then never index 0.
+        while (i == m_LastIndex && m_Positions.Count > 1)
         {
             i = Random.Range(0, m_Positions.Count);
         }

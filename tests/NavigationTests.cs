@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using Example;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -98,6 +100,17 @@ namespace Tests
 				Assert.Equal(stopped, anim.localPosition);
 				Assert.Empty(Player.Exceptions);
 			}
+		}
+
+		[Fact]
+		public void AnIdleFigureWithOnePointGoesThereAndTheGameRunsOn()
+		{
+			TestHost.ResetEngine();
+			RandomLocalTween figure = new GameObject("Anim", typeof(TweenLocalPosition)).AddComponent<RandomLocalTween>();
+			figure.m_Positions = new List<Vector3> { new Vector3(0f, 60f, 0f) };
+			Assert.True(Task.Run(() => Player.Step(90)).Wait(10000));
+			Assert.Equal(new Vector3(0f, 60f, 0f), figure.transform.localPosition);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
