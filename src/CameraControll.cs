@@ -376,7 +376,8 @@ public class CameraControll : MainComponent
                 {
                     App._Instance.m_Inputs.EnableInputs(true);
                     DeactivateUnneededFloors();
-                    del();
+                    if (del != null)
+                        del();
                 };
                 m_Tween.Reset();
                 m_Tween.enabled = true;
@@ -393,7 +394,8 @@ public class CameraControll : MainComponent
             {
                 App._Instance.m_Inputs.EnableInputs(true);
                 DeactivateUnneededFloors();
-                del();
+                if (del != null)
+                    del();
             };
         }
 

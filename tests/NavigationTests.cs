@@ -234,6 +234,10 @@ namespace Tests
 				Player.Step(150);
 				Assert.Equal(0, App._Instance.m_Camera.m_CurrentFloor);
 				Assert.Equal(Scenes.GroundY(0) + 4f, Cam.transform.position.y, 2);
+
+				App._Instance.m_Camera.m_Floor = 1;
+				Player.Step(90);
+				Assert.Equal(Scenes.GroundY(1) + 4f, Cam.transform.position.y, 2);
 				Assert.Empty(Player.Exceptions);
 			}
 		}
