@@ -64,9 +64,10 @@ public class AngleDependingOnGround : GravityObject {
 	{
         Vector2 StartPoint = m_Bottom.GetCenterPoint();
 
-        // If nothing on m_Mask is hit within 100 units, hit.collider is null and the layer lookup
-        // below throws.
+        // If nothing on m_Mask is hit within 100 units, the old targets stay.
         RaycastHit2D hit = Physics2D.Raycast(StartPoint, -Vector2.up, 100f, (int)m_Mask);
+        if (hit.collider == null)
+            return;
         for (int i = 0; i < m_Rotations.Count; i++)
         {
             // OR-ing in the hit layer's bit leaves the mask unchanged only if that bit was already
