@@ -79,7 +79,7 @@ public class GravityObject : MovingObject
 		float num2 = 3.40282347E+38f;
 		for (int i = 0; i < hits.Count; i++)
 		{
-			if (hits[i].distance <= num2)
+			if (hits[i].collider != null && hits[i].distance <= num2)
 			{
 				num2 = hits[i].distance;
 				num = i;

@@ -190,6 +190,11 @@ namespace Tests
 				Player.Step(60);
 				Assert.Equal(PlayProps.ShelfTop, bottle.position.y, 2);
 				Assert.Equal(0f, bottle.localEulerAngles.z, 0);
+
+				// let go lying at the floor's right end, where one side's ray passes the ground, it still falls
+				Carry(bottle.position + new Vector3(0.1f, 0.4f, 0f), new Vector3(19.9f, PlayProps.ShelfTop + 1f, 0f));
+				Player.Step(60);
+				Assert.Equal(Scenes.GroundY(2) + 0.15f, bottle.position.y, 2);
 				Assert.Empty(Player.Exceptions);
 			}
 		}
