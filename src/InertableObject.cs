@@ -203,7 +203,8 @@ public class InertableObject : GravityObject
             }
             App._Instance.m_Gravity.ApplyGravity(this, withsound, new Vector3(newPos.x - transform.position.x, 0, 0));
         }
-        App._Instance.m_Gravity.ApplyGravity(this, withsound, Vector3.zero);
+        else
+            App._Instance.m_Gravity.ApplyGravity(this, withsound, Vector3.zero);
     }
 
     void AddDragPower(float value)

@@ -1,3 +1,4 @@
+using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -164,12 +165,14 @@ namespace Tests
 				NavigationTests.PanToRightEnd();
 				Transform crate = Floor2.Find("Crate");
 				float idleZ = crate.position.z;
+				int drops = Player.PlayedSounds.Count(s => s == "Drop");
 				Player.TouchDown(0, Host.ToScreen(crate.position + new Vector3(0f, 0.4f, 0f)));
 				Player.Step(3);
 				Assert.Equal(idleZ - 5f, crate.position.z, 1);
 				Player.TouchUp(0);
 				Player.Step(2);
 				Assert.Equal(idleZ, crate.position.z, 1);
+				Assert.Equal(drops + 1, Player.PlayedSounds.Count(s => s == "Drop"));
 
 				// a quick throw to the left: the crate slides on with its slide sound, then stops
 				Vector2 from = Host.ToScreen(crate.position + new Vector3(0f, 0.4f, 0f));
