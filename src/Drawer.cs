@@ -56,6 +56,7 @@ public class Drawer : InteractableObject
 		else
 		{
 			transform.Find("HoldParent").gameObject.SetActive(true);
+			m_DrawerTween.onFinished = null;
 		}
 
 		m_DrawerTween.Reset();

@@ -189,6 +189,14 @@ namespace Tests
 				Player.RunSeconds(0.5f);
 				Assert.Equal(new Vector3(0f, 0.5f, 0f), drawer.transform.localPosition);
 				Assert.False(drawer.transform.Find("HoldParent").gameObject.activeSelf);
+				// opened again while it is still closing, it keeps its contents shown
+				foreach (float wait in new[] { 0.5f, 0.2f, 0.5f })
+				{
+					Host.Tap(drawer.transform.position + new Vector3(0f, 0.25f, 0f));
+					Player.RunSeconds(wait);
+				}
+				Assert.Equal(drawer.m_OpenPosition, drawer.transform.localPosition);
+				Assert.True(drawer.transform.Find("HoldParent").gameObject.activeSelf);
 
 				GameObject door = Host.Find("Game/Floor3/Door");
 				Player.TouchDown(0, Host.ToScreen(door.transform.position + Vector3.up));
