@@ -51,8 +51,8 @@ public class CarBackdoors : InteractableObject
     {
         // The doors rotate on x between 0 when closed and -179 degrees when open, starting from
         // the opposite end each time.
-        m_OpenTween.from = !open ? Vector3.zero : new Vector3(-179f, 0f, 0f);
-        m_OpenTween.to = !open ? new Vector3(-179f, 0f, 0f) : Vector3.zero;
+        m_OpenTween.from = open ? Vector3.zero : new Vector3(-179f, 0f, 0f);
+        m_OpenTween.to = open ? new Vector3(-179f, 0f, 0f) : Vector3.zero;
         m_OpenTween.Reset();
 
         m_OpenTween.enabled = true;

@@ -145,13 +145,14 @@ namespace Tests
 				Host.Tap(Up(van, 0.4f));
 				Player.RunSeconds(0.5f);
 				Assert.True(van.transform.Find("Collider").GetComponent<Collider2D>().enabled);
-				Assert.Equal(Quaternion.identity, doors.localRotation);
+				Assert.InRange(Quaternion.Angle(Quaternion.Euler(-179f, 0f, 0f), doors.localRotation), 0f, 0.1f);
 				Assert.Equal("VanOpen", van.GetComponent<AudioSource>().clip.name);
 
-				Player.TouchDown(0, Host.ToScreen(Up(doors.gameObject, 0.4f)));
+				// open, the doors hang down from their hinge
+				Player.TouchDown(0, Host.ToScreen(Up(doors.gameObject, -0.4f)));
 				Player.Step(30);
 				Assert.False(van.transform.Find("Collider").GetComponent<Collider2D>().enabled);
-				Assert.InRange(Quaternion.Angle(Quaternion.Euler(-179f, 0f, 0f), doors.localRotation), 0f, 0.1f);
+				Assert.Equal(Quaternion.identity, doors.localRotation);
 				Assert.Equal("VanClose", van.GetComponent<AudioSource>().clip.name);
 				Assert.True(van.GetComponent<AudioSource>().isPlaying);
 				Player.TouchUp(0);
