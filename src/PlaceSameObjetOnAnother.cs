@@ -47,17 +47,18 @@ public class PlaceSameObjetOnAnother : GravityObject
 		if(!AreStringsEquals(psooa.name, gameObject.name))
 			return;
 
+        m_InTrigger ++;
+
 		//If it touches the same one;
         if(m_SnappedBelow == psooa)
             return;
 
-		if(m_SnappedBelow == this ||  m_SnappedBelow == this)
+		if(m_SnappedTop == psooa ||  m_SnappedBelow == this)
 			return;
 
 		if(psooa.m_SnappedTop != null)
 			return;
 
-        m_InTrigger ++;
 		if(m_IsFalling){
 			SnapToObject(psooa);
 		}else{

@@ -131,6 +131,19 @@ namespace Tests
 				Host.Drag(Up(cup1, 0.1f), Up(cup1, 0.1f) + new Vector3(1f, 0f, 0f));
 				Player.RunSeconds(1f);
 				Assert.Equal(cup1.Find("SnapPoint").position, cup2.position);
+
+				// a third cup carried past the stack and let go away from it stays where it is let go
+				Transform cup3 = ContainerProps.Cup(F(1), "Cup3", new Vector3(8f, 1f, 0f)).transform;
+				Player.TouchDown(0, Host.ToScreen(Up(cup3, 0.2f)));
+				Player.Step(15);
+				Player.TouchMove(0, Host.ToScreen(Up(cup1, 0.2f) + new Vector3(0.3f, 0f, 0f)));
+				Player.Step(10);
+				Player.TouchMove(0, Host.ToScreen(Up(cup1, 0.2f) + new Vector3(2f, 0f, 0f)));
+				Player.Step(10);
+				Player.TouchUp(0);
+				Player.RunSeconds(1f);
+				Assert.Same(F(1), cup3.parent);
+				Assert.Null(cup2.GetComponent<PlaceSameObjetOnAnother>().m_SnappedTop);
 				Assert.Empty(Player.Exceptions);
 			}
 		}
