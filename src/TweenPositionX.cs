@@ -1,7 +1,7 @@
 /*
  * Moves an object along the world X axis only, keeping y and z as they are each frame. Begin wraps
- * the caller's callback, so when the tween finishes the callback runs and then the component
- * removes itself from the object.
+ * the caller's callback, so when the tween finishes the callback runs and then, if asked, the
+ * component removes itself from the object.
  */
 using UnityEngine;
 
@@ -59,14 +59,15 @@ public class TweenPositionX : UITweener
         comp.from = from;
         comp.to = to;
         comp.method = method;
-        // The wrapper destroys the component even when no callback was given.
+        // With destroyafter, the wrapper destroys the component even when no callback was given.
         comp.onFinished = delegate 
 		{
             if(finished!=null)
                 finished ();
             // GetComponent returns the first TweenPositionX on go, which is this one when only one
             // is attached.
-            Destroy(go.GetComponent<TweenPositionX>());
+            if(destroyafter)
+                Destroy(go.GetComponent<TweenPositionX>());
         };
 
         if (duration <= 0f)

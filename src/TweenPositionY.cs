@@ -2,7 +2,8 @@
  * Moves an object vertically in world space while keeping it in the scene's depth order. Each
  * frame, the blended y is passed through the app's z-order helper for the idle layer and the given
  * floor. Its z is then replaced with a depth fixed at Begin from the target height plus a ground
- * offset. Begin also wraps the caller's callback so the component destroys itself when finished.
+ * offset. Begin also wraps the caller's callback so the component destroys itself when finished,
+ * if asked.
  */
 using UnityEngine;
 
@@ -80,7 +81,8 @@ public class TweenPositionY : UITweener
 		{
             if(finished!=null)
                 finished ();
-            Destroy(go.GetComponent<TweenPositionY>());
+            if(destroyafter)
+                Destroy(go.GetComponent<TweenPositionY>());
         };
         if (duration <= 0f)
         {

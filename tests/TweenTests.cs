@@ -34,6 +34,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnXTweenKeptAfterItsEndPlaysBack()
+		{
+			TestHost.ResetEngine();
+			GameObject box = new GameObject("box");
+			TweenPositionX.Begin(box, 0.5f, 0f, 2f, false, UITweener.Method.Linear, null);
+			Player.Step(40);
+			Assert.Equal(2f, box.transform.position.x, 3);
+			box.GetComponent<TweenPositionX>().Play(false);
+			Player.Step(40);
+			Assert.Equal(0f, box.transform.position.x, 3);
+		}
+
+		[Fact]
 		public void ZeroDurationPlacesTheEndAtOnce()
 		{
 			TestHost.ResetEngine();
