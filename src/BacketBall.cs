@@ -61,7 +61,7 @@ public class BacketBall : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D c)
     {
-        if (m_TargetBall == null) return;
+        if (m_TargetBall == null || c.GetComponent<GravityObject>() != m_TargetBall) return;
         m_TargetBall.RemoveEvent(ActionType.Up, gameObject);
     }
 }

@@ -41,7 +41,8 @@ public class BackgroundCars : MonoBehaviour
     IEnumerator DelayedDeactivation(GameObject g, float time)
     {
         yield return new WaitForSeconds(time);
-        g.SetActive(false);
+        if (!g.GetComponent<TweenPosition>().enabled)
+            g.SetActive(false);
 yield break;
     }
 }

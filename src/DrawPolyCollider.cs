@@ -32,10 +32,10 @@ public class DrawPolyCollider : MonoBehaviour {
         {
 			// this is more complex now, because we need to transform the collider's points by its size, position and rotation
 			// that is the scale, offset and parent GameObject's transform
-			Gizmos.DrawLine(transform.TransformPoint(v2Points[i]) + v3Offset, transform.TransformPoint( v2Points[i+1]) + v3Offset);
+			Gizmos.DrawLine(transform.TransformPoint((Vector3)v2Points[i] + v3Offset), transform.TransformPoint((Vector3)v2Points[i+1] + v3Offset));
         }
 
 		// close the loop
-		Gizmos.DrawLine(transform.TransformPoint(v2Points[v2Points.Length - 1]) + v3Offset, transform.TransformPoint(v2Points[0]) + v3Offset);
+		Gizmos.DrawLine(transform.TransformPoint((Vector3)v2Points[v2Points.Length - 1] + v3Offset), transform.TransformPoint((Vector3)v2Points[0] + v3Offset));
     }
 }
