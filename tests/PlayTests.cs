@@ -1,3 +1,4 @@
+using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -164,12 +165,14 @@ namespace Tests
 				NavigationTests.PanToRightEnd();
 				Transform crate = Floor2.Find("Crate");
 				float idleZ = crate.position.z;
+				int drops = Player.PlayedSounds.Count(s => s == "Drop");
 				Player.TouchDown(0, Host.ToScreen(crate.position + new Vector3(0f, 0.4f, 0f)));
 				Player.Step(3);
 				Assert.Equal(idleZ - 5f, crate.position.z, 1);
 				Player.TouchUp(0);
 				Player.Step(2);
 				Assert.Equal(idleZ, crate.position.z, 1);
+				Assert.Equal(drops + 1, Player.PlayedSounds.Count(s => s == "Drop"));
 
 				// a quick throw to the left: the crate slides on with its slide sound, then stops
 				Vector2 from = Host.ToScreen(crate.position + new Vector3(0f, 0.4f, 0f));
@@ -190,6 +193,11 @@ namespace Tests
 				Player.Step(60);
 				Assert.Equal(PlayProps.ShelfTop, bottle.position.y, 2);
 				Assert.Equal(0f, bottle.localEulerAngles.z, 0);
+
+				// let go lying at the floor's right end, where one side's ray passes the ground, it still falls
+				Carry(bottle.position + new Vector3(0.1f, 0.4f, 0f), new Vector3(19.9f, PlayProps.ShelfTop + 1f, 0f));
+				Player.Step(60);
+				Assert.Equal(Scenes.GroundY(2) + 0.15f, bottle.position.y, 2);
 				Assert.Empty(Player.Exceptions);
 			}
 		}
