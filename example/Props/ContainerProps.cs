@@ -112,7 +112,7 @@ namespace Example
 		/// <summary>A plate (Plate) that carries small things put on it.</summary>
 		public static Plate Plate(Transform parent, Vector3 pos)
 		{
-			return Sized(ThingProps.Item("Plate", parent, pos, 0.8f, 0.15f, typeof(Plate)), 0.8f).GetComponent<Plate>();
+			return Sized(ThingProps.Item("Plate", parent, pos, 0.8f, 0.4f, typeof(Plate)), 0.8f).GetComponent<Plate>();
 		}
 
 		/// <summary>A cup that stacks on another cup (PlaceSameObjetOnAnother: same name but digits) at its SnapPoint.</summary>

@@ -77,6 +77,7 @@ namespace UnityEngine
 			s_RequestedScene = -1;
 			s_SceneOp = null;
 			s_BuildDepth = 0;
+			s_FixedAccumulator = 0f;
 			Platform = DesktopPlatform();
 			PersistentDataPath = persistentDataPath;
 			System.IO.Directory.CreateDirectory(persistentDataPath);
