@@ -88,8 +88,6 @@ public class IceCreamPicker : GravityObject {
 
     void OnTriggerExit2D(Collider2D c)
     {
-        if (!m_Pressed)
-            return;
         IceCreamPot p = c.GetComponent<IceCreamPot>();
         if (p != null)
         {
