@@ -60,9 +60,6 @@ public class Scizors : InteractableObject
 	
 	void OnTriggerExit2D(Collider2D c)
 	{
-		if (!m_Pressed)
-			return;
-
 		HatTrigger ht = c.GetComponent<HatTrigger>();
 		
 		if (ht != null)
