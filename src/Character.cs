@@ -15,6 +15,7 @@ public class Character : InertableObject
     [HideInInspector]
     public string m_AnimationStateName = string.Empty;
     private float m_DragLayerWeight = 0.0f;
+    private Coroutine m_DragLayerCoroutine;
     private Vector2 m_AnimationDragPower = new Vector2();
     public bool m_AnimationStateValue;
     private List<float> m_HorizontalValues = new List<float>();
@@ -305,7 +306,11 @@ public class Character : InertableObject
         }
         if (m_InGUI)
         {
-            StartCoroutine(MoveToLayerWeight(1.0f));
+            if (m_DragLayerCoroutine != null)
+            {
+                StopCoroutine(m_DragLayerCoroutine);
+            }
+            m_DragLayerCoroutine = StartCoroutine(MoveToLayerWeight(1.0f));
         }
     }
 
@@ -362,7 +367,11 @@ public class Character : InertableObject
 
     public override void ActionUp(Vector3 mousePosition)
     {
-        StartCoroutine(MoveToLayerWeight(0.0f));
+        if (m_DragLayerCoroutine != null)
+        {
+            StopCoroutine(m_DragLayerCoroutine);
+        }
+        m_DragLayerCoroutine = StartCoroutine(MoveToLayerWeight(0.0f));
         SetLayerRecursively(gameObject, 14);
         for (int i = 0; i < m_MountObjects.Count; i++)
         {

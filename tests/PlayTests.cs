@@ -72,6 +72,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ACharacterTappedInTheDrawerLetsItsDragPoseGo()
+		{
+			using (OpenDrawer())
+			{
+				Character kid = Kid(1);
+				Player.TouchDown(0, InDrawer(kid));
+				Player.Step(5);
+				Player.TouchUp(0);
+				Player.Step(60);
+				Assert.Equal(0f, kid.m_Animator.GetLayerWeight(3));
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void DrawerScrollsInItsBoundsClosesByItselfAndLocksNoCharacterOnDesktop()
 		{
 			using (OpenDrawer())

@@ -56,6 +56,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
 
+		public void StopCoroutine(Coroutine routine) { Player.StopCoroutines(this, c => c == routine); }
+
 		public void StopAllCoroutines() { Player.StopCoroutines(this, c => true); }
 	}
 }
