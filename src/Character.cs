@@ -588,7 +588,7 @@ public class Character : InertableObject
             AudioClip clip = m_EmotionSound[(int)type].GetSound();
             m_AudioSource = App._Instance.m_Sounds.CreateAudioShot(clip);
 
-            StartCoroutine(ResetExpressionState(clip.length));
+            StartCoroutine(ResetExpressionState(clip != null ? clip.length : 0.0f));
         }
         m_EmotionsPlayer.Play(type.ToString());
 
@@ -646,7 +646,7 @@ public class Character : InertableObject
             {
                 Debug.Log("no sound on " + gameObject.name + " type " + type.ToString());
             }
-            StartCoroutine(ResetExpressionState(clip.length));
+            StartCoroutine(ResetExpressionState(clip != null ? clip.length : 0.0f));
         }
         m_EmotionsPlayer.Play(type.ToString());
 

@@ -180,6 +180,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void J10_AFaceWithoutAVoiceStillShows()
+		{
+			using (Enter())
+			{
+				P.m_EmotionSound[(int)ExpressionType.Smile].m_Sounds.Clear();
+				Drop(F("HatA").transform.position, Head.position);
+				Player.RunSeconds(0.35f);
+				Assert.True(Face("Smile"));
+				Assert.Equal(ExpressionType.Neutral, P.m_CurrentEmotion);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void J11_TheLogoMachinePrintsTheChosenLogoWhichIsWornToo()
 		{
 			using (Enter())
