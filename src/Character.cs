@@ -675,10 +675,14 @@ public class Character : InertableObject
         {
             m_MouthParticle.startColor = c;
         }
+        ParticleSystem.EmissionModule em = m_MouthParticle.emission;
+        em.enabled = true;
     }
 
     private void DisableMouthParticles()
     {
+        ParticleSystem.EmissionModule em = m_MouthParticle.emission;
+        em.enabled = false;
     }
 
     IEnumerator ResetExpressionState(float delay)
