@@ -12,7 +12,10 @@ public class Mount : GravityObject
 
 	public virtual void ResetVisual(CharacterTrigger trigger = null)
 	{
-		this.m_Floor = trigger.m_Parent.m_Floor;
+		if (trigger != null)
+		{
+			this.m_Floor = trigger.m_Parent.m_Floor;
+		}
 		base.transform.localEulerAngles = this.m_StartRotation;
 		base.transform.localScale = this.m_StartScale;
 		this.m_IsMounted = false;

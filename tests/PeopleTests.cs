@@ -267,6 +267,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void J12_AMountResetWithoutATriggerKeepsItsFloor()
+		{
+			using (Enter())
+			{
+				// no scene holds a plain Mount, so its reset is called as its callers may, without a trigger
+				Mount m = F("HatA").AddComponent<Mount>();
+				m.m_Floor = 2;
+				m.m_IsMounted = true;
+				m.ResetVisual();
+				Assert.False(m.m_IsMounted);
+				Assert.Equal(2, m.m_Floor);
+			}
+		}
+
+		[Fact]
 		public void J13_HoldersTakeTheirObjectsAndGiveThemBack()
 		{
 			using (Enter())
