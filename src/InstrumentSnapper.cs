@@ -95,7 +95,7 @@ public class InstrumentSnapper : AnimationSnapper
             m_Source.Stop();
             App._Instance.m_Sounds.RemoveInstrument(this.transform);
 
-            go.RemoveEvent(ActionType.Up, gameObject);
+            go.RemoveEvent(ActionType.Down, gameObject);
 
             OnReleased(go.gameObject);
             OnTriggerEnter2D(go.GetComponent<Collider2D>());
