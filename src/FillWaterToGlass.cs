@@ -136,7 +136,7 @@ public class FillWaterToGlass : InteractableObject
 		}
 
 		FillWaterToGlass _glass = c.GetComponent<FillWaterToGlass>();
-		if (_glass)
+		if (_glass && _glass == m_Glass)
 		{
 			TweenRotation.Begin(gameObject, 0.2f, Vector3.zero);
 			PlayWaterSound(false);
