@@ -49,7 +49,7 @@ public class HairSpray : ArmsUpMount {
 
 						if (child.childCount > 0) {
 							for (int k = 0; k < child.childCount; k++) {
-								if (!child.CompareTag ("Respawn")) {
+								if (!child.GetChild (k).CompareTag ("Respawn")) {
 									child.GetChild (k).GetComponent<SpriteRenderer> ().color = color;
 								}
 							}
@@ -69,7 +69,7 @@ public class HairSpray : ArmsUpMount {
 
 						if (child.childCount > 0) {
 							for (int k = 0; k < child.childCount; k++) {
-								if (!child.CompareTag ("Respawn")) {
+								if (!child.GetChild (k).CompareTag ("Respawn")) {
 									child.GetChild (k).GetComponent<SpriteRenderer> ().color = color;
 								}
 							}
