@@ -21,9 +21,10 @@ public class Dough : MonoBehaviour
 		// rolled.
 		if(!m_Rolled && GetComponent<ObjectInstanceCreator>().m_Dublicated)
 		{
-			m_Pin = c.GetComponent<RollingPin>();
-			if(m_Pin != null)
+			RollingPin pin = c.GetComponent<RollingPin>();
+			if(pin != null)
 			{
+				m_Pin = pin;
 				ParticleSystem.EmissionModule particleEmission = m_Pin.transform.Find("Particle").GetComponent<ParticleSystem>().emission;
 
 				particleEmission.enabled = true;
@@ -35,7 +36,7 @@ public class Dough : MonoBehaviour
 
 	private void OnTriggerExit2D(Collider2D c)
 	{
-		if(!m_Rolled)
+		if(!m_Rolled && c.GetComponent<RollingPin>() == m_Pin)
 		{
 			if(m_Pin != null)
 			{
