@@ -43,6 +43,7 @@ public class FoodExchanger : InteractableObject
 					if (m_Changables[i].IsInputEqual(c.gameObject))
 					{
 						m_CanChange = false;
+						m_CurrentTargetObject = c.gameObject;
 						m_CreateObject = m_Changables[i].GetOutput();
 						DestroyObject();
 					}
@@ -56,9 +57,12 @@ public class FoodExchanger : InteractableObject
 		{
 			return;
 		}
+		if (c.CompareTag("FoodExchangable") || c.CompareTag("FoodExchangableNoEat"))
+		{
+			c.GetComponent<InteractableObject>().RemoveEvent(ActionType.Up, gameObject);
+		}
 		if (c.gameObject == m_CurrentTargetObject)
 		{
-			m_CurrentTargetObject.GetComponent<InteractableObject>().RemoveEvent(ActionType.Up, gameObject);
 			m_CurrentTargetObject = null;
 		}
 	}
