@@ -380,7 +380,7 @@ namespace Tests
 				GameObject scizors = F("Scizors");
 				Drop(scizors.transform.position, Head.position + new Vector3(0f, 0.2f, 0f));
 				Player.RunSeconds(1f);
-				Drop(P.transform.position + new Vector3(0f, 1.2f, 0f), P.transform.position + new Vector3(4f, 1.2f, 0f));
+				Drop(P.transform.position + new Vector3(0f, 1.2f, 0f), P.transform.position + new Vector3(8f, 1.2f, 0f));
 				Hold(scizors.transform.position + new Vector3(0f, 0.2f, 0f), scizors.transform.position + new Vector3(0f, 0.2f, 0f), 2.3f);
 				Assert.True(Head.Find("Hair/Short").gameObject.activeSelf);
 				Assert.Empty(Player.Exceptions);
