@@ -15,6 +15,7 @@ public class Character : InertableObject
     [HideInInspector]
     public string m_AnimationStateName = string.Empty;
     private float m_DragLayerWeight = 0.0f;
+    private Coroutine m_DragLayerCoroutine;
     private Vector2 m_AnimationDragPower = new Vector2();
     public bool m_AnimationStateValue;
     private List<float> m_HorizontalValues = new List<float>();
@@ -305,7 +306,11 @@ public class Character : InertableObject
         }
         if (m_InGUI)
         {
-            StartCoroutine(MoveToLayerWeight(1.0f));
+            if (m_DragLayerCoroutine != null)
+            {
+                StopCoroutine(m_DragLayerCoroutine);
+            }
+            m_DragLayerCoroutine = StartCoroutine(MoveToLayerWeight(1.0f));
         }
     }
 
@@ -362,7 +367,11 @@ public class Character : InertableObject
 
     public override void ActionUp(Vector3 mousePosition)
     {
-        StartCoroutine(MoveToLayerWeight(0.0f));
+        if (m_DragLayerCoroutine != null)
+        {
+            StopCoroutine(m_DragLayerCoroutine);
+        }
+        m_DragLayerCoroutine = StartCoroutine(MoveToLayerWeight(0.0f));
         SetLayerRecursively(gameObject, 14);
         for (int i = 0; i < m_MountObjects.Count; i++)
         {
@@ -579,7 +588,7 @@ public class Character : InertableObject
             AudioClip clip = m_EmotionSound[(int)type].GetSound();
             m_AudioSource = App._Instance.m_Sounds.CreateAudioShot(clip);
 
-            StartCoroutine(ResetExpressionState(clip.length));
+            StartCoroutine(ResetExpressionState(clip != null ? clip.length : 0.0f));
         }
         m_EmotionsPlayer.Play(type.ToString());
 
@@ -637,7 +646,7 @@ public class Character : InertableObject
             {
                 Debug.Log("no sound on " + gameObject.name + " type " + type.ToString());
             }
-            StartCoroutine(ResetExpressionState(clip.length));
+            StartCoroutine(ResetExpressionState(clip != null ? clip.length : 0.0f));
         }
         m_EmotionsPlayer.Play(type.ToString());
 
@@ -666,10 +675,14 @@ public class Character : InertableObject
         {
             m_MouthParticle.startColor = c;
         }
+        ParticleSystem.EmissionModule em = m_MouthParticle.emission;
+        em.enabled = true;
     }
 
     private void DisableMouthParticles()
     {
+        ParticleSystem.EmissionModule em = m_MouthParticle.emission;
+        em.enabled = false;
     }
 
     IEnumerator ResetExpressionState(float delay)

@@ -180,6 +180,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void J10_AFaceWithoutAVoiceStillShows()
+		{
+			using (Enter())
+			{
+				P.m_EmotionSound[(int)ExpressionType.Smile].m_Sounds.Clear();
+				Drop(F("HatA").transform.position, Head.position);
+				Player.RunSeconds(0.35f);
+				Assert.True(Face("Smile"));
+				Assert.Equal(ExpressionType.Neutral, P.m_CurrentEmotion);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void J11_TheLogoMachinePrintsTheChosenLogoWhichIsWornToo()
 		{
 			using (Enter())
@@ -249,6 +263,21 @@ namespace Tests
 				Drop(maracas.transform.position, right.position - new Vector3(0f, 0.2f, 0f));
 				Assert.Same(left, maracas.transform.parent);
 				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void J12_AMountResetWithoutATriggerKeepsItsFloor()
+		{
+			using (Enter())
+			{
+				// no scene holds a plain Mount, so its reset is called as its callers may, without a trigger
+				Mount m = F("HatA").AddComponent<Mount>();
+				m.m_Floor = 2;
+				m.m_IsMounted = true;
+				m.ResetVisual();
+				Assert.False(m.m_IsMounted);
+				Assert.Equal(2, m.m_Floor);
 			}
 		}
 
@@ -339,6 +368,21 @@ namespace Tests
 				Player.RunSeconds(3f);
 				Assert.True(hair.Find("Afro").gameObject.activeSelf);
 				Assert.False(hair.Find("Long").gameObject.activeSelf);
+				Assert.Empty(Player.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void J14_ScissorsLetGoAtTheHeadAndFallenAwayCutNothing()
+		{
+			using (Enter())
+			{
+				GameObject scizors = F("Scizors");
+				Drop(scizors.transform.position, Head.position + new Vector3(0f, 0.2f, 0f));
+				Player.RunSeconds(1f);
+				Drop(P.transform.position + new Vector3(0f, 1.2f, 0f), P.transform.position + new Vector3(8f, 1.2f, 0f));
+				Hold(scizors.transform.position + new Vector3(0f, 0.2f, 0f), scizors.transform.position + new Vector3(0f, 0.2f, 0f), 2.3f);
+				Assert.True(Head.Find("Hair/Short").gameObject.activeSelf);
 				Assert.Empty(Player.Exceptions);
 			}
 		}
