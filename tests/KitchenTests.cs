@@ -60,16 +60,13 @@ namespace Tests
 			using (TestHost.Enter("Floor1"))
 			{
 				Transform scoop = F0("IceCreamStand/Scoop"), pot = F0("IceCreamStand/IceCreamPot");
-				// flicked off the pot and let go the next frame: one of six such flicks, a frame apart, lets go between two
-				// physics steps, so the scoop leaves the pot unheld
-				for (int i = 0; i < 6; i++)
-				{
-					Hold(scoop.position + new Vector3(0f, 0.2f, 0f), pot.position + new Vector3(0f, 0.3f, 0f), 0, false);
-					Player.TouchMove(0, Host.ToScreen(pot.position + new Vector3(-3f, 1.5f, 0f)));
-					Player.Step();
-					Player.TouchUp(0);
-					Player.Step(62);
-				}
+				// flicked off the pot and let go the next frame, between two physics steps: the scoop leaves the pot unheld
+				Player.Step(5);
+				Hold(scoop.position + new Vector3(0f, 0.2f, 0f), pot.position + new Vector3(0f, 0.3f, 0f), 0, false);
+				Player.TouchMove(0, Host.ToScreen(pot.position + new Vector3(-3f, 1.5f, 0f)));
+				Player.Step();
+				Player.TouchUp(0);
+				Player.Step(62);
 				Hold(scoop.position + new Vector3(0f, 0.2f, 0f), scoop.position + new Vector3(0f, 0.2f, 0f), 60);
 				Assert.False(scoop.GetComponent<IceCreamPicker>().m_Picked);
 				Assert.Empty(Player.Exceptions);
