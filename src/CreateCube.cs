@@ -2,7 +2,7 @@
  * Editor helper that builds a quad mesh from four child marker transforms. Start creates markers
  * at (0,0), (2,0), (1,1) and (0,1), named by their list position. CreateMesh reads the markers'
  * positions relative to this object, adds corner UVs and two triangles, subdivides the result, and
- * assigns it as the shared mesh.
+ * assigns it as the shared mesh. Start makes no markers when the list already holds some.
  */
 using UnityEngine;
 using System.Linq;
@@ -17,8 +17,8 @@ public class CreateCube : MonoBehaviour {
 
 	public List<Transform> m_GroundVertexes = new List<Transform>();
 	/// <summary>
-	/// The cached fields are set only when a component has to be added. Otherwise the inspector
-	/// references are used.
+	/// The cached fields are set when a component has to be added, and an empty filter field takes
+	/// this object's filter. Otherwise the inspector references are used.
 	/// </summary>
 	void CheckComponents()
 	{
@@ -32,9 +32,13 @@ public class CreateCube : MonoBehaviour {
 			gameObject.AddComponent<MeshFilter>();
 			m_MeshFilter = GetComponent<MeshFilter>();
 		}
+		if(m_MeshFilter == null)
+			m_MeshFilter = GetComponent<MeshFilter>();
 	}
 
 	void Start () {
+		if (m_GroundVertexes.Count > 0)
+			return;
 		AddPoint(ref m_GroundVertexes, new Vector3(0, 0, 0), IconManager.LabelIcon.Gray);
 		AddPoint(ref m_GroundVertexes, new Vector3(2, 0, 0), IconManager.LabelIcon.Gray);
 		AddPoint(ref m_GroundVertexes, new Vector3(1, 1, 0), IconManager.LabelIcon.Gray);

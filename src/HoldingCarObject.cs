@@ -75,7 +75,7 @@ public class HoldingCarObject : MonoBehaviour {
         float min = transform.position.x - m_Width / 2;
         float max = transform.position.x + m_Width / 2;
 
-        float deltaZ = (max - min) / desiredPosition.x;
+        float deltaZ = (max - desiredPosition.x) / (max - min);
 
         desiredPosition.z = transform.position.z - 0.1f * deltaZ;
 

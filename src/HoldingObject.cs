@@ -86,7 +86,7 @@ public class HoldingObject : MonoBehaviour {
 		float min = transform.position.x - m_Width / 2;
 		float max = transform.position.x + m_Width / 2;
 
-		float deltaZ = (max - min) / desiredPosition.x;
+		float deltaZ = (max - desiredPosition.x) / (max - min);
 
 		desiredPosition.z = transform.position.z - 0.1f * deltaZ;
 

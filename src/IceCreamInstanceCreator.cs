@@ -24,6 +24,9 @@ public class IceCreamInstanceCreator : ObjectInstanceCreator
         o.GetComponent<IceCream>().Init();
         o.GetComponent<IceCream>().RemoveIceCream();
         o.GetComponent<IceCream>().RemoveSift();
+        var collider = o.GetComponents<BoxCollider2D>()[1];
+        collider.size -= new Vector2(0f, 0.12f * o.GetComponent<IceCream>().m_Count);
+        collider.offset -= new Vector2(0f, 0.06f * o.GetComponent<IceCream>().m_Count);
         o.GetComponent<IceCream>().m_Count = 0;
         o.name = "stay";
     }

@@ -13,8 +13,9 @@ public class MoveCar : InteractableObject
     private float speed;
 
     private bool moveState;
-    private void Start()
+    protected override void Start()
     {
+        base.Start();
         startPoint = transform.position;
         endPoint = destinationObj.transform.position;
         moveDistance = 5;

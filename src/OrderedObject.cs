@@ -38,6 +38,8 @@ public class OrderedObject : MonoBehaviour
     {
         if (floor == -1)
             FindFloor(v);
+        if (m_Floor == -1)
+            return v;
         Vector3[] _c = GetCorners(v, m_Floor);
         v = LimitColliderBounds(v, _c);
         //remember our initial position and share it

@@ -25,7 +25,8 @@ public class PolygonBuilding : MonoBehaviour
 
 
 	/// <summary>
-	/// Adds each component only when it is missing and stores the new one in its field.
+	/// Adds each component only when it is missing and stores the new one in its field; an empty
+	/// filter field takes the filter already there.
 	/// </summary>
 	void CheckComponents(){
 		if(GetComponent<MeshRenderer>() == null){
@@ -37,6 +38,8 @@ public class PolygonBuilding : MonoBehaviour
 			gameObject.AddComponent<MeshFilter>();
 			m_MeshFilter = GetComponent<MeshFilter>();
 		}
+		if(m_MeshFilter == null)
+			m_MeshFilter = GetComponent<MeshFilter>();
 	}
 
 	public void AddPolyPoint(){
@@ -70,6 +73,7 @@ public class PolygonBuilding : MonoBehaviour
 
         Transform firstTransform = null;
         int j = 0;
+        m_RoundedGroundVertexes.Clear();
 
         for(int i=0; i<m_GroundVertexes.Count; i++){
 

@@ -96,6 +96,7 @@ namespace Tests
 				Host.Drag(Up(marble, 0.1f), bed.position);
 				Player.RunSeconds(0.5f);
 				Assert.Same(bed, marble.parent);
+				Assert.True(marble.position.z < bed.position.z);
 				float x = marble.position.x;
 				Host.Tap(Up(car, 0.3f));
 				Player.RunSeconds(1.5f);

@@ -26,6 +26,7 @@ namespace Tests
 			using (TestHost.Enter("Floor1"))
 			{
 				Transform scoop = F0("IceCreamStand/Scoop"), cone = F0("IceCreamStand/Cones/Cone");
+				float height = cone.GetComponents<BoxCollider2D>()[1].size.y;
 				Hold(scoop.position + new Vector3(0f, 0.2f, 0f), F0("IceCreamStand/IceCreamPot").position + new Vector3(0f, 0.3f, 0f), 100, false);
 				Assert.True(scoop.GetComponent<IceCreamPicker>().m_Picked);
 				for (int i = 1; i <= 20; i++) { Player.TouchMove(0, Host.ToScreen(Vector3.Lerp(scoop.position + new Vector3(0f, 0.2f, 0f), cone.position + new Vector3(0f, 0.4f, 0f), i / 20f))); Player.Step(); }
@@ -47,6 +48,7 @@ namespace Tests
 				Player.RunSeconds(1f);
 				Transform fresh = F0("IceCreamStand/Cones/stay");
 				Assert.Equal(0, fresh.GetComponent<IceCream>().m_Count);
+				Assert.Equal(height, fresh.GetComponents<BoxCollider2D>()[1].size.y, 3);
 				Assert.False(fresh.Find("1").gameObject.activeSelf);
 				Assert.True(cone.Find("1").gameObject.activeSelf);
 				Assert.Equal(new[] { cone.gameObject }, F0("IceCreamStand/Cones").GetComponent<ObjectInstanceLimiter>().m_FruitList);

@@ -234,6 +234,7 @@ namespace Tests
 				MoveCar car = Host.Find("Game/Floor3/Car").GetComponent<MoveCar>();
 				RotatingElement wheel = car.GetComponentInChildren<RotatingElement>();
 				float start = car.transform.position.x, end = car.destinationObj.transform.position.x;
+				Assert.Equal(car.GetOrderedPosition(car.transform.position, ZLayer.Idle, car.m_Floor).z, car.transform.position.z, 3);
 				Host.Tap(car.transform.position + new Vector3(0f, 0.4f, 0f));
 				Assert.Equal(-800f, wheel.m_Speed);
 				Player.RunSeconds(1.2f);

@@ -128,6 +128,10 @@ namespace Tests
 			{
 				Assert.InRange(Host.Find("Tools/FPS").GetComponent<ShowFPS>().m_DeltaTime, 0.016f, 0.017f);
 				Assert.Equal(new[] { "1", "2", "3", "4" }, Host.Find("Tools/Quad").transform.Cast<Transform>().Select(t => t.name));
+				// A quad loaded again with its saved markers keeps those four.
+				GameObject reloaded = UnityEngine.Object.Instantiate(Host.Find("Tools/Quad"));
+				Player.Step();
+				Assert.Equal(4, reloaded.GetComponent<CreateCube>().m_GroundVertexes.Count);
 				Renderer board = Host.Find("Tools/Sign/Board").GetComponent<SpriteRenderer>();
 				Assert.Equal(2002, board.material.renderQueue);
 				Assert.Equal(new Color(1f, 0.8f, 0.2f, 1f), board.material.GetColor("_ColorUnder"));
@@ -185,6 +189,14 @@ namespace Tests
 				building.CreateContour(building.m_GroundVertexes);
 				LineRenderer added = building.transform.GetChild(building.transform.childCount - 1).GetComponent<LineRenderer>();
 				Assert.Equal(5, added.positionCount);
+
+				// Rounding the corners again draws the twelve new points alone; a mesh goes on the filter already there.
+				building.CreateRoundCorners();
+				building.CreateRoundCorners();
+				Assert.Equal(12, building.m_RoundedGroundVertexes.Count);
+				building.gameObject.AddComponent<MeshFilter>();
+				building.CreateMesh(building.m_GroundVertexes);
+				Assert.Equal(6, building.GetComponent<MeshFilter>().sharedMesh.vertexCount);
 				Assert.Empty(Player.Exceptions);
 			}
 		}

@@ -344,7 +344,7 @@ namespace Example
 		/// <summary>A toy car (MoveCar) that drives 5 units a tap towards its destination and turns back there; its wheels spin while it drives.</summary>
 		public static MoveCar Car(Transform parent, Vector3 pos)
 		{
-			GameObject c = Go("Car", parent, pos, typeof(TweenPosition));
+			GameObject c = Go("Car", parent, pos, typeof(TweenPosition), typeof(ObjectBottom));
 			BoxCollider2D box = c.AddComponent<BoxCollider2D>();
 			box.size = new Vector2(1.4f, 0.8f);
 			box.offset = new Vector2(0f, 0.4f);
