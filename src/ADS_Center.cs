@@ -36,17 +36,17 @@ public class ADS_Center : MonoBehaviour
 	public void ADD_TipPanl (string tipTitle, bool showVideo, Action Action)
 	{
 		GameObject TipPanl = Instantiate (_TipPanl);
-		GameObject go_1, go_2, go_3;
+		GameObject yesObject, noObject, titleObject;
 		try {
-			go_1 = TipPanl.transform.Find ("TipPanl").transform.Find ("Yes").gameObject;
-			go_2 = TipPanl.transform.Find ("TipPanl").transform.Find ("No").gameObject;
-			go_3 = TipPanl.transform.Find ("TipPanl").transform.Find ("Title").gameObject;
+			yesObject = TipPanl.transform.Find ("TipPanl").transform.Find ("Yes").gameObject;
+			noObject = TipPanl.transform.Find ("TipPanl").transform.Find ("No").gameObject;
+			titleObject = TipPanl.transform.Find ("TipPanl").transform.Find ("Title").gameObject;
 		} catch (NullReferenceException) {
 			Debug.LogError ("TipPanl的子物体未找到, 请检查预制体");
 			throw;
 		}
 
-		go_1.GetComponent<Button> ().onClick.AddListener (delegate() {
+		yesObject.GetComponent<Button> ().onClick.AddListener (delegate() {
 			if (showVideo) {
 				CytarenSdk.PlayVideo (Action);
 			} else 
@@ -56,10 +56,10 @@ public class ADS_Center : MonoBehaviour
 			Destroy (TipPanl);
 		});
 
-		go_2.GetComponent<Button> ().onClick.AddListener (delegate() {
+		noObject.GetComponent<Button> ().onClick.AddListener (delegate() {
 			Destroy (TipPanl);
 		});
-		(go_3.GetComponent<Text> ()).text = tipTitle;
+		(titleObject.GetComponent<Text> ()).text = tipTitle;
 	}
 
 	public void ADD_LoadingPanl (Action _Action)
