@@ -50,8 +50,6 @@ public class AndroidMessage : MonoBehaviour {
     }
 
     public static int GetSDKInt(){
-		int OEM = 0;
-
-		return OEM;
+		return 0;
 	}
 }

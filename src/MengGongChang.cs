@@ -57,8 +57,7 @@ public class MengGongChang
     {
         get
         {
-            var t = 30;
-            return t;
+            return 30;
         }
     }
 
