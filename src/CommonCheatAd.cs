@@ -14,7 +14,7 @@ public class CommonCheatAd
     [SerializeField]
     public AdType adType;
     [SerializeField]
-    public float timeInterval = 30f;
+    public float timeInterval = DEFAULT_TIME_INTERVAL;
 
     public CommonCheatAd()
     {
