@@ -312,8 +312,8 @@ public class CytarenSdk : MonoBehaviour {
 			LogD ("LoadBigNative");
 		}
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] objs = { _widht, _height };
-		UnityJo.CallStatic ("loadBigNativeAd", objs);
+		object [] args = { _widht, _height };
+		UnityJo.CallStatic ("loadBigNativeAd", args);
 	}
 	void ShowBigNative (int _offset) {
 		if (IsBigNativeAdReady ()) {
@@ -334,8 +334,8 @@ public class CytarenSdk : MonoBehaviour {
 					return;
 				}
 			}
-			object [] obj = new object [] { _offset };
-			UnityJo.CallStatic ("showBigNativeAd", obj);
+			object [] args = new object [] { _offset };
+			UnityJo.CallStatic ("showBigNativeAd", args);
 		} else {
 			Debug.LogError ("ShowBigNative Failed ! You need LoadBigNative first !");
 			LoadBigNativeNormal ();
@@ -346,8 +346,8 @@ public class CytarenSdk : MonoBehaviour {
 		LogD ("CloseBigNative");
 		CloseAllConflictAds (string.Empty);
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("closeBigNativeAd", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("closeBigNativeAd", args);
 	}
 
 	public void ShowBigNativeTop () {
@@ -439,8 +439,8 @@ public class CytarenSdk : MonoBehaviour {
 
 	void LoadStreamBigNative () {
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("loadBigNativeAd", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("loadBigNativeAd", args);
 	}
 	void ShowStreamBigNativeTop () {
 		ShowStreamBigNative (0, 0);
@@ -450,14 +450,14 @@ public class CytarenSdk : MonoBehaviour {
 	}
 	void ShowStreamBigNative (int _native_size, int _offset) {
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { _native_size, _offset };
-		UnityJo.CallStatic ("showBigNativeAd", obj);
+		object [] args = new object [] { _native_size, _offset };
+		UnityJo.CallStatic ("showBigNativeAd", args);
 	}
 
 	void CloseStreamBigNative () {
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("closeStreamBigNativeAd", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("closeStreamBigNativeAd", args);
 	}
 	#endregion
 
@@ -488,16 +488,16 @@ public class CytarenSdk : MonoBehaviour {
 			Momoyu.ShowBanner (_offset);
 			return;
 		}
-		object [] obj = new object [] { _offset };
-		UnityJo.CallStatic ("showBanner", obj);
+		object [] args = new object [] { _offset };
+		UnityJo.CallStatic ("showBanner", args);
 	}
 
 	public void CloseBanner () {
 		LogD ("CloseBanner");
 		CloseAllConflictAds (string.Empty);
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("closeBanner", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("closeBanner", args);
 
 	}
 
@@ -537,8 +537,8 @@ public class CytarenSdk : MonoBehaviour {
 		LogD ("Interstitial");
 		SimAdsStatus ("Interstitial", true);
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("showInterstitialAd", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("showInterstitialAd", args);
 	}
 	#endregion
 	#region InterstitialTime
@@ -552,8 +552,8 @@ public class CytarenSdk : MonoBehaviour {
 		LogD ("Interstitial");
 		SimAdsStatus ("Interstitial", true);
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("showInterstitialAd", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("showInterstitialAd", args);
 	}
 	#endregion
 
@@ -573,13 +573,13 @@ public class CytarenSdk : MonoBehaviour {
 	#endregion
 	void InitInterstitial () {
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("initInterAd", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("initInterAd", args);
 	}
 	void LoadInterstitial () {
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return;
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("loadInterstitialAd", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("loadInterstitialAd", args);
 	}
 	#region PlayVideo
 
@@ -759,8 +759,8 @@ public class CytarenSdk : MonoBehaviour {
 			return;
 		}
 		if (Instance.CurrentSdkType == AdSdkType.OPPO || Instance.CurrentSdkType == AdSdkType.HEYGAME) {
-			object [] obj = new object [] { };
-			UnityJo.CallStatic ("jumpLeisureSubject", obj);
+			object [] args = new object [] { };
+			UnityJo.CallStatic ("jumpLeisureSubject", args);
 		} else {
 			Debug.LogError ("JumpLeisureSubject Failed !   CurrentSdkType==" + Instance.CurrentSdkType);
 		}
@@ -773,8 +773,8 @@ public class CytarenSdk : MonoBehaviour {
 			NoAdQuit ();
 			return;
 		}
-		object [] obj = new object [] { };
-		UnityJo.CallStatic ("quitGame", obj);
+		object [] args = new object [] { };
+		UnityJo.CallStatic ("quitGame", args);
 	}
 	void NoAdQuit () {
 		if (Application.platform != RuntimePlatform.Android) return;
@@ -824,8 +824,8 @@ public class CytarenSdk : MonoBehaviour {
 	/// <returns></returns>
 	public string GetMetaValue (string _meta_tag) {
 		if (Application.platform != RuntimePlatform.Android || isNoAds) return string.Empty;
-		object [] obj = new object [] { _meta_tag };
-		return UnityJo.CallStatic<string> ("getMetaValue", obj);
+		object [] args = new object [] { _meta_tag };
+		return UnityJo.CallStatic<string> ("getMetaValue", args);
 	}
 	private void GetSdkType () {
 		if (Application.platform != RuntimePlatform.Android) return;
