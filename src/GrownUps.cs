@@ -184,26 +184,26 @@ public class GrownUps : MonoBehaviour
 		{
 			EnableIntroButtons(true);
 		}
-		TweenAnchorPosition component = m_Panel.GetComponent<TweenAnchorPosition>();
+		TweenAnchorPosition panelTween = m_Panel.GetComponent<TweenAnchorPosition>();
 		if (value)
 		{
 			m_Camera.enabled = true;
-			component.gameObject.SetActive(true);
+			panelTween.gameObject.SetActive(true);
 		}
-		float num = 700f * (float)Screen.width / (float)Screen.height;
-		component.from = ((!value) ? Vector3.zero : new Vector3(num, 0f, 0f));
-		component.to = ((!value) ? new Vector3(num, 0f, 0f) : Vector3.zero);
-		component.onFinished = delegate
+		float slideDistance = 700f * Screen.width / Screen.height;
+		panelTween.from = ((!value) ? Vector3.zero : new Vector3(slideDistance, 0f, 0f));
+		panelTween.to = ((!value) ? new Vector3(slideDistance, 0f, 0f) : Vector3.zero);
+		panelTween.onFinished = delegate
 		{
 			if (!value)
 			{
 				m_Camera.enabled = false;
-				component.gameObject.SetActive(false);
+				panelTween.gameObject.SetActive(false);
 				ActivateGrownUpButton();
 			}
 		};
-		component.Reset();
-		component.enabled = true;
+		panelTween.Reset();
+		panelTween.enabled = true;
 		if (value)
 		{
 			Invoke("ResizeScroll", 0.5f);
@@ -238,12 +238,12 @@ public class GrownUps : MonoBehaviour
 
 	private void ResizeScroll()
 	{
-		float num = 0f;
-		foreach (Transform item in m_SlideContent.transform)
+		float contentHeight = 0f;
+		foreach (Transform child in m_SlideContent.transform)
 		{
-			num += item.GetComponent<RectTransform>().rect.height;
+			contentHeight += child.GetComponent<RectTransform>().rect.height;
 		}
-		m_SlideContent.sizeDelta = new Vector2(m_SlideContent.sizeDelta.x, num);
+		m_SlideContent.sizeDelta = new Vector2(m_SlideContent.sizeDelta.x, contentHeight);
 	}
 
 	private void FacebookLike()
@@ -302,7 +302,7 @@ public class GrownUps : MonoBehaviour
 
 	private void HideSubscribeCallbackText()
 	{
-		for (SubscribeState subscribeState = SubscribeState.NoInternet; subscribeState <= SubscribeState.Done; subscribeState = (SubscribeState)(subscribeState + 1))
+		for (SubscribeState subscribeState = SubscribeState.NoInternet; subscribeState <= SubscribeState.Done; subscribeState = subscribeState + 1)
 		{
 			m_SubscribeButton.transform.Find("Text" + subscribeState.ToString()).gameObject.SetActive(false);
 		}
