@@ -31,23 +31,23 @@ public class MoreAppsIOS : MoreAppsBase
 	protected override void Setup()
 	{
 		string persistentPath = base.GetPersistentPath();
-		Texture2D texture2D = base.LoadPersistentImage(persistentPath + "Main.png");
-		Texture2D texture2D2 = base.LoadPersistentImage(persistentPath + "MainIcon.png");
-		Texture2D[] array = new Texture2D[this.m_MoreAppsInfo.AppList.Length];
-		bool flag = true;
+		Texture2D mainImage = base.LoadPersistentImage(persistentPath + "Main.png");
+		Texture2D mainIcon = base.LoadPersistentImage(persistentPath + "MainIcon.png");
+		Texture2D[] appIcons = new Texture2D[this.m_MoreAppsInfo.AppList.Length];
+		bool allIconsLoaded = true;
 		for (int i = 0; i < this.m_MoreAppsInfo.AppList.Length; i++)
 		{
-			array[i] = base.LoadPersistentImage(persistentPath + this.m_MoreAppsInfo.AppList[i].Name + ".png");
-			flag = (flag && array[i] != null);
+			appIcons[i] = base.LoadPersistentImage(persistentPath + this.m_MoreAppsInfo.AppList[i].Name + ".png");
+			allIconsLoaded = (allIconsLoaded && appIcons[i] != null);
 		}
-		if (!(texture2D != null) || !flag)
+		if (!(mainImage != null) || !allIconsLoaded)
 		{
 			return;
 		}
-		this.SetupMainButton(texture2D, texture2D2);
+		this.SetupMainButton(mainImage, mainIcon);
 		for (int j = 0; j < this.m_MoreAppsInfo.AppList.Length; j++)
 		{
-			this.SetupButton(j, array[j]);
+			this.SetupButton(j, appIcons[j]);
 		}
 		this.m_RateButton.onClick.AddListener(delegate
 		{
@@ -83,9 +83,9 @@ public class MoreAppsIOS : MoreAppsBase
 			tweenAnchorPosition.gameObject.SetActive(true);
 			this.m_Camera.enabled = true;
 		}
-		float num = 700f * (float)Screen.width / (float)Screen.height;
-		tweenAnchorPosition.from = ((!value) ? Vector3.zero : new Vector3(num, 0f, 0f));
-		tweenAnchorPosition.to = ((!value) ? new Vector3(num, 0f, 0f) : Vector3.zero);
+		float slideDistance = 700f * Screen.width / Screen.height;
+		tweenAnchorPosition.from = ((!value) ? Vector3.zero : new Vector3(slideDistance, 0f, 0f));
+		tweenAnchorPosition.to = ((!value) ? new Vector3(slideDistance, 0f, 0f) : Vector3.zero);
 		tweenAnchorPosition.onFinished = delegate()
 		{
 			if (!value)
@@ -111,12 +111,12 @@ public class MoreAppsIOS : MoreAppsBase
 		yield break;
 	}
 
-	private GameObject CreateButton(string pname)
+	private GameObject CreateButton(string appName)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_BannerReference, this.m_BannerParent.transform);
-		gameObject.name = pname;
-		gameObject.SetActive(true);
-		return gameObject;
+		GameObject button = UnityEngine.Object.Instantiate<GameObject>(this.m_BannerReference, this.m_BannerParent.transform);
+		button.name = appName;
+		button.SetActive(true);
+		return button;
 	}
 
 	private void SetButtonEvent(Button b, string ClickUrl, string AppName)
@@ -169,8 +169,8 @@ public class MoreAppsIOS : MoreAppsBase
 			Debug.Log("null image  null icon");
 			return;
 		}
-		this.m_MainBannerImage.sprite = Sprite.Create(image, new Rect(0f, 0f, (float)image.width, (float)image.height), new Vector2(0.5f, 0.5f));
-		this.m_MainBannerIcon.sprite = Sprite.Create(icon, new Rect(0f, 0f, (float)icon.width, (float)icon.height), new Vector2(0.5f, 0.5f));
+		this.m_MainBannerImage.sprite = Sprite.Create(image, new Rect(0f, 0f, image.width, image.height), new Vector2(0.5f, 0.5f));
+		this.m_MainBannerIcon.sprite = Sprite.Create(icon, new Rect(0f, 0f, icon.width, icon.height), new Vector2(0.5f, 0.5f));
 		this.m_MainBannerDescription.text = this.m_MoreAppsInfo.MainBannerAppDescription;
 		this.m_MainBannerName.text = this.m_MoreAppsInfo.MainBannerAppName;
 		this.m_MainBannerButton.transform.Find("Text").GetComponent<Text>().text = this.m_MoreAppsInfo.ButtonText;
@@ -185,15 +185,15 @@ public class MoreAppsIOS : MoreAppsBase
 		{
 			return;
 		}
-		MoreAppsButton component = this.CreateButton(this.m_MoreAppsInfo.AppList[i].Name).GetComponent<MoreAppsButton>();
-		component.m_AppName.text = this.m_MoreAppsInfo.AppList[i].Name;
-		component.m_Description.text = this.m_MoreAppsInfo.AppList[i].Description;
-		component.m_Icon.sprite = Sprite.Create(icon, new Rect(0f, 0f, (float)icon.width, (float)icon.height), new Vector2(0.5f, 0.5f));
-		component.m_Open.transform.Find("Text").GetComponent<Text>().text = this.m_MoreAppsInfo.AppList[i].ButtonText;
-		component.m_WatchVideo.gameObject.SetActive(this.m_MoreAppsInfo.AppList[i].VideoUrl != null && this.m_MoreAppsInfo.AppList[i].VideoUrl != string.Empty);
-		this.SetButtonEvent(component.m_Open, this.m_MoreAppsInfo.AppList[i].ClickUrl, this.m_MoreAppsInfo.AppList[i].Name);
-		this.SetButtonEvent(component.m_Icon.GetComponent<Button>(), this.m_MoreAppsInfo.AppList[i].ClickUrl, this.m_MoreAppsInfo.AppList[i].Name);
-		this.SetVideoButtonEvent(component.m_WatchVideo, this.m_MoreAppsInfo.AppList[i].VideoUrl);
+		MoreAppsButton appButton = this.CreateButton(this.m_MoreAppsInfo.AppList[i].Name).GetComponent<MoreAppsButton>();
+		appButton.m_AppName.text = this.m_MoreAppsInfo.AppList[i].Name;
+		appButton.m_Description.text = this.m_MoreAppsInfo.AppList[i].Description;
+		appButton.m_Icon.sprite = Sprite.Create(icon, new Rect(0f, 0f, icon.width, icon.height), new Vector2(0.5f, 0.5f));
+		appButton.m_Open.transform.Find("Text").GetComponent<Text>().text = this.m_MoreAppsInfo.AppList[i].ButtonText;
+		appButton.m_WatchVideo.gameObject.SetActive(this.m_MoreAppsInfo.AppList[i].VideoUrl != null && this.m_MoreAppsInfo.AppList[i].VideoUrl != string.Empty);
+		this.SetButtonEvent(appButton.m_Open, this.m_MoreAppsInfo.AppList[i].ClickUrl, this.m_MoreAppsInfo.AppList[i].Name);
+		this.SetButtonEvent(appButton.m_Icon.GetComponent<Button>(), this.m_MoreAppsInfo.AppList[i].ClickUrl, this.m_MoreAppsInfo.AppList[i].Name);
+		this.SetVideoButtonEvent(appButton.m_WatchVideo, this.m_MoreAppsInfo.AppList[i].VideoUrl);
 	}
 
 	private void Subscribe()
