@@ -58,18 +58,18 @@ public class Intro : MonoBehaviour
 
         for (i = 0; i < 4; i++)
         {
-            int temp = i;
+            int floor = i;
 
             EventTrigger floorL = m_GUI.transform.Find("Levels/Floor" + (i + 1)).GetComponent<EventTrigger>();
             AddEventTrigger(floorL, () =>
                 {
-                    LoadLevel(temp, false);
+                    LoadLevel(floor, false);
                 }, EventTriggerType.PointerUp);
 
             EventTrigger floorR = m_GUI.transform.Find("Levels/Floor" + (i + 1) + "a").GetComponent<EventTrigger>();
             AddEventTrigger(floorR, () =>
                 {
-                    LoadLevel(temp, true);
+                    LoadLevel(floor, true);
                 }, EventTriggerType.PointerUp);
         }
 

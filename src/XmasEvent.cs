@@ -108,7 +108,7 @@ public class XmasEvent : MonoBehaviour {
 
     public void InstantiateGift(int index)
     {
-        // The floor is read once so that the parent object and go.m_Floor always agree.
+        // The floor is read once so that the parent object and gift.m_Floor always agree.
         int floor = App._Instance.m_Camera.m_CurrentFloor;
         GameObject newGift = Instantiate(
             original: m_Gifts[index],
@@ -117,16 +117,16 @@ public class XmasEvent : MonoBehaviour {
             rotation: Quaternion.identity
         );
 
-        GravityObject go = newGift.GetComponent<GravityObject>();
+        GravityObject gift = newGift.GetComponent<GravityObject>();
         App._Instance.m_Particles.CreateParticle(ParticleType.GiftOpen, m_GiftPositions[index].position, 2);
-        go.m_Floor = floor;
-        go.ManualInit();
+        gift.m_Floor = floor;
+        gift.ManualInit();
         // The handler clears all events after it runs, so it fires only once, and it sets the mask
         // to the single bit 256.
-        go.AddEvent(ActionType.Down, go.gameObject, () => {
-            go.m_Mask = (1 << 8);
-            go.RemoveAllEvents();
+        gift.AddEvent(ActionType.Down, gift.gameObject, () => {
+            gift.m_Mask = (1 << 8);
+            gift.RemoveAllEvents();
         }, 1f);
-        go.ActionUp(Vector3.zero);
+        gift.ActionUp(Vector3.zero);
     }
 }
