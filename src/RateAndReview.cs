@@ -210,20 +210,20 @@ public class RateAndReview : MonoBehaviour
 
     private void SetShowed()
     {
-        int c = PlayerPrefs.GetInt("RateShowedCount", 0);
-        c++;
-        PlayerPrefs.SetInt("RateShowedCount", c);
+        int showedCount = PlayerPrefs.GetInt("RateShowedCount", 0);
+        showedCount++;
+        PlayerPrefs.SetInt("RateShowedCount", showedCount);
         // Stores the current local time as text; CanShowRate reads it back with DateTime.Parse.
         PlayerPrefs.SetString("TimeShowedRate", System.DateTime.Now.ToString());
     }
 
     private bool CanShowRate()
     {
-        int c = PlayerPrefs.GetInt("RateShowedCount", 0);
+        int showedCount = PlayerPrefs.GetInt("RateShowedCount", 0);
         // With count 0 and no timestamp, the prompt is allowed. After count 1 it needs more than 2
         // whole days since the last showing, after count 2 more than 3 whole days, and from count
         // 3 it never shows again. Days counts whole days only, so 2 days 23 hours counts as 2.
-        if (c > 2)
+        if (showedCount > 2)
         {
             return false;
         }
@@ -236,7 +236,7 @@ public class RateAndReview : MonoBehaviour
             else
             {
                 System.DateTime lastDate = System.DateTime.Parse(PlayerPrefs.GetString("TimeShowedRate"));
-                return (System.DateTime.Now - lastDate).Days > (c == 1 ? 2 : 3);
+                return (System.DateTime.Now - lastDate).Days > (showedCount == 1 ? 2 : 3);
             }
         }
     }
