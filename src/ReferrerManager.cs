@@ -44,17 +44,17 @@ public class ReferrerManager : MonoBehaviour {
             return;
         }
 
-        string[] all = text.Split(new string[] { "&" }, System.StringSplitOptions.None);
+        string[] pairs = text.Split(new string[] { "&" }, System.StringSplitOptions.None);
 
-        for(int i = 0; i < all.Length; i++)
+        for(int i = 0; i < pairs.Length; i++)
         {
-            string[] res = all[i].Split(new string[] { "=" }, System.StringSplitOptions.None);
+            string[] pair = pairs[i].Split(new string[] { "=" }, System.StringSplitOptions.None);
             // Each pair is split at every '=' and only the first two parts are used, so "a=b=c"
             // stores a as b; a part without '=' (such as the empty one after a trailing '&') is
             // skipped, and a repeated key keeps its last value.
-            if (res.Length < 2) continue;
-            PlayerPrefs.SetString(res[0], res[1]);
-            m_UTMTag[res[0]] = res[1];
+            if (pair.Length < 2) continue;
+            PlayerPrefs.SetString(pair[0], pair[1]);
+            m_UTMTag[pair[0]] = pair[1];
         }
     }
 
