@@ -219,10 +219,10 @@ public class SideBanner : MonoBehaviour
         
     IEnumerator DownloadJSON(string url)
     {
-        var www = new WWWForm();
-        www.AddField("text", JsonUtility.ToJson(m_Info));
+        var form = new WWWForm();
+        form.AddField("text", JsonUtility.ToJson(m_Info));
 
-        var request = new WWW(url, www);
+        var request = new WWW(url, form);
         yield return request;
 
         if (!string.IsNullOrEmpty(request.error))
