@@ -15,19 +15,19 @@ public class SoundList
     {
         if (m_Sounds.Count == 0) return null;
 
-        AudioClip c;
+        AudioClip clip;
         if (index >= m_Sounds.Count)
         {
-            c = m_Sounds[0];
+            clip = m_Sounds[0];
             index = 0;
         }
         else
         {
-            c = m_Sounds[index];
+            clip = m_Sounds[index];
         }
 
         index++;
-        return c;
+        return clip;
     }
 
 }
