@@ -28,10 +28,10 @@ public class SubscribeNews : MonoBehaviour {
 
     public void SubscribeOnClick()
     {
-        mailchimpPlugin.AddEmail(input.text, callback2);
+        mailchimpPlugin.AddEmail(input.text, SubscribeFinished);
     }
 
-    void callback2(bool success)
+    void SubscribeFinished(bool success)
     {
         if (!success)
         {
