@@ -100,8 +100,7 @@ public class UniversalServerAdverts<T> : UniversalServerNegotiator
                     if (m_PngRequests == null)
                     {
                         Debug.Log("PNGS " + this);
-                        T obj = m_JsonRequest.GetObject();
-                        RequestPngs(obj);
+                        RequestPngs(m_JsonRequest.GetObject());
                     }
                     else
                     {
