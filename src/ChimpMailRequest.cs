@@ -19,8 +19,8 @@ public class ChimpMailRequest : ServerRequest
 	{
 		try
 		{
-			string @string = Encoding.UTF8.GetString(base.Www.bytes);
-			ChimpMailResult chimpMailResult = JsonUtility.FromJson<ChimpMailResult>(@string);
+			string responseText = Encoding.UTF8.GetString(base.Www.bytes);
+			ChimpMailResult chimpMailResult = JsonUtility.FromJson<ChimpMailResult>(responseText);
 			return true;
 		}
 		catch (Exception)

@@ -36,14 +36,14 @@ public class CrossPromoteJsonRequest : JsonRequest<CrossPromoteDataFinal>
     }
     public override void Completed()
     {
-        var fixedJs = System.Text.Encoding.UTF8.GetString(Data);
+        var responseJson = System.Text.Encoding.UTF8.GetString(Data);
         // JsonUtility cannot read a top-level array, so the text is wrapped into an object with
         // one field.
-        var fixedJsonString = "{ \"Array\": " + fixedJs + "}";
+        var fixedJsonString = "{ \"Array\": " + responseJson + "}";
         Data = Encoding.UTF8.GetBytes(fixedJsonString);
         m_T = JsonUtility.FromJson<CrossPromoteDataFinal>(fixedJsonString);
         m_Json = fixedJsonString;
 
-        SaveCache(fixedJs);
+        SaveCache(responseJson);
     }
 }

@@ -267,10 +267,10 @@ namespace MailChimp
         protected override void CompletionSuccessfull(ServerRequest request)
         {
             var response = (ChimpMailRequest) request;
-            var mailRequest = response.GetMail();
+            var requestEmail = response.GetMail();
             // Finds the entry by the address the request carried; the Save below persists the
             // shorter queue.
-            var emailtodelete = m_List.Emails.Find(x => x.Email == mailRequest);
+            var emailtodelete = m_List.Emails.Find(x => x.Email == requestEmail);
             if (emailtodelete != null)
             {
                 m_List.Emails.Remove(emailtodelete);
@@ -288,8 +288,8 @@ namespace MailChimp
         protected override void CompletionFailed(ServerRequest request)
         {
             var response = (ChimpMailRequest) request;
-            var mailRequest = response.GetMail();
-            var emailsetSend = m_List.Emails.Find(x => x.Email == mailRequest);
+            var requestEmail = response.GetMail();
+            var emailsetSend = m_List.Emails.Find(x => x.Email == requestEmail);
             if (emailsetSend != null)
             {
                 // Clearing Sending puts the address back in line for the next SendNotSent. No Save
