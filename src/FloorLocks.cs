@@ -312,9 +312,9 @@ public class FloorLocks : MonoBehaviour
 			m_IOSButtons[i].m_CanInteract = value;
 		}
 	}
-	private void ApplyButtonClickAction(ActionDelegate action, InteractableObject obj, ActionDelegate actionBefore = null)
+	private void ApplyButtonClickAction(ActionDelegate action, InteractableObject button, ActionDelegate actionBefore = null)
 	{
-		obj.AddEvent(ActionType.Click, obj.gameObject, () =>
+		button.AddEvent(ActionType.Click, button.gameObject, () =>
 		{
 			action();
 		});
