@@ -14,20 +14,20 @@ public class GravityManager : MainComponent
 			return;
 		}
 		this.m_FallingObjects.Add(go.gameObject);
-		List<RaycastHit2D> list = new List<RaycastHit2D>();
-		list.Add(Physics2D.Raycast((Vector2)(go.m_Bottom.GetLeftSidePoint() + offset), -Vector2.up, 100f, go.m_Mask));
-		list.Add(Physics2D.Raycast((Vector2)(go.m_Bottom.GetCenterPoint() + offset), -Vector2.up, 100f, go.m_Mask));
-		list.Add(Physics2D.Raycast((Vector2)(go.m_Bottom.GetRightSidePoint() + offset), -Vector2.up, 100f, go.m_Mask));
-		float num = 0f;
+		List<RaycastHit2D> hits = new List<RaycastHit2D>();
+		hits.Add(Physics2D.Raycast(go.m_Bottom.GetLeftSidePoint() + offset, -Vector2.up, 100f, go.m_Mask));
+		hits.Add(Physics2D.Raycast(go.m_Bottom.GetCenterPoint() + offset, -Vector2.up, 100f, go.m_Mask));
+		hits.Add(Physics2D.Raycast(go.m_Bottom.GetRightSidePoint() + offset, -Vector2.up, 100f, go.m_Mask));
+		float distance = 0f;
 		Vector2 target = Vector2.zero;
 		RaycastHit2D hit = default(RaycastHit2D);
-		this.CalcDistanceAndTarget(ref num, ref target, ref hit, list);
-		if (num > 0.1f)
+		this.CalcDistanceAndTarget(ref distance, ref target, ref hit, hits);
+		if (distance > 0.1f)
 		{
-			this.TweenVertical(go, num, target, hit, useSounds);
+			this.TweenVertical(go, distance, target, hit, useSounds);
 			if (offset == default(Vector3))
 			{
-				this.TweenHorizontal(list, num, go);
+				this.TweenHorizontal(hits, distance, go);
 			}
 		}
 		else
@@ -43,7 +43,7 @@ public class GravityManager : MainComponent
 			this.HitGround(go, hit, useSounds);
 			if (offset == default(Vector3))
 			{
-				this.TweenHorizontal(list, num, go);
+				this.TweenHorizontal(hits, distance, go);
 			}
 		}
 	}
@@ -90,45 +90,45 @@ public class GravityManager : MainComponent
 
 	private void TweenHorizontal(List<RaycastHit2D> hits, float distance, GravityObject go)
 	{
-		int index;
-		float num;
-		int index2;
-		float num2;
+		int nearIndex;
+		float nearDistance;
+		int farIndex;
+		float farDistance;
 		if (hits[0].distance > hits[2].distance)
 		{
-			index = 2;
-			num = hits[2].distance;
-			index2 = 0;
-			num2 = hits[0].distance;
+			nearIndex = 2;
+			nearDistance = hits[2].distance;
+			farIndex = 0;
+			farDistance = hits[0].distance;
 		}
 		else
 		{
-			index = 0;
-			num = hits[0].distance;
-			index2 = 2;
-			num2 = hits[2].distance;
+			nearIndex = 0;
+			nearDistance = hits[0].distance;
+			farIndex = 2;
+			farDistance = hits[2].distance;
 		}
-		if (Mathf.Abs(num2 - num) < 0.3f)
+		if (Mathf.Abs(farDistance - nearDistance) < 0.3f)
 		{
 			return;
 		}
-		RaycastHit2D raycastHit2D = Physics2D.Raycast(go.m_Bottom.GetPointByIndex(index2) - new Vector3(0f, num, 0f), (index < 1) ? -Vector2.right : Vector2.right, 100f, go.m_Mask);
-		TweenPositionX.Begin(go.gameObject, Mathf.Clamp(distance / 10f, 0.1f, 2f), go.transform.position.x, go.transform.position.x - ((index < 1) ? raycastHit2D.distance : (-raycastHit2D.distance)), true, UITweener.Method.EaseIn, null);
+		RaycastHit2D sideHit = Physics2D.Raycast(go.m_Bottom.GetPointByIndex(farIndex) - new Vector3(0f, nearDistance, 0f), (nearIndex < 1) ? -Vector2.right : Vector2.right, 100f, go.m_Mask);
+		TweenPositionX.Begin(go.gameObject, Mathf.Clamp(distance / 10f, 0.1f, 2f), go.transform.position.x, go.transform.position.x - ((nearIndex < 1) ? sideHit.distance : (-sideHit.distance)), true, UITweener.Method.EaseIn, null);
 	}
 
 	private void CalcDistanceAndTarget(ref float dist, ref Vector2 targ, ref RaycastHit2D hit, List<RaycastHit2D> hits)
 	{
-		int num = 0;
-		float num2 = 3.40282347E+38f;
+		int nearestIndex = 0;
+		float nearestDistance = float.MaxValue;
 		for (int i = 0; i < hits.Count; i++)
 		{
-			if (hits[i].collider != null && hits[i].distance <= num2)
+			if (hits[i].collider != null && hits[i].distance <= nearestDistance)
 			{
-				num2 = hits[i].distance;
-				num = i;
+				nearestDistance = hits[i].distance;
+				nearestIndex = i;
 			}
 		}
-		hit = hits[num];
+		hit = hits[nearestIndex];
 		dist = hit.distance;
 		targ = hit.point;
 	}

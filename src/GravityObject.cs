@@ -66,26 +66,26 @@ public class GravityObject : MovingObject
 
 	public GameObject GetGroundObject()
 	{
-		List<RaycastHit2D> list = new List<RaycastHit2D>();
-		list.Add(Physics2D.Raycast(this.m_Bottom.GetLeftSidePoint(), -Vector2.up, 100f, this.m_Mask));
-		list.Add(Physics2D.Raycast(this.m_Bottom.GetCenterPoint(), -Vector2.up, 100f, this.m_Mask));
-		list.Add(Physics2D.Raycast(this.m_Bottom.GetRightSidePoint(), -Vector2.up, 100f, this.m_Mask));
-		return this.GetGroundObject(list);
+		List<RaycastHit2D> hits = new List<RaycastHit2D>();
+		hits.Add(Physics2D.Raycast(this.m_Bottom.GetLeftSidePoint(), -Vector2.up, 100f, this.m_Mask));
+		hits.Add(Physics2D.Raycast(this.m_Bottom.GetCenterPoint(), -Vector2.up, 100f, this.m_Mask));
+		hits.Add(Physics2D.Raycast(this.m_Bottom.GetRightSidePoint(), -Vector2.up, 100f, this.m_Mask));
+		return this.GetGroundObject(hits);
 	}
 
 	private GameObject GetGroundObject(List<RaycastHit2D> hits)
 	{
-		int num = 0;
-		float num2 = 3.40282347E+38f;
+		int nearestIndex = 0;
+		float nearestDistance = float.MaxValue;
 		for (int i = 0; i < hits.Count; i++)
 		{
-			if (hits[i].collider != null && hits[i].distance <= num2)
+			if (hits[i].collider != null && hits[i].distance <= nearestDistance)
 			{
-				num2 = hits[i].distance;
-				num = i;
+				nearestDistance = hits[i].distance;
+				nearestIndex = i;
 			}
 		}
-		return hits[num].collider.gameObject;
+		return hits[nearestIndex].collider.gameObject;
 	}
 
 	public void EnableGravity(bool value)
