@@ -467,14 +467,14 @@ public class CameraControll : MainComponent
         m_Camera.transform.localPosition = new Vector3(right ? 6f : -6f, m_Camera.transform.localPosition.y, m_Camera.transform.localPosition.z);
     }
 
-    void ActivateCurrentFloor(int num)
+    void ActivateCurrentFloor(int floor)
     {
-        m_FloorObjects[num].SetActive(true);
+        m_FloorObjects[floor].SetActive(true);
     }
 
-    void DeactivateLastFloor(int num)
+    void DeactivateLastFloor(int floor)
     {
-        m_FloorObjects[num].SetActive(false);
+        m_FloorObjects[floor].SetActive(false);
     }
 
     void DeactivateUnneededFloors()

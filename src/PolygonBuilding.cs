@@ -109,11 +109,11 @@ public class PolygonBuilding : MonoBehaviour
 
             // Example: corner (1,0), leading (0.9,0), trailing (1,0.1) give average (0.95,0.05),
             // and the lerp at 0.6 lands on (0.97,0.03).
-            GameObject _go = new GameObject();
+            GameObject _middleGo = new GameObject();
             Vector3 _average = (_firstGo.transform.position + _secondGo.transform.position) /2.0f;          
-            _go.transform.position = Vector3.Lerp(m_GroundVertexes[_currentIndex].position, _average,0.6f);
-            _go.transform.SetParent(transform);
-            _go.name = j.ToString();
+            _middleGo.transform.position = Vector3.Lerp(m_GroundVertexes[_currentIndex].position, _average,0.6f);
+            _middleGo.transform.SetParent(transform);
+            _middleGo.name = j.ToString();
             j++;
 
             // The leading point of corner 0 is held back, so the list runs middle, trailing, then
@@ -123,7 +123,7 @@ public class PolygonBuilding : MonoBehaviour
             else
                 firstTransform = _firstGo.transform;
 
-            m_RoundedGroundVertexes.Add(_go.transform);
+            m_RoundedGroundVertexes.Add(_middleGo.transform);
             m_RoundedGroundVertexes.Add(_secondGo.transform);
         }
 
@@ -156,7 +156,7 @@ public class PolygonBuilding : MonoBehaviour
         List<Vector2> uvs = new List<Vector2>();
         List<int> triangles = new List<int>();
 
-        int num = 0;
+        int vertexIndex = 0;
 
         foreach( Poly2Tri.DelaunayTriangle tri in poly.Triangles )
         {
@@ -170,9 +170,9 @@ public class PolygonBuilding : MonoBehaviour
             vertices.Add( new Vector3( (float)t1.X, (float)t1.Y, 0.0f ) );
             vertices.Add( new Vector3( (float)t2.X, (float)t2.Y, 0.0f ) );
             
-            triangles.Add( num++ );
-            triangles.Add( num++ );
-            triangles.Add( num++ );
+            triangles.Add( vertexIndex++ );
+            triangles.Add( vertexIndex++ );
+            triangles.Add( vertexIndex++ );
         }
 
         // Needs at least one triangle, since vertices[0] is read to seed the bounding box.
