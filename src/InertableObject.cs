@@ -74,8 +74,8 @@ public class InertableObject : GravityObject
                     // 103). For a negative power both signs flip, so the step stays positive and
                     // the object moves left.
                     m_DragPower /= 1.05f;
-                    float rotPower = m_DragPower <= 0 ? -1 : 1;
-                    transform.position = Vector3.MoveTowards(transform.position, transform.position + new Vector3(rotPower * 4, 0, 0), rotPower * 10 * Time.deltaTime * m_DragPower);
+                    float direction = m_DragPower <= 0 ? -1 : 1;
+                    transform.position = Vector3.MoveTowards(transform.position, transform.position + new Vector3(direction * 4, 0, 0), direction * 10 * Time.deltaTime * m_DragPower);
                 OrderObject(ZLayer.Idle);
             }
             else if (Mathf.Abs(m_DragPower) <= 0.01f)
@@ -198,8 +198,8 @@ public class InertableObject : GravityObject
             while (Mathf.Abs(power) > 0.01f)
             {
                 power /= 1.05f;
-                float rotPower = m_DragPower <= 0 ? -1 : 1;
-                newPos = Vector3.MoveTowards(newPos, newPos + new Vector3(rotPower * 10, 0, 0), rotPower * 30 * Time.deltaTime * power);
+                float direction = m_DragPower <= 0 ? -1 : 1;
+                newPos = Vector3.MoveTowards(newPos, newPos + new Vector3(direction * 10, 0, 0), direction * 30 * Time.deltaTime * power);
             }
             App._Instance.m_Gravity.ApplyGravity(this, withsound, new Vector3(newPos.x - transform.position.x, 0, 0));
         }
@@ -229,9 +229,9 @@ public class InertableObject : GravityObject
     /// </summary>
     float GetAvarageDragPower()
     {
-        float res = 0;
+        float sum = 0;
         for (int i = 0; i < m_DragPowerList.Count; i++)
-            res += m_DragPowerList[i];
-        return res / m_DragPowerList.Count;
+            sum += m_DragPowerList[i];
+        return sum / m_DragPowerList.Count;
     }
 }

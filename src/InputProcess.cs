@@ -159,8 +159,8 @@ public class InputProcess : MainComponent
             v = Input.GetTouch(Input.touchCount-1).position;
         }
 
-        float val = v.y / Screen.height;
-        return val < 0.3f;
+        float screenFraction = v.y / Screen.height;
+        return screenFraction < 0.3f;
     }
 
     /// <summary>
@@ -170,10 +170,10 @@ public class InputProcess : MainComponent
     public bool IsInGUIArea(Vector3 WorlsPos,bool inGUI)
     {
         Vector3 v = Camera.main.WorldToScreenPoint(WorlsPos);
-        Vector3 v1 = App._Instance.m_CharSelectionR.m_Camera.WorldToScreenPoint(WorlsPos);
-        float val = v.y / Screen.height;
-        float val1 = v1.y / Screen.height;
-        return inGUI ? val1 <0.3f : val < 0.3f;
+        Vector3 guiV = App._Instance.m_CharSelectionR.m_Camera.WorldToScreenPoint(WorlsPos);
+        float screenFraction = v.y / Screen.height;
+        float guiScreenFraction = guiV.y / Screen.height;
+        return inGUI ? guiScreenFraction <0.3f : screenFraction < 0.3f;
     }
 
     bool MouseDown(int index)
@@ -197,8 +197,7 @@ public class InputProcess : MainComponent
         // Locked entries play their unlock animation and then carry on like any other hit.
         if (m_Hit.collider.name.Contains("UserLock"))
         {
-            var script = m_Hit.collider.GetComponent<UnlockCharacter>();
-            script.PlayUnlockAni();
+            m_Hit.collider.GetComponent<UnlockCharacter>().PlayUnlockAni();
         }
 
         m_CurrentObject[index] = m_Hit.collider.gameObject;

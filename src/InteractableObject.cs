@@ -208,8 +208,8 @@ public class InteractableObject : OrderedObject
     /// </summary>
     public void EnableInteraction(bool value)
     {
-        var array = gameObject.GetComponents<InteractableObject>();
-        foreach (var item in array)
+        var interactables = gameObject.GetComponents<InteractableObject>();
+        foreach (var item in interactables)
         {
             item.m_CanInteract = value;
         }
@@ -235,7 +235,7 @@ public class InteractableObject : OrderedObject
 
         if (dic.Keys.Count == 0) return del;
 
-        Dictionary<GameObject, ActionAndDistance> pseudoDic = new Dictionary<GameObject, ActionAndDistance>();
+        Dictionary<GameObject, ActionAndDistance> inRange = new Dictionary<GameObject, ActionAndDistance>();
 
         float minDistance = float.MaxValue;
         foreach (var item in dic.Keys)
@@ -243,14 +243,13 @@ public class InteractableObject : OrderedObject
             float d = Vector2.Distance(item.transform.position, transform.position);
             if (d < (ignoreDistance ? float.MaxValue : dic[item].m_Distance))
             {
-                var g = item;
                 minDistance = d;
-                pseudoDic.Add(g, dic[g]);
+                inRange.Add(item, dic[item]);
             }
         }
 
         minDistance = float.MaxValue;
-        foreach (var item in pseudoDic.Keys)
+        foreach (var item in inRange.Keys)
         {
             float d = Vector3.Distance(item.transform.position, transform.position);
 
@@ -279,9 +278,8 @@ public class InteractableObject : OrderedObject
 
             if (d < minDistance)
             {
-                var g = item;
                 minDistance = d;
-                del = dic[g].m_Action;
+                del = dic[item].m_Action;
             }
         }
 
@@ -317,8 +315,8 @@ public class InteractableObject : OrderedObject
 	/// </summary>
 	private void SetPressed(bool value)
 	{
-		var array = gameObject.GetComponents<InteractableObject> ();
-		foreach (var item in array) 
+		var interactables = gameObject.GetComponents<InteractableObject> ();
+		foreach (var item in interactables) 
 		{
 			item.m_Pressed = value;
 		}
