@@ -65,7 +65,7 @@ public class AngleDependingOnGround : GravityObject {
         Vector2 StartPoint = m_Bottom.GetCenterPoint();
 
         // If nothing on m_Mask is hit within 100 units, the old targets stay.
-        RaycastHit2D hit = Physics2D.Raycast(StartPoint, -Vector2.up, 100f, (int)m_Mask);
+        RaycastHit2D hit = Physics2D.Raycast(StartPoint, -Vector2.up, 100f, m_Mask);
         if (hit.collider == null)
             return;
         for (int i = 0; i < m_Rotations.Count; i++)

@@ -43,6 +43,5 @@ public class BackgroundCars : MonoBehaviour
         yield return new WaitForSeconds(time);
         if (!g.GetComponent<TweenPosition>().enabled)
             g.SetActive(false);
-yield break;
     }
 }

@@ -25,7 +25,7 @@ public class DrawPolyCollider : MonoBehaviour {
         Gizmos.color = m_Color;
 		// store the collider's offset
 
-		Vector3 v3Offset = (Vector3)poly.offset;
+		Vector3 v3Offset = poly.offset;
 
 		// draw a line between each pair of points
 		for (int i = 0; i < v2Points.Length - 1; i++)

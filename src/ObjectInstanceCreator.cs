@@ -17,7 +17,7 @@ public class ObjectInstanceCreator : InteractableObject
 
     protected virtual void CreateInstance()
     {
-        GameObject _g = Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+        GameObject _g = Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation);
         _g.name = gameObject.name;
         _g.transform.SetParent(gameObject.transform.parent);
         _g.GetComponent<GravityObject>().m_IsDraggable = false;

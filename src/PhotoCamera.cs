@@ -52,7 +52,7 @@ public class PhotoCamera : InteractableObject
         _tex.Apply();
         RenderTexture.active = null;
 
-        GameObject g = Instantiate(m_PhotoReference, m_PhotoReference.transform.position , Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(m_PhotoReference, m_PhotoReference.transform.position , Quaternion.identity);
         g.transform.Find("Photo").GetComponent<Renderer>().material.mainTexture = _tex;
         g.SetActive(true);
         g.transform.SetParent(transform.Find("Camera2"));

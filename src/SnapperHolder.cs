@@ -198,14 +198,14 @@ public class SnapperHolder : InteractableObject
             if (!go.GetComponent<Character>().m_InGUI)
             {
                 go.transform.SetParent(App._Instance.m_Camera.m_FloorObjects[m_Floor].transform);
-                ((IOrdered)go).EnableOrder(true);
+                go.EnableOrder(true);
                 gravityObject.EnableGravity(true);                
             }
         }
         else
         {
             go.transform.SetParent(App._Instance.m_Camera.m_FloorObjects[m_Floor].transform);
-            ((IOrdered)go).EnableOrder(true);
+            go.EnableOrder(true);
             gravityObject.EnableGravity(true);
         }
         // Reset in both branches, so the holder accepts a new object even when a GUI character was
@@ -221,7 +221,7 @@ public class SnapperHolder : InteractableObject
     protected virtual void SnapDelegate(Snapper go, bool withsound = true)
     {
         go.GetComponent<GravityObject>().EnableGravity(false);
-        ((IOrdered)go).EnableOrder(false);
+        go.EnableOrder(false);
         m_HoldingObject = true;
 
         MoveToHolder(go.gameObject, go.m_Offset + m_MyOffset, withsound);

@@ -20,7 +20,7 @@ public class SnapperHolderDistance : SnapperHolder
         }
 
         go.GetComponent<GravityObject>().EnableGravity(false);
-        ((IOrdered)go).EnableOrder(false);
+        go.EnableOrder(false);
         m_HoldingObject = true;
 
         MoveToHolder(go.gameObject, go.m_Offset + m_MyOffset, withsound);
@@ -28,7 +28,7 @@ public class SnapperHolderDistance : SnapperHolder
         go.AddEvent(ActionType.Down, gameObject,
         () =>
         {
-            ((IOrdered)go).EnableOrder(true);
+            go.EnableOrder(true);
             m_HoldingObject = false;
             OnReleased(go.gameObject);
             RemoveSnapDelegate(go);

@@ -47,7 +47,7 @@ public class Trampoline : AnimationSnapper
 
         go.GetComponent<Character>().PlayFacialExpression(m_Emotion);
         go.GetComponent<GravityObject>().EnableGravity(false);
-        ((IOrdered)go).EnableOrder(false);
+        go.EnableOrder(false);
         m_HoldingObject = true;
 
         MoveToHolder(go.gameObject, go.m_Offset + m_MyOffset, withsound);
@@ -63,7 +63,7 @@ public class Trampoline : AnimationSnapper
             go.GetComponent<Character>().SetAnimatorState(m_StateName, false);
             go.GetComponent<GravityObject>().EnableGravity(true);
 
-            ((IOrdered)go).EnableOrder(true);
+            go.EnableOrder(true);
             m_HoldingObject = false;
             OnReleased(go.gameObject);
             // Only the Down handler is removed here; unlike the base release, the character is not
