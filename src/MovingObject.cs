@@ -45,10 +45,10 @@ public class MovingObject : InteractableObject
     //Enable/disable dragging by trigger for multi-component objects 
     public void EnableDraggingByTriggers(bool value)
     {
-        MovingObject[] _list = gameObject.GetComponents<MovingObject>();
-        for (int i = 0; i < _list.Length; i++)
+        MovingObject[] _movingObjects = gameObject.GetComponents<MovingObject>();
+        for (int i = 0; i < _movingObjects.Length; i++)
         {
-            _list[i].m_CanBeDraggingByTriggers = value;
+            _movingObjects[i].m_CanBeDraggingByTriggers = value;
         }
         m_CanBeDraggingByTriggers = value;
     }

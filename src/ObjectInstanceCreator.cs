@@ -17,10 +17,10 @@ public class ObjectInstanceCreator : InteractableObject
 
     protected virtual void CreateInstance()
     {
-        GameObject _g = Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation);
-        _g.name = gameObject.name;
-        _g.transform.SetParent(gameObject.transform.parent);
-        _g.GetComponent<GravityObject>().m_IsDraggable = false;
+        GameObject _copy = Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation);
+        _copy.name = gameObject.name;
+        _copy.transform.SetParent(gameObject.transform.parent);
+        _copy.GetComponent<GravityObject>().m_IsDraggable = false;
 
         if (m_ResetRotation)
             transform.localRotation = Quaternion.identity;

@@ -26,10 +26,10 @@ public class OrderedObject : MonoBehaviour
 
     public void EnableOrder(bool value)
     {
-        OrderedObject[] _list = gameObject.GetComponents<OrderedObject>();
-        for (int i = 0; i < _list.Length; i++)
+        OrderedObject[] _orderedObjects = gameObject.GetComponents<OrderedObject>();
+        for (int i = 0; i < _orderedObjects.Length; i++)
         {
-            _list[i].m_CanOrder = value;
+            _orderedObjects[i].m_CanOrder = value;
         }
         m_CanOrder = value;
     }
@@ -40,16 +40,16 @@ public class OrderedObject : MonoBehaviour
             FindFloor(v);
         if (m_Floor == -1)
             return v;
-        Vector3[] _c = GetCorners(v, m_Floor);
-        v = LimitColliderBounds(v, _c);
+        Vector3[] _corners = GetCorners(v, m_Floor);
+        v = LimitColliderBounds(v, _corners);
         //remember our initial position and share it
         Vector3 _position = v;
         //Add offset
         v += m_Bottom.m_Center;
-        Vector2 g = new Vector2((v.x - _c[0].x) / (_c[1].x - _c[0].x), (v.y - _c[0].y) / (_c[1].y - _c[0].y));
+        Vector2 _fraction = new Vector2((v.x - _corners[0].x) / (_corners[1].x - _corners[0].x), (v.y - _corners[0].y) / (_corners[1].y - _corners[0].y));
         //prevent object to drag behind. 
-        g = new Vector2(1-g.x, 1-g.y);
-        float _z = ( g.x * -4 + g.y * -10) - (int)layer * 5 ;
+        _fraction = new Vector2(1-_fraction.x, 1-_fraction.y);
+        float _z = ( _fraction.x * -4 + _fraction.y * -10) - (int)layer * 5 ;
         return new Vector3(_position.x, _position.y, _z);
     }
 
@@ -62,13 +62,13 @@ public class OrderedObject : MonoBehaviour
 
     public Vector3 LimitColliderBounds(Vector3 pos, Vector3[] vs)
     {
-        Collider2D _c = GetComponent<Collider2D>();
-        if (_c == null)
+        Collider2D _collider = GetComponent<Collider2D>();
+        if (_collider == null)
             return pos;
-        pos.x = Mathf.Clamp(pos.x, vs[0].x + _c.bounds.extents.x, vs[1].x - _c.bounds.extents.x);
+        pos.x = Mathf.Clamp(pos.x, vs[0].x + _collider.bounds.extents.x, vs[1].x - _collider.bounds.extents.x);
         //nicer, but wrong
-        pos.y = Mathf.Clamp(pos.y, vs[0].y + _c.bounds.extents.y + (transform.position.y - _c.bounds.center.y),
-            vs[1].y - _c.bounds.extents.y + (transform.position.y - _c.bounds.center.y));
+        pos.y = Mathf.Clamp(pos.y, vs[0].y + _collider.bounds.extents.y + (transform.position.y - _collider.bounds.center.y),
+            vs[1].y - _collider.bounds.extents.y + (transform.position.y - _collider.bounds.center.y));
 
         return pos;
     }
@@ -100,10 +100,10 @@ public class OrderedObject : MonoBehaviour
         }
         set
         {
-            OrderedObject[] _list = gameObject.GetComponents<OrderedObject>();
-            for (int i = 0; i < _list.Length; i++)
+            OrderedObject[] _orderedObjects = gameObject.GetComponents<OrderedObject>();
+            for (int i = 0; i < _orderedObjects.Length; i++)
             {
-                _list[i].m_PFloor = value;
+                _orderedObjects[i].m_PFloor = value;
             }
             m_PFloor = value;
         }
