@@ -70,7 +70,7 @@ public class CreateCube : MonoBehaviour {
 	{
 		// The offset is taken from this object's world position only, without its rotation or
 		// scale. Exactly four markers are expected, to match the four UVs.
-		var target = m_GroundVertexes.Select(x => x.position - transform.position).ToArray();
+		var vertices = m_GroundVertexes.Select(x => x.position - transform.position).ToArray();
 
 		Vector2[] uvs = new Vector2[4];
 		int[] triangles = new int[6]; 
@@ -104,7 +104,7 @@ public class CreateCube : MonoBehaviour {
 			
 
 		Mesh mesh = new Mesh();
-		mesh.vertices = target.ToArray();
+		mesh.vertices = vertices.ToArray();
 		mesh.uv = uvs.ToArray();
 		mesh.triangles = triangles.ToArray();
 		mesh.RecalculateNormals();

@@ -39,33 +39,33 @@ public class PlaceSameObjetOnAnother : GravityObject
         if(!m_IsDraggable && !m_IsFalling)
             return;
 
-		PlaceSameObjetOnAnother psooa = c.GetComponent<PlaceSameObjetOnAnother>();
+		PlaceSameObjetOnAnother other = c.GetComponent<PlaceSameObjetOnAnother>();
        
-        if(psooa == null)
+        if(other == null)
             return;
 
-		if(!AreStringsEquals(psooa.name, gameObject.name))
+		if(!AreStringsEquals(other.name, gameObject.name))
 			return;
 
         m_InTrigger ++;
 
 		//If it touches the same one;
-        if(m_SnappedBelow == psooa)
+        if(m_SnappedBelow == other)
             return;
 
-		if(m_SnappedTop == psooa ||  m_SnappedBelow == this)
+		if(m_SnappedTop == other ||  m_SnappedBelow == this)
 			return;
 
-		if(psooa.m_SnappedTop != null)
+		if(other.m_SnappedTop != null)
 			return;
 
 		if(m_IsFalling){
-			SnapToObject(psooa);
+			SnapToObject(other);
 		}else{
 			// While dragged, the snap waits for the mouse-up event, and by then m_InTrigger may
 			// have dropped to zero.
 			AddEvent(ActionType.Up, gameObject, delegate{
-				SnapToObject(psooa);
+				SnapToObject(other);
 			}, 1.0f);
 		}
    }
@@ -75,17 +75,17 @@ public class PlaceSameObjetOnAnother : GravityObject
 		if(!m_IsDraggable && !m_IsFalling)
             return;
 
-		PlaceSameObjetOnAnother psooa = c.GetComponent<PlaceSameObjetOnAnother>();
+		PlaceSameObjetOnAnother other = c.GetComponent<PlaceSameObjetOnAnother>();
        
-        if(psooa == null)
+        if(other == null)
             return;
 
-		if(!AreStringsEquals(psooa.name, gameObject.name))
+		if(!AreStringsEquals(other.name, gameObject.name))
 			return;
 
         m_InTrigger --;
 
-		if(psooa != m_SnappedBelow)
+		if(other != m_SnappedBelow)
             return;
 
 		if(m_SnappedBelow == this ||  m_SnappedBelow == this)

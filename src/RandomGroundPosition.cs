@@ -14,34 +14,34 @@ public class RandomGroundPosition : MonoBehaviour
     public float GetRandomHeight(float hitpointY)
     {
         // Example: transform y 0, centre y 0 and height 0.5 give a range of -0.25 to 0.25.
-        float a = transform.position.y + m_Center.y + m_Height / 2f;
-        float b = transform.position.y + m_Center.y - m_Height / 2f;
+        float max = transform.position.y + m_Center.y + m_Height / 2f;
+        float min = transform.position.y + m_Center.y - m_Height / 2f;
 
         // Caps the upper bound at the hit point, so in the example above a hit point of 0.1
         // narrows the range to -0.25 to 0.1.
-        if (hitpointY < a)
+        if (hitpointY < max)
         {
-            a = hitpointY;
+            max = hitpointY;
         }
 
-        return Random.Range(b, a);
+        return Random.Range(min, max);
     }
 
     public float GetRandomHeight()
     {
-        float a = transform.position.y + m_Center.y + m_Height / 2f;
-        float b = transform.position.y + m_Center.y - m_Height / 2f;
+        float max = transform.position.y + m_Center.y + m_Height / 2f;
+        float min = transform.position.y + m_Center.y - m_Height / 2f;
 
-        return Random.Range(b, a);
+        return Random.Range(min, max);
     }
 
     public float GetRandomWidth()
     {
         // Example: position x 2, centre x 0 and width 4 give a range of 0 to 4.
-        float a = transform.position.x + m_Center.x + m_Width / 2f;
-        float b = transform.position.x + m_Center.x - m_Width / 2f;
+        float max = transform.position.x + m_Center.x + m_Width / 2f;
+        float min = transform.position.x + m_Center.x - m_Width / 2f;
 
-        return Random.Range(b, a);
+        return Random.Range(min, max);
     }
 
     private void OnDrawGizmos()
