@@ -17,16 +17,16 @@ public class TweenCameraRect : UITweener
 	public Rect to;
 
 	/// <summary>
-	/// Holds a Camera despite its name; the setter lets callers supply a camera from another
+	/// Holds the Camera; the setter lets callers supply a camera from another
 	/// object.
 	/// </summary>
-	Camera mTrans;
+	Camera mCam;
 
 	/// <summary>
 	/// Cache the camera.
 	/// </summary>
 
-	public Camera cachedCamera { get { if (mTrans == null) mTrans = GetComponent<Camera>(); return mTrans; } set{    mTrans = value; }
+	public Camera cachedCamera { get { if (mCam == null) mCam = GetComponent<Camera>(); return mCam; } set{    mCam = value; }
 	}
 
 	/// <summary>
