@@ -20,33 +20,33 @@ public class ClothesHolderLine : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int draggingIndex = 0;
 		for (int i = 0; i < this.m_Holders.Count; i++)
 		{
 			if (this.m_CurrentlyDragging == this.m_Holders[i])
 			{
-				num = i;
+				draggingIndex = i;
 				break;
 			}
 		}
-		float pointFactor = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[num].transform.position);
-		this.SetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_CurrentlyDragging.transform, pointFactor, num);
-		for (int j = num; j > 0; j--)
+		float pointFactor = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[draggingIndex].transform.position);
+		this.SetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_CurrentlyDragging.transform, pointFactor, draggingIndex);
+		for (int j = draggingIndex; j > 0; j--)
 		{
-			float pointFactor2 = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[j].transform.position);
-			float pointFactor3 = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[j - 1].transform.position);
-			if (pointFactor2 + 0.05f >= pointFactor3)
+			float holderFactor = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[j].transform.position);
+			float neighbourFactor = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[j - 1].transform.position);
+			if (holderFactor + 0.05f >= neighbourFactor)
 			{
-				this.SetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[j - 1].transform, pointFactor2 + 0.05f, j - 1);
+				this.SetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[j - 1].transform, holderFactor + 0.05f, j - 1);
 			}
 		}
-		for (int k = num; k < this.m_Holders.Count - 1; k++)
+		for (int k = draggingIndex; k < this.m_Holders.Count - 1; k++)
 		{
-			float pointFactor4 = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[k].transform.position);
-			float pointFactor5 = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[k + 1].transform.position);
-			if (pointFactor4 - 0.05f <= pointFactor5)
+			float holderFactor = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[k].transform.position);
+			float neighbourFactor = this.GetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[k + 1].transform.position);
+			if (holderFactor - 0.05f <= neighbourFactor)
 			{
-				this.SetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[k + 1].transform, pointFactor4 - 0.05f, k + 1);
+				this.SetPointFactor(this.m_HolderStart.position, this.m_HolderEnd.position, this.m_Holders[k + 1].transform, holderFactor - 0.05f, k + 1);
 			}
 		}
 	}
@@ -62,20 +62,19 @@ public class ClothesHolderLine : MonoBehaviour
 
 	private float GetPointFactor(Vector3 A, Vector3 B, Vector3 P)
 	{
-		Vector3 vector = P - A;
-		Vector3 vector2 = B - A;
-		float num = vector2.x * vector2.x + vector2.y * vector2.y;
-		float num2 = vector.x * vector2.x + vector.y * vector2.y;
-		float num3 = num2 / num;
-		return Mathf.Clamp(num3, 0f, 1f);
+		Vector3 toPoint = P - A;
+		Vector3 line = B - A;
+		float lineLengthSquared = line.x * line.x + line.y * line.y;
+		float projection = toPoint.x * line.x + toPoint.y * line.y;
+		return Mathf.Clamp(projection / lineLengthSquared, 0f, 1f);
 	}
 
 	private void SetPointFactor(Vector3 A, Vector3 B, Transform P, float factor, int i)
 	{
-		Vector3 vector = B - A;
+		Vector3 line = B - A;
 		factor = Mathf.Clamp(factor, 0f, 1f);
-		factor = Mathf.Clamp(factor, 0.05f * (float)(this.m_Holders.Count - i), 1f - 0.05f * (float)i);
-		P.position = A + vector * factor;
+		factor = Mathf.Clamp(factor, 0.05f * (this.m_Holders.Count - i), 1f - 0.05f * i);
+		P.position = A + line * factor;
 	}
 
 	private void OnDrawGizmos()
