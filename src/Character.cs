@@ -250,39 +250,39 @@ public class Character : InertableObject
         }
     }
 
-    private void AddDragSpeed(float value, ref List<float> array)
+    private void AddDragSpeed(float value, ref List<float> values)
     {
-        if (array.Count >= 10)
+        if (values.Count >= 10)
         {
-            for (int i = 0; i < array.Count - 1; i++)
+            for (int i = 0; i < values.Count - 1; i++)
             {
-                array[i] = array[i + 1];
+                values[i] = values[i + 1];
             }
-            array[10 - 1] = value;
+            values[10 - 1] = value;
         }
         else
         {
-            array.Add(value);
+            values.Add(value);
         }
     }
 
-    private void FillDragSpeed(float value, ref List<float> array)
+    private void FillDragSpeed(float value, ref List<float> values)
     {
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < values.Count; i++)
         {
-            array[i] = value;
+            values[i] = value;
         }
     }
 
-    private float GetAvarageDragPower(ref List<float> array)
+    private float GetAvarageDragPower(ref List<float> values)
     {
         float value = 0.0f;
 
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < values.Count; i++)
         {
-            value += array[i];
+            value += values[i];
         }
-        return value / (array.Count != 0 ? array.Count : 1);
+        return value / (values.Count != 0 ? values.Count : 1);
     }
 
     public override void ActionDown(Vector3 mousePosition)

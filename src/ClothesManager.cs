@@ -48,24 +48,24 @@ public class ClothesManager : MainComponent
 			break;
 		case BodyPart.Lower:
 		{
-			TransformStruct right = p.m_Right1;
+			TransformStruct right1 = p.m_Right1;
 			TransformStruct right2 = p.m_Right2;
-			TransformStruct left = p.m_Left1;
+			TransformStruct left1 = p.m_Left1;
 			TransformStruct left2 = p.m_Left2;
-			Sprite sprite = p.m_Sprite1;
+			Sprite sprite1 = p.m_Sprite1;
 			Sprite sprite2 = p.m_Sprite2;
 			if (c.m_ClothesUpperID > 125 && c.m_ClothesUpperID < 136)
 			{
-				sprite = this.m_BigLegSprites[c.m_ClothesUpperID - 126];
+				sprite1 = this.m_BigLegSprites[c.m_ClothesUpperID - 126];
 				sprite2 = this.m_SmallLegSprites[c.m_ClothesUpperID - 126];
-				if (sprite != null)
+				if (sprite1 != null)
 				{
-					right.m_Scale = new Vector3(0.06f, 0.04f, 1f);
-					right.m_Rotation = new Vector3(0f, 0f, 0f);
-					right.m_Position = new Vector3(0f, -0.074f, 0.001f);
-					left.m_Scale = new Vector3(0.06f, 0.04f, 1f);
-					left.m_Rotation = new Vector3(0f, 0f, 0f);
-					left.m_Position = new Vector3(-0.003f, -0.066f, -0.002f);
+					right1.m_Scale = new Vector3(0.06f, 0.04f, 1f);
+					right1.m_Rotation = new Vector3(0f, 0f, 0f);
+					right1.m_Position = new Vector3(0f, -0.074f, 0.001f);
+					left1.m_Scale = new Vector3(0.06f, 0.04f, 1f);
+					left1.m_Rotation = new Vector3(0f, 0f, 0f);
+					left1.m_Position = new Vector3(-0.003f, -0.066f, -0.002f);
 				}
 				if (sprite2 != null)
 				{
@@ -77,9 +77,9 @@ public class ClothesManager : MainComponent
 					left2.m_Position = new Vector3(-0.003f, -0.044f, -0.003f);
 				}
 			}
-			this.SetTransform(c.m_LegRightSprite1, right, sprite, false);
+			this.SetTransform(c.m_LegRightSprite1, right1, sprite1, false);
 			this.SetTransform(c.m_LegRightSprite2, right2, sprite2, false);
-			this.SetTransform(c.m_LegLeftSprite1, left, sprite, p.m_MirrorSprites);
+			this.SetTransform(c.m_LegLeftSprite1, left1, sprite1, p.m_MirrorSprites);
 			this.SetTransform(c.m_LegLeftSprite2, left2, sprite2, p.m_MirrorSprites);
 			this.SetTransform(c.m_BodySprite2, p.m_Body, p.m_BodySprite2, false);
 			if (p.m_BodyTexture != null)

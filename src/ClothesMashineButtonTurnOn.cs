@@ -42,37 +42,37 @@ public class ClothesMashineButtonTurnOn : InteractableObject
 		{
 			return;
 		}
-		Transform transform = snapObject.transform.Find("LogoPositions");
-		if (transform == null)
+		Transform logoPositions = snapObject.transform.Find("LogoPositions");
+		if (logoPositions == null)
 		{
 			return;
 		}
-		for (int i = 0; i < transform.childCount; i++)
+		for (int i = 0; i < logoPositions.childCount; i++)
 		{
-			if (transform.GetChild(i).gameObject.activeSelf)
+			if (logoPositions.GetChild(i).gameObject.activeSelf)
 			{
-				transform.GetChild(i).gameObject.SetActive(false);
+				logoPositions.GetChild(i).gameObject.SetActive(false);
 			}
 		}
-		transform.GetChild(this.m_Logos.GetIndex()).gameObject.SetActive(true);
-		transform.GetComponent<ClothesMashineLogos>().m_Index = this.m_Logos.GetIndex();
+		logoPositions.GetChild(this.m_Logos.GetIndex()).gameObject.SetActive(true);
+		logoPositions.GetComponent<ClothesMashineLogos>().m_Index = this.m_Logos.GetIndex();
 	}
 
 	private IEnumerator Animate()
 	{
-		ParticleSystem.EmissionModule p = base.transform.parent.Find("Particle").GetComponent<ParticleSystem>().emission;
-		ParticleSystem.EmissionModule p2 = base.transform.parent.Find("Particle2").GetComponent<ParticleSystem>().emission;
+		ParticleSystem.EmissionModule particleEmission = base.transform.parent.Find("Particle").GetComponent<ParticleSystem>().emission;
+		ParticleSystem.EmissionModule particle2Emission = base.transform.parent.Find("Particle2").GetComponent<ParticleSystem>().emission;
 		base.transform.parent.GetComponent<Animator>().SetTrigger("Animate");
 		yield return new WaitForSeconds(0.7f);
 		base.transform.parent.Find("DoorSlide").GetComponent<Animator>().Play("ClothesMashineDoorsOpen");
 		yield return new WaitForSeconds(1f);
-		p.enabled = true;
-		p2.enabled = true;
+		particleEmission.enabled = true;
+		particle2Emission.enabled = true;
 		yield return new WaitForSeconds(0.2f);
 		this.CreateLogo();
 		yield return new WaitForSeconds(1.1f);
-		p.enabled = false;
-		p2.enabled = false;
+		particleEmission.enabled = false;
+		particle2Emission.enabled = false;
 		yield return new WaitForSeconds(0.1f);
 		base.transform.parent.Find("DoorSlide").GetComponent<Animator>().Play("ClothesMashineDoors");
 		yield break;

@@ -13,12 +13,12 @@ public class ClothesMashineLogos : MonoBehaviour
 
 	public void SwitchLogo(int step)
 	{
-		int temp = this.m_Index;
-		Vector3 vector = this.m_Logos[this.m_Index].transform.position + new Vector3(0.85f * (float)step, 0f, 0f);
-		Vector3 position = this.m_Logos[this.m_Index].transform.parent.position;
-		TweenPosition.Begin(this.m_Logos[this.m_Index], 0f, 0.14f, vector, position, delegate()
+		int previousIndex = this.m_Index;
+		Vector3 target = this.m_Logos[this.m_Index].transform.position + new Vector3(0.85f * step, 0f, 0f);
+		Vector3 start = this.m_Logos[this.m_Index].transform.parent.position;
+		TweenPosition.Begin(this.m_Logos[this.m_Index], 0f, 0.14f, target, start, delegate()
 		{
-			this.m_Logos[temp].SetActive(false);
+			this.m_Logos[previousIndex].SetActive(false);
 		}, UITweener.Method.Linear);
 		if (this.m_Index + step < 0)
 		{
@@ -26,11 +26,11 @@ public class ClothesMashineLogos : MonoBehaviour
 		}
 		this.m_Index = (this.m_Index + step) % this.m_Logos.Count;
 		TweenUVOffset.Begin(this.m_Shirts.gameObject, 0.28f, (step <= 0) ? 1 : -1, 0f);
-		vector = this.m_Logos[this.m_Index].transform.parent.position;
-		position = this.m_Logos[this.m_Index].transform.parent.position + new Vector3(-0.85f * (float)step, 0f, 0f);
+		target = this.m_Logos[this.m_Index].transform.parent.position;
+		start = this.m_Logos[this.m_Index].transform.parent.position + new Vector3(-0.85f * step, 0f, 0f);
 		this.m_Logos[this.m_Index].SetActive(true);
-		this.m_Logos[this.m_Index].transform.position = position;
-		TweenPosition.Begin(this.m_Logos[this.m_Index], 0.14f, 0.14f, vector, position, null, UITweener.Method.Linear);
+		this.m_Logos[this.m_Index].transform.position = start;
+		TweenPosition.Begin(this.m_Logos[this.m_Index], 0.14f, 0.14f, target, start, null, UITweener.Method.Linear);
 	}
 
 	public int GetIndex()
