@@ -75,9 +75,9 @@ public class ClothesSnapperHolder : SnapperHolder {
     
     //! Create a draggable area to move the clothing along the holder
     public void StartPosition () {
-        Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
-        tmp.z = 0;
-        m_DragStartPosition = tmp;
+        Vector3 pointerOffset = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
+        pointerOffset.z = 0;
+        m_DragStartPosition = pointerOffset;
     }
     
     private Vector3                 m_LastPosition;                 //!< The last mouse position
@@ -91,16 +91,16 @@ public class ClothesSnapperHolder : SnapperHolder {
         if (GetComponent<MovingObject>() == null)
             return;
         
-        // mousePos is where the hanger would be if it followed the pointer freely. mouse2 is that
+        // mousePos is where the hanger would be if it followed the pointer freely. railPoint is that
         // point clamped onto the rail segment.
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(mousePosition) - m_DragStartPosition;
-        Vector3 mouse2 = GetClosetPoint (m_Parent.m_HolderStart.position, m_Parent.m_HolderEnd.position, mousePos);
+        Vector3 railPoint = GetClosetPoint (m_Parent.m_HolderStart.position, m_Parent.m_HolderEnd.position, mousePos);
         m_Parent.m_CurrentlyDragging = this;
         
         // More than 0.3 world units off the rail detaches the clothing. Its pick settings, gravity
         // and dragging come back, the hanger releases it, both links are cleared, and
         // ForceObjectDown gives the current press to the clothing.
-        if (m_SnapObject != null && Vector2.Distance(mousePos, mouse2) > 0.3f) {
+        if (m_SnapObject != null && Vector2.Distance(mousePos, railPoint) > 0.3f) {
             m_SnapObject.GetComponent<GravityObject>().m_LockPickPosition = m_SnapObject.GetComponent<ClothesSnapper>().m_InitLockPick;
             m_SnapObject.GetComponent<GravityObject>().m_PickOffset = m_SnapObject.GetComponent<ClothesSnapper>().m_InitPickOffset;
             
@@ -122,7 +122,7 @@ public class ClothesSnapperHolder : SnapperHolder {
             m_SnapObject.GetComponent<GravityObject>().enabled = false;
         }
         
-        transform.position = mouse2;
+        transform.position = railPoint;
         
         m_Parent.CalcOtherClothes();
         
