@@ -78,7 +78,7 @@ public class CharacterTriggerHand : CharacterTrigger
     private void MoveToShopBag(GameObject g)
     {
         HoldingObject holdingObject = m_MountedObject.transform.Find("HoldParent").GetComponent<HoldingObject>();
-        holdingObject.m_HoldingObjects.Add((MovingObject)g.GetComponent<GravityObject>());
+        holdingObject.m_HoldingObjects.Add(g.GetComponent<GravityObject>());
         holdingObject.MoveToHold(g.GetComponent<GravityObject>());
     }
 

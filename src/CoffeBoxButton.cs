@@ -65,7 +65,7 @@ public class CoffeBoxButton : InteractableObject {
         }
         
         // A new cup is created even when a glass was found below the spout.
-        GameObject g = Instantiate(m_CoffeCupReference, m_CoffeCupReference.transform.position, Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(m_CoffeCupReference, m_CoffeCupReference.transform.position, Quaternion.identity);
         g.GetComponent<InteractableObject>().AddEvent(ActionType.Down, gameObject, () => {
             // Once the player grabs the cup, it is moved under the current floor's object so it
             // stops belonging to the machine.

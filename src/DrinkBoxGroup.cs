@@ -20,7 +20,7 @@ using UnityEngine;
         private GameObject m_Particle2;
 
         private bool m_CanCreate = true;
-        private Vector3 v1, v2, v3;
+        private Vector3 m_FrontSlot, m_MiddleSlot, m_BackSlot;
 
         private float m_RandomHeight = 0.08f;
         private float m_RandomWidth = 0.15f;
@@ -35,11 +35,11 @@ using UnityEngine;
             m_Particle1 = transform.parent.Find("Particle1").gameObject;
             m_Particle2 = transform.parent.Find("Particle2").gameObject;
 
-            // Needs at least three drinks; their start positions become the fixed slots v1, v2 and
-            // v3.
-            v1 = m_Drinks[0].transform.position;
-            v2 = m_Drinks[1].transform.position;
-            v3 = m_Drinks[2].transform.position;
+            // Needs at least three drinks; their start positions become the fixed front, middle and
+            // back slots.
+            m_FrontSlot = m_Drinks[0].transform.position;
+            m_MiddleSlot = m_Drinks[1].transform.position;
+            m_BackSlot = m_Drinks[2].transform.position;
         }
 
         public override void ActionClick(Vector3 mousePosition)
@@ -72,13 +72,13 @@ using UnityEngine;
             m_Drinks[1] = m_Drinks[2];
 
             // The clone of the reference is placed in the back slot, parented here and activated.
-            m_Drinks[2] = Instantiate(m_DrinkReference, v3, Quaternion.identity);
+            m_Drinks[2] = Instantiate(m_DrinkReference, m_BackSlot, Quaternion.identity);
             m_Drinks[2].transform.SetParent(transform);
             m_Drinks[2].SetActive(true);
 
             // Only the front drink's tween reopens m_CanCreate.
-            TweenPosition.Begin(m_Drinks[0], 0.3f, v1, v2, delegate() { m_CanCreate = true; }, UITweener.Method.Linear);
-            TweenPosition.Begin(m_Drinks[1], 0.3f, v2, v3);
+            TweenPosition.Begin(m_Drinks[0], 0.3f, m_FrontSlot, m_MiddleSlot, delegate() { m_CanCreate = true; }, UITweener.Method.Linear);
+            TweenPosition.Begin(m_Drinks[1], 0.3f, m_MiddleSlot, m_BackSlot);
             AnimateFalling(first.GetComponent<GravityObject>());
             if (first.GetComponent<PolygonCollider2D>() != null)
             {

@@ -97,7 +97,7 @@ public class FoodExchanger : InteractableObject
 	{
 		Vector3 startPos = m_CreateObject.transform.position;
 		Vector3 addX = new Vector3(Random.Range(-0.2f, 0.2f), 0, 0);
-		GameObject g = Instantiate(m_CreateObject, m_CreatePosition.position, Quaternion.identity) as GameObject;
+		GameObject g = Instantiate(m_CreateObject, m_CreatePosition.position, Quaternion.identity);
 		TweenScale.Begin(g, 0.3f, Vector3.one * 0.1f, Vector3.one, 0, UITweener.Method.EaseOut);
 		TweenPosition.Begin(g, 0.3f, startPos + addX, m_CreatePosition.position + addX, () =>
 		{

@@ -169,7 +169,7 @@ public class Scizors : InteractableObject
 	{
 		// Clones the HairParticles child, attaches the clone to the head at a fixed offset and
 		// activates it.
-		GameObject g = Instantiate(transform.Find("HairParticles").gameObject) as GameObject;
+		GameObject g = Instantiate(transform.Find("HairParticles").gameObject);
 		g.transform.SetParent(m_Trigger.transform);
 		g.transform.localPosition = new Vector3 (0, 0.2f, 0.1f);
 		g.SetActive(true);

@@ -97,7 +97,7 @@ public class Shaver : InteractableObject
 					if (c.transform.Find("Hair").GetChild(i).gameObject.activeSelf)
 					{
 						
-						GameObject g = Instantiate(transform.Find ("HairParticles").gameObject) as GameObject;
+						GameObject g = Instantiate(transform.Find ("HairParticles").gameObject);
 						g.transform.SetParent(c.transform);
 						g.transform.localPosition = new Vector3 (0f, 0.28f, 0.1f);
 						g.SetActive(true);
@@ -130,7 +130,7 @@ public class Shaver : InteractableObject
 				{
 					if (j.m_AvailableTypes.Contains(MountType.Beard) && j.m_MountedObject != null)
 					{
-						GameObject g = Instantiate(transform.Find ("HairParticles").gameObject) as GameObject;
+						GameObject g = Instantiate(transform.Find ("HairParticles").gameObject);
 						g.transform.SetParent(c.transform);
 						g.transform.localPosition = new Vector3 (0f, 0, 0.1f);
 						g.SetActive(true);
