@@ -46,16 +46,16 @@ public class GiftMashine : InteractableObject
 
 	private void OnTriggerExit2D(Collider2D c)
 	{
-		GravityObject component = c.GetComponent<GravityObject>();
-		if (component == null)
+		GravityObject gravityObject = c.GetComponent<GravityObject>();
+		if (gravityObject == null)
 		{
 			return;
 		}
-		if (!component.m_CanMakeGift)
+		if (!gravityObject.m_CanMakeGift)
 		{
 			return;
 		}
-		component.RemoveEvent(ActionType.Up, base.gameObject);
+		gravityObject.RemoveEvent(ActionType.Up, base.gameObject);
 	}
 
 	private void MoveToMashine(GameObject g)
@@ -86,20 +86,20 @@ public class GiftMashine : InteractableObject
 	private void CreateGift(GameObject gift, Vector3 scale)
 	{
 		this.AnimateTrack(true);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_Gift, this.m_Gift.transform.position, Quaternion.identity);
-		gameObject.transform.SetParent(base.transform);
-		gameObject.SetActive(true);
-		gift.transform.SetParent(gameObject.transform);
+		GameObject giftBox = UnityEngine.Object.Instantiate<GameObject>(this.m_Gift, this.m_Gift.transform.position, Quaternion.identity);
+		giftBox.transform.SetParent(base.transform);
+		giftBox.SetActive(true);
+		gift.transform.SetParent(giftBox.transform);
 		gift.transform.localPosition = Vector3.zero;
 		gift.SetActive(false);
-		gameObject.GetComponent<GiftBox>().m_Scale = scale;
-		gameObject.GetComponent<GiftBox>().m_Object = gift;
-		TweenLocalPosition tl = gameObject.GetComponent<TweenLocalPosition>();
-		gameObject.GetComponent<InteractableObject>().AddEvent(ActionType.Down, base.gameObject, delegate
+		giftBox.GetComponent<GiftBox>().m_Scale = scale;
+		giftBox.GetComponent<GiftBox>().m_Object = gift;
+		TweenLocalPosition tl = giftBox.GetComponent<TweenLocalPosition>();
+		giftBox.GetComponent<InteractableObject>().AddEvent(ActionType.Down, base.gameObject, delegate
 		{
 			tl.enabled = false;
-			gameObject.transform.SetParent(App._Instance.m_Camera.m_FloorObjects[this.m_Floor].transform);
-			gameObject.GetComponent<InteractableObject>().RemoveEvent(ActionType.Down, base.gameObject);
+			giftBox.transform.SetParent(App._Instance.m_Camera.m_FloorObjects[this.m_Floor].transform);
+			giftBox.GetComponent<InteractableObject>().RemoveEvent(ActionType.Down, base.gameObject);
 		}, 1f);
 		tl.from += this.m_Offsets[this.m_Counter % this.m_Offsets.Length];
 		tl.to += this.m_Offsets[this.m_Counter % this.m_Offsets.Length];

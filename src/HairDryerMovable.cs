@@ -25,11 +25,11 @@ public class HairDryerMovable : Parfume {
             m_LastTarget = c;
             m_LastTarget.PlayFacialExpression(m_SprayEmotion);
 
-            Transform head = c.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Hair");
-            head.GetComponent<Animator>().Play("HairAnimation");
+            Transform hair = c.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Hair");
+            hair.GetComponent<Animator>().Play("HairAnimation");
 
-            Transform head2 = c.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Eyes");
-            head2.GetComponent<Animator>().SetBool("Close", true);
+            Transform eyes = c.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Eyes");
+            eyes.GetComponent<Animator>().SetBool("Close", true);
         }
         else
             Stop();
@@ -42,11 +42,11 @@ public class HairDryerMovable : Parfume {
 
     void Stop() {
         if (m_LastTarget != null) {
-            Transform head = m_LastTarget.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Hair");
-			head.GetComponent<Animator>().Play("Idle");
+            Transform hair = m_LastTarget.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Hair");
+			hair.GetComponent<Animator>().Play("Idle");
 
-            Transform head2 = m_LastTarget.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Eyes");
-            head2.GetComponent<Animator>().SetBool("Close", false);
+            Transform eyes = m_LastTarget.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Eyes");
+            eyes.GetComponent<Animator>().SetBool("Close", false);
 
             m_LastTarget = null;
         }
