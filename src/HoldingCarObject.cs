@@ -61,8 +61,7 @@ public class HoldingCarObject : MonoBehaviour {
         if (m_HoldingObjects.Contains(go))
             m_HoldingObjects.Remove(go);
 
-        GravityObject gt = c.GetComponent<GravityObject>();
-        gt.RemoveEvent(ActionType.Up, gameObject);
+        c.GetComponent<GravityObject>().RemoveEvent(ActionType.Up, gameObject);
     }
 
     void MoveToHolder(GameObject g) {

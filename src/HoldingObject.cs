@@ -72,8 +72,7 @@ public class HoldingObject : MonoBehaviour {
 		if (m_HoldingObjects.Contains(go))
 			m_HoldingObjects.Remove (go);
 
-		GravityObject gt = c.GetComponent<GravityObject> ();
-		gt.RemoveEvent (ActionType.Up, gameObject);
+		c.GetComponent<GravityObject> ().RemoveEvent (ActionType.Up, gameObject);
 	}
 
 	void MoveToHolder(GameObject g) {
