@@ -9,10 +9,10 @@ public class IceCreamInstanceCreator : ObjectInstanceCreator
 {       
     protected override void CreateInstance()
     {
-        var o = Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation);
-        o.name = gameObject.name;
-        o.transform.SetParent(gameObject.transform.parent);
-        o.GetComponent<GravityObject>().m_IsDraggable = false;
+        var copy = Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation);
+        copy.name = gameObject.name;
+        copy.transform.SetParent(gameObject.transform.parent);
+        copy.GetComponent<GravityObject>().m_IsDraggable = false;
         if (m_ResetRotation)
             transform.localRotation = Quaternion.identity;
         if (m_Parent == null)
@@ -21,13 +21,13 @@ public class IceCreamInstanceCreator : ObjectInstanceCreator
         m_Dublicated = true;
         EnableOrder(true);
         GetComponent<GravityObject>().EnableGravity(true);    
-        o.GetComponent<IceCream>().Init();
-        o.GetComponent<IceCream>().RemoveIceCream();
-        o.GetComponent<IceCream>().RemoveSift();
-        var collider = o.GetComponents<BoxCollider2D>()[1];
-        collider.size -= new Vector2(0f, 0.12f * o.GetComponent<IceCream>().m_Count);
-        collider.offset -= new Vector2(0f, 0.06f * o.GetComponent<IceCream>().m_Count);
-        o.GetComponent<IceCream>().m_Count = 0;
-        o.name = "stay";
+        copy.GetComponent<IceCream>().Init();
+        copy.GetComponent<IceCream>().RemoveIceCream();
+        copy.GetComponent<IceCream>().RemoveSift();
+        var collider = copy.GetComponents<BoxCollider2D>()[1];
+        collider.size -= new Vector2(0f, 0.12f * copy.GetComponent<IceCream>().m_Count);
+        collider.offset -= new Vector2(0f, 0.06f * copy.GetComponent<IceCream>().m_Count);
+        copy.GetComponent<IceCream>().m_Count = 0;
+        copy.name = "stay";
     }
 }

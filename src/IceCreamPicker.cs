@@ -147,14 +147,14 @@ public class IceCreamPicker : GravityObject {
     {
         // Returns the pot in m_Triggers closest to the scoop's transform, or null when the
         // dictionary is empty.
-        float maxDist = float.MaxValue;
+        float nearestDistance = float.MaxValue;
         IceCreamPot p = null;
         foreach (IceCreamPot i in m_Triggers.Keys)
         {
             float d = Vector3.Distance(transform.position, i.transform.position);
-            if (d < maxDist)
+            if (d < nearestDistance)
             {
-                maxDist = d;
+                nearestDistance = d;
                 p = i;
             }
         }
