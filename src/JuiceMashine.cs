@@ -118,8 +118,8 @@ public class JuiceMashine : InteractableObject
         var tempSound = App._Instance.m_Sounds.CreateAudioShot(m_SoundRun);
         // Casts 0.5 units straight down from 0.1 below the spout, against m_MaskWater, to find a
         // glass.
-        RaycastHit2D hit = Physics2D.Raycast (((Vector3)m_Particle.transform.position) + Vector3.up * -0.1f, Vector3.up * -1f,0.5f,m_MaskWater);
-	     Debug.DrawRay(((Vector3)m_Particle.transform.position) + Vector3.up * -0.1f, Vector3.up * -1f,Color.white,0.5f);
+        RaycastHit2D hit = Physics2D.Raycast (m_Particle.transform.position + Vector3.up * -0.1f, Vector3.up * -1f,0.5f,m_MaskWater);
+	     Debug.DrawRay(m_Particle.transform.position + Vector3.up * -0.1f, Vector3.up * -1f,Color.white,0.5f);
         if (hit.collider != null && hit.collider.GetComponent<FillWaterToGlass>() != null) {
             yield return StartCoroutine(EnableParticles(hit.collider.GetComponent<FillWaterToGlass>()));
            

@@ -20,16 +20,16 @@ public class MountOnly : InteractableObject
 		{
 			return;
 		}
-		GameObject gameObject = c.gameObject;
-		if (gameObject == null)
+		GameObject target = c.gameObject;
+		if (target == null)
 		{
 			return;
 		}
-		if (!this.m_Targets.Contains(gameObject))
+		if (!this.m_Targets.Contains(target))
 		{
 			return;
 		}
-		this.m_Targets.Remove(gameObject);
+		this.m_Targets.Remove(target);
 	}
 
 	private void OnTriggerStay2D(Collider2D c)
@@ -91,17 +91,17 @@ public class MountOnly : InteractableObject
 		{
 			return;
 		}
-		float num = this.m_MinDistance;
+		float closestDistance = this.m_MinDistance;
 		for (int i = 0; i < this.m_Targets.Count; i++)
 		{
-			if (num > Vector2.Distance(base.transform.position, this.m_Targets[i].transform.position))
+			if (closestDistance > Vector2.Distance(base.transform.position, this.m_Targets[i].transform.position))
 			{
 				Ray ray = new Ray(base.transform.position, this.m_Targets[i].transform.position - base.transform.position);
 				Debug.DrawRay(base.transform.position, this.m_Targets[i].transform.position - base.transform.position, Color.white, 1f);
 				if (!(Physics2D.GetRayIntersection(ray).transform != this.m_Targets[i].transform))
 				{
 					this.m_CurrentMount = this.m_Targets[i];
-					num = Vector2.Distance(base.transform.position, this.m_Targets[i].transform.position);
+					closestDistance = Vector2.Distance(base.transform.position, this.m_Targets[i].transform.position);
 				}
 			}
 		}

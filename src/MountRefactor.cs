@@ -68,10 +68,10 @@ public class MountRefactor : GravityObject
 		{
 			return;
 		}
-		Collider2D[] components = base.GetComponents<Collider2D>();
-		for (int i = 0; i < components.Length; i++)
+		Collider2D[] colliders = base.GetComponents<Collider2D>();
+		for (int i = 0; i < colliders.Length; i++)
 		{
-			components[i].enabled = value;
+			colliders[i].enabled = value;
 		}
 	}
 

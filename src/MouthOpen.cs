@@ -19,11 +19,11 @@ public class MouthOpen : InteractableObject
 			return;
 		}
 		MovingObject mo = c.GetComponent<MovingObject>();
-		ObjectColor component = c.GetComponent<ObjectColor>();
+		ObjectColor objectColor = c.GetComponent<ObjectColor>();
 		Color col = new Color(0.49411765f, 0.4117647f, 0.14117648f);
-		if (component != null)
+		if (objectColor != null)
 		{
-			col = component.m_Color;
+			col = objectColor.m_Color;
 		}
 		if (!mo.m_IsDraggable)
 		{
@@ -61,11 +61,11 @@ public class MouthOpen : InteractableObject
 			this.m_Food = null;
 			mo.GetComponent<GravityObject>().EnableGravity(false);
 			TweenScale.Begin(mo.gameObject, 0.4f, Vector3.one * 0.4f);
-			TweenPosition.Begin(mo.gameObject, 0.4f, base.transform.position + Vector3.up * 0.05f, mo.transform.position, new UITweener.OnFinished(delegate()
+			TweenPosition.Begin(mo.gameObject, 0.4f, base.transform.position + Vector3.up * 0.05f, mo.transform.position, delegate()
 			{
 				this.m_Character.PlayFacialExpressionFast(ExpressionType.Eat, col);
 				UnityEngine.Object.Destroy(mo.gameObject);
-			}), UITweener.Method.EaseIn);
+			}, UITweener.Method.EaseIn);
 		}, 1f);
 		this.m_Food = c.gameObject;
 		this.m_HadFood = true;
@@ -106,10 +106,10 @@ public class MouthOpen : InteractableObject
 		{
 			return;
 		}
-		MovingObject component = c.GetComponent<MovingObject>();
-		if (component.m_IsDraggable)
+		MovingObject movingObject = c.GetComponent<MovingObject>();
+		if (movingObject.m_IsDraggable)
 		{
-			component.RemoveEvent(ActionType.Up, base.gameObject);
+			movingObject.RemoveEvent(ActionType.Up, base.gameObject);
 			this.m_Character.StopSound();
 			this.m_Character.PlayFacialExpressionFast(ExpressionType.Neutral, default(Color));
 		}
