@@ -51,16 +51,16 @@ public class Parfume : ArmsUpMount
             if (m_LastTarget != null)
                 return;
 
-            Character _c = (_hit.transform.GetComponent<Character>());
+            Character character = (_hit.transform.GetComponent<Character>());
             //if no character, whatever
-            if (_c == null)
+            if (character == null)
             {
                 m_LastTarget = null;
                 return;
             }
 
             //first touch target
-            m_LastTarget = _c;
+            m_LastTarget = character;
 
             //expression while spraying
             m_LastTarget.PlayFacialExpression(m_SprayEmotion);

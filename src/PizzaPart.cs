@@ -10,14 +10,14 @@ public class PizzaPart : MountOnly
     public override void ApplyMountVisual(bool withsound = true)
     {
         m_IsMounted = true;
-        Dough _d = m_CurrentMount.GetComponent<Dough>();
-        int i;
-        i = _d.m_ProductCount++;
+        Dough dough = m_CurrentMount.GetComponent<Dough>();
+        int partIndex;
+        partIndex = dough.m_ProductCount++;
 
         Vector3 _pos = transform.localPosition;
         _pos = Vector3.ClampMagnitude(_pos, 1.6f);
         _pos.x *= 1.3f;
-        _pos.z = -0.005f * i - 0.001f;
+        _pos.z = -0.005f * partIndex - 0.001f;
         transform.localPosition = _pos;
 
         App._Instance.m_Sounds.PlayOneShot(SoundType.WearClothes);
