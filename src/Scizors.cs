@@ -128,10 +128,10 @@ public class Scizors : InteractableObject
 		{
 			// Children of the head's Hair object in hierarchy order; index 0 is used when none is
 			// active.
-			Transform[] tArray = m_Trigger.transform.Find("Hair").Cast<Transform>().ToArray();
-			for (int i = 0; i < tArray.Length; i++)
+			Transform[] styles = m_Trigger.transform.Find("Hair").Cast<Transform>().ToArray();
+			for (int i = 0; i < styles.Length; i++)
 			{
-				if (tArray[i].gameObject.activeSelf)
+				if (styles[i].gameObject.activeSelf)
 				{
 					activeIndex = i;
 					break;
@@ -139,20 +139,20 @@ public class Scizors : InteractableObject
 			}
 
 			App._Instance.m_Sounds.PlayOneShot(SoundType.DiscoOn);
-			Color col = tArray[activeIndex].GetComponent<SpriteRenderer>().color;
-			tArray[activeIndex].gameObject.SetActive(false);
+			Color col = styles[activeIndex].GetComponent<SpriteRenderer>().color;
+			styles[activeIndex].gameObject.SetActive(false);
 			
 			m_Trigger.m_Parent.PlayFacialExpression(m_Emotion);
 
 			// Steps forward cyclically past names containing Afro: with 4 children, the active one
 			// at 3 and child 0 named Afro, child 1 is shown next.
 			int nextIdx = 1;
-			while (tArray[(activeIndex + nextIdx) % tArray.Length].name.Contains ("Afro"))
+			while (styles[(activeIndex + nextIdx) % styles.Length].name.Contains ("Afro"))
 			{
 				nextIdx++;
 			}
 
-			Transform t = tArray[(activeIndex + nextIdx) % tArray.Length];
+			Transform t = styles[(activeIndex + nextIdx) % styles.Length];
 			// The old style's colour carries over to the new style and to each of its children.
 			t.GetComponent<SpriteRenderer>().color = col;
 			
@@ -161,7 +161,7 @@ public class Scizors : InteractableObject
 				i.GetComponent<SpriteRenderer>().color = col;
 			}
 			
-			tArray[(activeIndex + nextIdx) % tArray.Length].gameObject.SetActive(true);
+			styles[(activeIndex + nextIdx) % styles.Length].gameObject.SetActive(true);
 		}
 	}
 

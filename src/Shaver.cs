@@ -55,15 +55,15 @@ public class Shaver : InteractableObject
 	}
 
 	/// <summary>
-	/// isShaving is 0 for no zone, 1 for hair and 2 for beard; shaveTime is when that zone was
-	/// entered; shaving marks a pending removal; tempRef and tempBeardRef hold what removeHair acts
+	/// shaveZone is 0 for no zone, 1 for hair and 2 for beard; shaveTime is when that zone was
+	/// entered; shaving marks a pending removal; hairToHide and beardToShelve hold what removeHair acts
 	/// on.
 	/// </summary>
-	int isShaving;
+	int shaveZone;
 	float shaveTime;
 	bool shaving;
-	GameObject tempRef;
-	GameObject tempBeardRef;
+	GameObject hairToHide;
+	GameObject beardToShelve;
 
 	void OnTriggerStay2D(Collider2D c)
 	{
@@ -80,17 +80,17 @@ public class Shaver : InteractableObject
 				
 				// The timer restarts only when the zone changes, so moving from hair to beard
 				// starts a new 1.2 second wait.
-				if (isShaving != 1)
+				if (shaveZone != 1)
 				{
 					shaveTime = Time.time;
-					isShaving = 1;
+					shaveZone = 1;
 				}
 				
 				if (shaveTime + 1.2f > Time.time)
 					return;
 				
 				Debug.Log("Kakta");
-				// Each active Hair child gets particles and the expression, and tempRef ends as
+				// Each active Hair child gets particles and the expression, and hairToHide ends as
 				// the last active child, which removeHair hides.
 				for (int i=0; i<c.transform.Find("Hair").childCount; i++)
 				{
@@ -101,7 +101,7 @@ public class Shaver : InteractableObject
 						g.transform.SetParent(c.transform);
 						g.transform.localPosition = new Vector3 (0f, 0.28f, 0.1f);
 						g.SetActive(true);
-						tempRef = c.transform.Find("Hair").GetChild(i).gameObject;
+						hairToHide = c.transform.Find("Hair").GetChild(i).gameObject;
 						shaving = true;
 						Invoke("removeHair",1f);
 						c.GetComponent<HatTrigger>().m_Parent.PlayFacialExpression(m_Emotion);
@@ -113,10 +113,10 @@ public class Shaver : InteractableObject
 				m_Particle.enabled = true;
 				m_AudioShave.enabled = true;
 				
-				if (isShaving != 2)
+				if (shaveZone != 2)
 				{
 					shaveTime = Time.time;
-					isShaving = 2;
+					shaveZone = 2;
 				}
 				
 				if (shaveTime + 1.2f > Time.time)
@@ -124,21 +124,21 @@ public class Shaver : InteractableObject
 				Debug.Log("Barzda");
 				// Every HatTrigger on the collider is checked; those accepting beards and holding
 				// a mounted object give it up.
-				HatTrigger[] hts = c.GetComponents<HatTrigger>();
+				HatTrigger[] hatTriggers = c.GetComponents<HatTrigger>();
 				
-				foreach (var j in hts)
+				foreach (var hatTrigger in hatTriggers)
 				{
-					if (j.m_AvailableTypes.Contains(MountType.Beard) && j.m_MountedObject != null)
+					if (hatTrigger.m_AvailableTypes.Contains(MountType.Beard) && hatTrigger.m_MountedObject != null)
 					{
 						GameObject g = Instantiate(transform.Find ("HairParticles").gameObject);
 						g.transform.SetParent(c.transform);
 						g.transform.localPosition = new Vector3 (0f, 0, 0.1f);
 						g.SetActive(true);
-						tempBeardRef = j.m_MountedObject.gameObject;
-						j.ReleaseObject (j.m_MountedObject, true);
+						beardToShelve = hatTrigger.m_MountedObject.gameObject;
+						hatTrigger.ReleaseObject (hatTrigger.m_MountedObject, true);
 						// The beard is released first, then mirrored on X; removeHair later hands
 						// it to its BeardMount's shelves.
-						tempBeardRef.transform.localScale = new Vector3(tempBeardRef.transform.localScale.x*-1f, tempBeardRef.transform.localScale.y, tempBeardRef.transform.localScale.z);
+						beardToShelve.transform.localScale = new Vector3(beardToShelve.transform.localScale.x*-1f, beardToShelve.transform.localScale.y, beardToShelve.transform.localScale.z);
 						shaving = true;
 						Invoke("removeHair",1f);
 						
@@ -153,7 +153,7 @@ public class Shaver : InteractableObject
 				// cleared, so a later zone entry waits 1.2 seconds again.
 				m_Particle.enabled = false;
 				m_AudioShave.enabled = false;
-				isShaving = 0;
+				shaveZone = 0;
 			}
 		}
 	}
@@ -166,7 +166,7 @@ public class Shaver : InteractableObject
 			m_AudioShave.enabled = false;
 		}
 		// Cleared for any collider that leaves, not only HatTriggers.
-		isShaving = 0;
+		shaveZone = 0;
 	}
 	
 	/// <summary>
@@ -175,17 +175,17 @@ public class Shaver : InteractableObject
 	/// </summary>
 	private void removeHair()
 	{
-		if (tempRef != null) {
-			tempRef.SetActive (false);
-			tempRef = null;
+		if (hairToHide != null) {
+			hairToHide.SetActive (false);
+			hairToHide = null;
 		}
-		if (tempBeardRef != null) {
+		if (beardToShelve != null) {
 			// The beard must carry a BeardMount, whose m_Shelves.AddBeard receives it.
-			tempBeardRef.GetComponent<BeardMount> ().m_Shelves.AddBeard (tempBeardRef);
-			tempBeardRef = null;
+			beardToShelve.GetComponent<BeardMount> ().m_Shelves.AddBeard (beardToShelve);
+			beardToShelve = null;
 		}
 		shaving = false;
-		isShaving = 0;
+		shaveZone = 0;
 	}
 	
 }
