@@ -32,9 +32,9 @@ public class ShopCart : Snapper
             var characterEvents = GetComponent<InteractableObject>().m_ExtraUpEvent;
             var containsCharacter = false;
 
-            foreach (var gameObject in characterEvents.Keys)
+            foreach (var eventOwner in characterEvents.Keys)
             {
-                if (gameObject.GetComponent<CharacterTrigger>())
+                if (eventOwner.GetComponent<CharacterTrigger>())
                     containsCharacter = true;
             }
 
